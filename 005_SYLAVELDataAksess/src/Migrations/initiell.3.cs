@@ -1,0 +1,8 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+namespace SYLAVEL.DataAksess.Migrations
+{
+    public partial class initiell : Migration
+    {
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using SYLAVEL.Modell;
+
+namespace SYLAVEL.Fil
+{
+    /// <summary>
+    /// Opens Episode.csv in the temp folder for writing and overwrites any earlier file. When
+    /// lagreDrgGrupperingStreng is false no file is opened and no path is set.
+    /// </summary>
+    public class EpisodeDRGBeregningFilaksess : DRGBeregningFilaksess, IDisposable
+    {
+        private const string EpisodeFil = "Episode.csv";
+        /// <summary>
+        /// The writer is static, so it is shared by every instance of this class.
+        /// </summary>
+        private static StreamWriter _sw;
+        private string _filsti;
+
+        public EpisodeDRGBeregningFilaksess(bool lagreDrgGrupperingStreng = true)
+        {
+            if (! lagreDrgGrupperingStreng)
+            {
+                return;
+            }
+
+            _filsti = FilAksess.HentTempMappe() + EpisodeFil;
+            // Passing false to the StreamWriter truncates the file.
+            _sw = new StreamWriter(_filsti, false);
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            // Closes the shared static writer, which also closes it for any other instance.
+            _sw?.Close();
+        }
+
+        public void LagreDRGBeregningResultatTilFil(DRGBeregningResultat drgBeregningResultat)
+        {
+            LagreDRGBeregningResultatTilFil(drgBeregningResultat, _sw);
+        }
+
+        public void SlettDRGBeregningResultatFil()
+        {
+            SlettDRGBeregningResultatFil(_filsti);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+
+namespace SYLAVEL.Model.Konfigurasjon
+{
+    public class HelsepersonellOgDRGKombinasjoner
+    {
+        public long Id { get; set; }
+        public string DRGKode { get; set; }
+        public int Helsepersonellkategori { get; set; }
+
+        public HelsepersonellOgDRGKombinasjoner()
+        {
+        }
+
+        /// <summary>
+        /// Column 0 is the DRG code and column 1 must be an integer category.
+        /// </summary>
+        public HelsepersonellOgDRGKombinasjoner(string rad)
+        {
+            var persoellKategoriDrgListe = rad.Split(';');
+            DRGKode = persoellKategoriDrgListe[0];
+            Helsepersonellkategori = Convert.ToInt32(persoellKategoriDrgListe[1]);
+        }
+
+    }
+}

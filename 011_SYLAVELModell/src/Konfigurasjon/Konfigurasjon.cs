@@ -1,0 +1,11 @@
+namespace SYLAVEL.Modell.Konfigurasjon;
+
+public class Konfigurasjon
+{
+    public Brukerkonfigurasjon Brukerkonfigurasjon { get; set; }
+
+    public Konfigurasjon(Brukerkonfigurasjon brukerkonfigurasjon)
+    {
+        Brukerkonfigurasjon = brukerkonfigurasjon;
+    }
+}

@@ -1,0 +1,110 @@
+using SYLAVEL.Logg;
+using SYLAVEL.Model;
+using SYLAVEL.Model.Enums;
+using SYLAVEL.Model.Konfigurasjon;
+using System;
+using System.Collections.Generic;
+
+namespace SYLAVEL.Regler
+{
+    /// <summary>
+    /// Regel for beregning av episodens varighet for DRG-grupperingsformål
+    /// </summary>
+    public class EpisodeDRGGrupperingVarighet_2018 : RegelBase, IRegelOpphold
+    {
+        #region IRegelOpphold Members
+
+        public Guid Id
+        {
+            get
+            {
+                return new Guid("729CBE68-0355-45BE-9064-7A45FC3489B2");
+            }
+        }
+
+        public string Beskrivelse
+        {
+            get
+            {
+                return "Regel for beregning av episodens varighet for DRG-grupperingsformål";
+            }
+        }
+
+        public DateTime GyldigFraDato
+        {
+            get
+            {
+                return new DateTime(2018, 1, 1);
+            }
+        }
+
+        public DateTime GyldigTilDato
+        {
+            get
+            {
+                return new DateTime(2019, 12, 31);
+            }
+        }
+
+        #endregion
+
+        #region Konstruktører
+
+        public EpisodeDRGGrupperingVarighet_2018() : base()
+        {
+        }
+
+        public EpisodeDRGGrupperingVarighet_2018(int sekvensNummer) : base(sekvensNummer)
+        {
+        }
+
+        #endregion
+
+        #region Member methods
+
+        public void Utfør(List<Episode> episoder, List<Opphold> oppholdsListe, Konfigurasjon konfigurasjon, ILogger logger)
+        {
+            foreach (var todoEpisode in episoder)
+            {
+                // Cleared first so open or date-inconsistent episodes end with no duration rather
+                // than an old one.
+                todoEpisode.Resultat.DRGGrupperingVarighet = null;
+
+                //Hvis episoden ikke har UtDatoTid er episoden ikke avsluttet og DRGGrupperingVarighet beregnes ikke
+                //Beregning av DRGGrupperingVarighet er heller ikke aktuelt hvis det pga datofeil er høyere InnDatoTid enn UtDatoTid
+                if (todoEpisode.UtDatoTid.HasValue && todoEpisode.InnDatoTid <= todoEpisode.UtDatoTid.Value)
+                {
+                    // Day episodes always get 0; episodes with any other specialisation keep null.
+                    if (todoEpisode.Resultat.Spesialisering == EpisodeSpesialisering.Dag) //DAG
+                    {
+                        todoEpisode.Resultat.DRGGrupperingVarighet = 0;
+                    }
+                    else if (todoEpisode.Resultat.Spesialisering == EpisodeSpesialisering.Døgn) //DØGN
+                    {
+                        TimeSpan? varighet = todoEpisode.UtDatoTid.Value - todoEpisode.InnDatoTid;
+                        // Inpatient stays under five hours count as 1 day only when PHV/TSB or
+                        // acute arrival, otherwise 0.
+                        if (varighet.Value.TotalHours >= 0 && varighet.Value.TotalHours < 5)
+                        {
+                            if (todoEpisode.Resultat.ErPHVEllerTSB || todoEpisode.InnmåteHastegrad == 1)
+                            {
+                                todoEpisode.Resultat.DRGGrupperingVarighet = 1;
+                            }
+                            else
+                            {
+                                todoEpisode.Resultat.DRGGrupperingVarighet = 0;
+                            }
+                        }
+                        else
+                        {
+                            // Counts calendar days including both ends: in at 23:00 on day 1, out
+                            // at 02:00 on day 3 gives 2 + 1 = 3.
+                            todoEpisode.Resultat.DRGGrupperingVarighet = (todoEpisode.UtDatoTid.Value.Date - todoEpisode.InnDatoTid.Date).Days + 1;
+                        }
+                    }
+                }
+            }
+        }
+        #endregion
+    }
+}

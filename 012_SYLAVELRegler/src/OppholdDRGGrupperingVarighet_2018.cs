@@ -1,0 +1,121 @@
+using SYLAVEL.Logg;
+using SYLAVEL.Model;
+using SYLAVEL.Model.Enums;
+using SYLAVEL.Model.Konfigurasjon;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SYLAVEL.Regler
+{
+    /// <summary>
+    /// Regel for beregning av oppholdets varighet for DRG-grupperingsformål
+    /// </summary>
+    public class OppholdDRGGrupperingVarighet_2018 : RegelBase, IRegelOpphold
+    {
+        #region IRegelOpphold Members
+
+        public Guid Id
+        {
+            get
+            {
+                return new Guid("8BC0302A-B855-4A2D-9371-5BBC241A76FC");
+            }
+        }
+
+        public string Beskrivelse
+        {
+            get
+            {
+                return "Regel for beregning av oppholdets varighet for DRG-grupperingsformål";
+            }
+        }
+
+        public DateTime GyldigFraDato
+        {
+            get
+            {
+                return new DateTime(2018, 1, 1);
+            }
+        }
+
+        public DateTime GyldigTilDato
+        {
+            get
+            {
+                return new DateTime(2019, 12, 31);
+            }
+        }
+
+        #endregion
+
+        #region Konstruktører
+
+        public OppholdDRGGrupperingVarighet_2018() : base()
+        {
+        }
+
+        public OppholdDRGGrupperingVarighet_2018(int sekvensNummer) : base(sekvensNummer)
+        {
+        }
+
+        #endregion
+
+        #region Member methods
+
+        public void Utfør(List<Episode> episoder, List<Opphold> oppholdsListe, Konfigurasjon konfigurasjon, ILogger logger)
+        {
+            foreach (var todoOpphold in oppholdsListe)
+            {
+                decimal? DRGLOSInklAvgrensning = null;
+
+                if (todoOpphold.LOS24TimersperioderForPoengberegning.HasValue)
+                {
+                    // Truncates to five decimals so the comparison below uses the same precision
+                    // as the five-hour limit.
+                    DRGLOSInklAvgrensning = Math.Truncate(todoOpphold.LOS24TimersperioderForPoengberegning.Value * 100000) / 100000;
+                }
+
+                //For å denne berenges må epsoden være en gyldig episode for oppholdsbeskrivelsen
+                var todoOppholdsBeskrivendeEpisoder = todoOpphold.Episoder.Where(p => p.Resultat.ErGyldigForOppholdsbeskrivelse).ToList();
+
+                if (todoOppholdsBeskrivendeEpisoder.Count == 1)
+                {
+                    //Her kan gjøre følgende:
+                    //DRG-grupperingsvarigheten for opphold som inneholder én episode kan settes til samme verdi som for episodens DRG-grupperingsvarighet.
+                    todoOpphold.DRGGrupperingVarighet = todoOppholdsBeskrivendeEpisoder.First().Resultat.DRGGrupperingVarighet;
+                }
+                else
+                {
+                    if (todoOpphold.LOSDøgnskillerForPoengberegning == null)
+                    {
+                        todoOpphold.DRGGrupperingVarighet = null;
+                    }
+                    else if (todoOppholdsBeskrivendeEpisoder.All(x => x.Resultat.Spesialisering == EpisodeSpesialisering.Dag))
+                    {
+                        todoOpphold.DRGGrupperingVarighet = 0;
+                    }
+                    else if (DRGLOSInklAvgrensning < (Math.Truncate(5M / 24M * 100000) / 100000))
+                    {
+                        // The urgency test uses the first counting episode, not every episode in
+                        // the stay.
+                        if (todoOpphold.FørsteTellendeEpisode.Resultat.ErPHVEllerTSB || todoOpphold.FørsteTellendeEpisode.InnmåteHastegrad == 1)
+                        {
+                            todoOpphold.DRGGrupperingVarighet = 1;
+                        }
+                        else
+                        {
+                            todoOpphold.DRGGrupperingVarighet = 0;
+                        }
+                    }
+                    else
+                    {
+                        // Day boundaries plus one: a stay crossing two midnights gives 3.
+                        todoOpphold.DRGGrupperingVarighet = todoOpphold.LOSDøgnskillerForPoengberegning + 1;
+                    }
+                }
+            }
+        }
+        #endregion
+    }
+}
