@@ -9,7 +9,7 @@ public sealed class NullLoggerProvider : ILoggerProvider
     /// </summary>
     private bool _disposed;
 
-    public ILogger CreateLogger(string categoryName)
+    public Microsoft.Extensions.Logging.ILogger CreateLogger(string categoryName)
     {
         return new NullLogger();
     }
@@ -24,9 +24,9 @@ public sealed class NullLoggerProvider : ILoggerProvider
         _disposed = true;
     }
 
-    private sealed class NullLogger : ILogger
+    private sealed class NullLogger : Microsoft.Extensions.Logging.ILogger
     {
-        IDisposable? ILogger.BeginScope<TState>(TState state)
+        IDisposable? Microsoft.Extensions.Logging.ILogger.BeginScope<TState>(TState state)
         {
             return NullScope.Instance;
         }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace SYLAVEL.Model
