@@ -1,5 +1,6 @@
 using SYLAVEL.Model;
 using SYLAVEL.Model.Konfigurasjon;
+using SYLAVEL.Støtteklient;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -121,7 +122,7 @@ namespace SYLAVEL.Regler
             // rule from field 4. Fewer than five fields throws IndexOutOfRangeException.
             string[] drgResultat = outRec.ToString().Split(',');
 
-            DRG drg = _konfigurasjon.Brukerkonfigurasjon.FinnDRG(drgResultat[1].Trim(' '));
+            Model.Konfigurasjon.DRG drg = _konfigurasjon.Brukerkonfigurasjon.FinnDRG(drgResultat[1].Trim(' '));
             // The shared id counter is incremented before it is read, so each result takes the
             // next value, and the counter is mutated in the configuration.
             _konfigurasjon.Brukerkonfigurasjon.Parametere.FørsteLedigeDRGBeregningResultatId++;

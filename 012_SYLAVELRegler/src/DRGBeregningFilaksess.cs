@@ -4,7 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 
 namespace SYLAVEL.Regler

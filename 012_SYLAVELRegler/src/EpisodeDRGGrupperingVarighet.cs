@@ -1,6 +1,6 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 using System;
 using System.Collections.Generic;
@@ -52,12 +52,12 @@ namespace SYLAVEL.Regler
                 episode.Resultat.DRGGrupperingVarighet = null;
                 if (episode.UtDatoTid != null && (episode.InnDatoTid <= episode.UtDatoTid))
                 {
-                    if (episode.Resultat.Spesialisering == EpisodeSpesialisering.Somatikk)
+                    if (episode.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt)
                     {
                         // Somatic episodes always get length 0 here.
                         episode.Resultat.DRGGrupperingVarighet = 0;
                     }
-                    else if (episode.Resultat.Spesialisering == EpisodeSpesialisering.Psykiatri)
+                    else if (episode.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold)
                     {
                         var episodevarighetITimer = (episode.UtDatoTid - episode.InnDatoTid)?.TotalHours;
 

@@ -1,6 +1,6 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 using System;
 using System.Collections.Generic;
@@ -75,11 +75,11 @@ namespace SYLAVEL.Regler
                 if (todoEpisode.UtDatoTid.HasValue && todoEpisode.InnDatoTid <= todoEpisode.UtDatoTid.Value)
                 {
                     // Day episodes always get 0; episodes with any other specialisation keep null.
-                    if (todoEpisode.Resultat.Spesialisering == EpisodeSpesialisering.Dag) //DAG
+                    if (todoEpisode.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt) //DAG
                     {
                         todoEpisode.Resultat.DRGGrupperingVarighet = 0;
                     }
-                    else if (todoEpisode.Resultat.Spesialisering == EpisodeSpesialisering.Døgn) //DØGN
+                    else if (todoEpisode.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold) //DØGN
                     {
                         TimeSpan? varighet = todoEpisode.UtDatoTid.Value - todoEpisode.InnDatoTid;
                         // Inpatient stays under five hours count as 1 day only when PHV/TSB or

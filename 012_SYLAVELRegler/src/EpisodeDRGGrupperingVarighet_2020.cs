@@ -1,6 +1,6 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 using System;
 using System.Collections.Generic;
@@ -56,11 +56,11 @@ namespace SYLAVEL.Regler
                 }
 
                 // Episodes that are neither outpatient nor inpatient also keep null.
-                if (e.Resultat.Spesialisering == EpisodeSpesialisering.Poliklinikk)
+                if (e.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt)
                 {
                     e.Resultat.DRGGrupperingVarighet = 0;
                 }
-                else if(e.Resultat.Spesialisering == EpisodeSpesialisering.Døgn)
+                else if(e.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold)
                 {
                     TimeSpan? TimeLength = e.UtDatoTid - e.InnDatoTid;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using EOCConstructionTool.Shared;
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
 using SYLAVEL.Model.Konfigurasjon;

@@ -56,21 +56,21 @@ namespace SYLAVEL.Regler
                 }
 
                 if (episode.Kontakt != null
-                    && episode.Kontakt.Type == KontaktType.Demo)
+                    && episode.Kontakt.Type == 12)
                 {
                     episode.Resultat.ErIkkeReellPasientkontakt = true;
                     continue;
                 }
 
                 if (episode.Kontakt != null
-                    && episode.Kontakt.IndirekteAktivitet == IndirekteAktivitet.Oppstart)
+                    && episode.Kontakt.IndirekteAktivitet == 21)
                 {
                     episode.Resultat.ErIkkeReellPasientkontakt = true;
                     continue;
                 }
 
                 if (episode.Kontakt != null
-                   && episode.Kontakt.IndirekteAktivitet == IndirekteAktivitet.Sluttarbeid)
+                   && episode.Kontakt.IndirekteAktivitet == 21)
                 {
                     episode.Resultat.ErIkkeReellPasientkontakt = true;
                     continue;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EOCConstructionTool.Shared;
 using Newtonsoft.Json;
 using SYLAVEL.Logg;
 using SYLAVEL.Model;

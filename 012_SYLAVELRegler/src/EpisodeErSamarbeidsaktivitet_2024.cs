@@ -44,7 +44,7 @@ namespace SYLAVEL.Regler
             {
                 // Only somatic episodes, or psychiatric episodes that are not PHV or TSB, are
                 // evaluated.
-                bool erSAMBeh = episode.Resultat.Spesialisering == SYLAVEL.Model.Enums.EpisodeSpesialisering.Somatikk || ( episode.Resultat.Spesialisering == SYLAVEL.Model.Enums.EpisodeSpesialisering.Psykiatri && !episode.Resultat.ErPHVEllerTSB); 
+                bool erSAMBeh = episode.Resultat.Spesialisering == SYLAVEL.Model.Enums.EpisodeSpesialisering.Kontakt || ( episode.Resultat.Spesialisering == SYLAVEL.Model.Enums.EpisodeSpesialisering.Avdelingsopphold && !episode.Resultat.ErPHVEllerTSB); 
                 // Episodes outside that group keep whatever ErSamarbeidsaktivitet value they
                 // already had.
                 if (erSAMBeh)

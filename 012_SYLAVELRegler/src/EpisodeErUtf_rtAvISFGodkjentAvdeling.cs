@@ -63,7 +63,7 @@ namespace SYLAVEL.Regler
                 {
                     // Only Avdeling and Kompetanseinstitusjon unit types count. Other types are
                     // ignored even if they have an ISF refund.
-                    foreach (var enhet in episode.Enheter.Where(enhet => enhet.Type == (short)Enhet.Enhetstype.Avdeling || enhet.Type == (short)Enhet.Enhetstype.Kompetanseinstitusjon)
+                    foreach (var enhet in episode.Enheter.Where(enhet => enhet.Type == 3 || enhet.Type == 7)
                                                          .Where(enhet => enhet.ISFRefusjon.HasValue && enhet.ISFRefusjon.Value == ISFGodkjentEnhetJa))
                     {
                         episode.Resultat.ErUtførtAvISFGodkjentAvdeling = true;

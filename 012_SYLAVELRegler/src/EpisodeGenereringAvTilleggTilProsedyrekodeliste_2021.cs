@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EOCConstructionTool.Shared;
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
 using SYLAVEL.Model.Konfigurasjon;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 
 namespace SYLAVEL.Regler

@@ -2,11 +2,9 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 using SYLAVEL.Logg;
-using SYLAVEL.Regler.Interface;
-using SYLAVEL.Regler.Hjelp;
 
 namespace SYLAVEL.Regler
 {
@@ -118,7 +116,7 @@ namespace SYLAVEL.Regler
                     }
                     // This condition applies only to PHV/TSB episodes with the KirurgiLab
                     // specialisation, on top of condition 2.
-                    if (episode.Resultat.ErPHVEllerTSB && episode.Resultat.Spesialisering == EpisodeSpesialisering.KirurgiLab)
+                    if (episode.Resultat.ErPHVEllerTSB && episode.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold)
                     {
                         var vilkårIkkePolikliniskKirurgi = vilkår.FirstOrDefault(p => p.VilkårNr == VilkårNrAvdelingsOppholdErPHVEllerTSB);
                         if (vilkårIkkePolikliniskKirurgi != null)

@@ -5,7 +5,7 @@ namespace SYLAVEL.Regler
     using System.Linq;
     using SYLAVEL.Logg;
     using SYLAVEL.Model;
-    using SYLAVEL.Model.Enums;
+    using static SYLAVEL.Model.Enums;
     using SYLAVEL.Model.Konfigurasjon;
 
     /// <summary>
@@ -142,7 +142,7 @@ namespace SYLAVEL.Regler
 
                     // Condition 7 applies on top of condition 2 for department episodes, so both
                     // can clear the flags for the same episode.
-                    if (episode.Resultat.ErPHVEllerTSB && episode.Resultat.Spesialisering == EpisodeSpesialisering.Avdeling)
+                    if (episode.Resultat.ErPHVEllerTSB && episode.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold)
                     {
                         EpisodeseleksjonVilkår vilkår = vilkårSomKanSløyfes.FirstOrDefault(p => p.VilkårNr == VilkårNrAvdelingsOppholdErPHVEllerTSB);
                         if (vilkår != null)

@@ -131,7 +131,7 @@ namespace SYLAVEL.Regler
                     }
                     // Condition 7 applies only to psychiatric PHV or TSB episodes, which also meet
                     // condition 2, so both rows are applied to them.
-                    if (episode.Resultat.ErPHVEllerTSB && episode.Resultat.Spesialisering == SYLAVEL.Model.Enums.EpisodeSpesialisering.Psykiatri)
+                    if (episode.Resultat.ErPHVEllerTSB && episode.Resultat.Spesialisering == SYLAVEL.Model.Enums.EpisodeSpesialisering.Avdelingsopphold)
                     {
                         EpisodeseleksjonVilkår avdelingsOppholdErPHVEllerTSB = episodeseleksjonVilkårList.FirstOrDefault(p => p.VilkårNr == VilkårNrAvdelingsOppholdErPHVEllerTSB);
                         if (avdelingsOppholdErPHVEllerTSB != null)
@@ -165,7 +165,7 @@ namespace SYLAVEL.Regler
 
                 // Somatic light therapy is never built into stays; it is billed as a special
                 // service instead.
-                if(episode.Resultat.ErLysbehandling && episode.Resultat.Spesialisering == SYLAVEL.Model.Enums.EpisodeSpesialisering.Somatikk)
+                if(episode.Resultat.ErLysbehandling && episode.Resultat.Spesialisering == SYLAVEL.Model.Enums.EpisodeSpesialisering.Kontakt)
                 {
                     episode.Resultat.ErGyldigForOppholdskonstruksjon = false;
                     episode.Resultat.ErDominantForOppholdsbeskrivelse = false;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 
 namespace SYLAVEL.Regler

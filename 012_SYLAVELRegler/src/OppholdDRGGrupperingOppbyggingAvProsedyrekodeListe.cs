@@ -1,7 +1,7 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
 using SYLAVEL.Model.Konfigurasjon;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -175,7 +175,7 @@ namespace SYLAVEL.Regler
 			{
 				// Throws if a procedure's origin episode has a null Resultat or if OpphavEpisode
 				// is null.
-				if (opphold.Episoder.Any(e => e.Id == prosedyre.OpphavEpisode.Id && e.Resultat.Spesialisering == EpisodeSpesialisering.AD && e.Resultat.LOSDøgnskiller == 0))
+				if (opphold.Episoder.Any(e => e.Id == prosedyre.OpphavEpisode.Id && e.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold && e.Resultat.LOSDøgnskiller == 0))
 				{
 					prosedyrer.Add(prosedyre);
 				}

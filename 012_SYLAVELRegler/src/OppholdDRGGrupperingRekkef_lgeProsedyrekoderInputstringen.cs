@@ -4,7 +4,7 @@ using System.Linq;
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
 using SYLAVEL.Model.Konfigurasjon;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 
 namespace SYLAVEL.Regler
 {
@@ -149,7 +149,7 @@ namespace SYLAVEL.Regler
 
             foreach (var prosedyre in opphold.Prosedyrer)
                 {
-                    if (opphold.Episoder.Any( e => e.Id == prosedyre.OpphavEpisode.Id && e.Resultat.Spesialisering == EpisodeSpesialisering.AvdelingsOpphold && e.Resultat.LOSDøgnskiller == 0))
+                    if (opphold.Episoder.Any( e => e.Id == prosedyre.OpphavEpisode.Id && e.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold && e.Resultat.LOSDøgnskiller == 0))
                     {
                         ikkeMedOverliggendeSomKandidater.Add(prosedyre);
                 }

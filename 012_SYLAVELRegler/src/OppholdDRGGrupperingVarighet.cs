@@ -1,6 +1,6 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 using System;
 using System.Collections.Generic;
@@ -56,7 +56,7 @@ namespace SYLAVEL.Regler
 
                 var alleGyldigeEpisoderForOpphold = opphold.Episoder.Where(p => p.Resultat.ErGyldigForOppholdsbeskrivelse).ToList();
                 //Sjekk om minst en av episodene er psyk
-                var minstEnEpisodeErPsyk = alleGyldigeEpisoderForOpphold.Any(e => e.Resultat.Spesialisering == EpisodeSpesialisering.Psykiatri);
+                var minstEnEpisodeErPsyk = alleGyldigeEpisoderForOpphold.Any(e => e.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold);
 
                 // A single valid episode passes its own length through, before any check on the
                 // day boundaries.

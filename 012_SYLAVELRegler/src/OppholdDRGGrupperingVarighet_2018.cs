@@ -1,6 +1,6 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 using System;
 using System.Collections.Generic;
@@ -91,7 +91,7 @@ namespace SYLAVEL.Regler
                     {
                         todoOpphold.DRGGrupperingVarighet = null;
                     }
-                    else if (todoOppholdsBeskrivendeEpisoder.All(x => x.Resultat.Spesialisering == EpisodeSpesialisering.Dag))
+                    else if (todoOppholdsBeskrivendeEpisoder.All(x => x.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt))
                     {
                         todoOpphold.DRGGrupperingVarighet = 0;
                     }

@@ -1,6 +1,6 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 using System;
 using System.Collections.Generic;
@@ -71,7 +71,7 @@ namespace SYLAVEL.Regler
                         opphold.DRGGrupperingVarighet = null;
                     }
                     //Option 4: Dersom oppholdet kun består av en eller flere episoder som er poliklinikk så settes DRGGrupperingsvarighet = 0
-                    else if (akseptertEpisodeListe.All(x => x.Resultat.Spesialisering == EpisodeSpesialisering.Poliklinikk))
+                    else if (akseptertEpisodeListe.All(x => x.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt))
                     {
                         opphold.DRGGrupperingVarighet = 0;
                     }

@@ -1,7 +1,7 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
 using SYLAVEL.Model.Konfigurasjon;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,7 +61,7 @@ namespace SYLAVEL.Regler
             {
                 // Collected once per stay because the mixed case below checks the outpatient
                 // episodes of the whole stay, not just the current one.
-                List<Episode> polikliniskeEpisoder = opphold.Episoder.Where(p => p.Resultat.Spesialisering == EpisodeSpesialisering.Poliklinikk).ToList();
+                List<Episode> polikliniskeEpisoder = opphold.Episoder.Where(p => p.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt).ToList();
 
                 foreach (EpisodeResultat episodeResultat in opphold.Episoder.Select(p => p.Resultat))
                 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 using SYLAVEL.Logg;
 
@@ -114,17 +114,14 @@ namespace SYLAVEL.Regler
         /// </summary>
         protected bool SjekkUtførendeHelsePerson(Opphold opphold)
         {
-            // True only if some person has a defined enum value other than the "unknown to the
-            // administrative system" value; undefined integers are ignored.
+            // True only if some person has a defined enum value; the list has no "unknown to the
+            // administrative system" value, so that value (like any undefined integer) is ignored.
             bool utførendeHelsepersonErDerfinert = false;
             for(int i = 0; i < opphold.Helsepersoner.Count; i++)
             {
                 if(Enum.IsDefined(typeof(UtførendeHelsepersonell), opphold.Helsepersoner[i].UtførendeHelsepersonell))
                 {
-                    if (opphold.Helsepersoner[i].UtførendeHelsepersonell != UtførendeHelsepersonell.ErUkjentForPasientadministrativSystem)
-                    {
-                        utførendeHelsepersonErDerfinert = true;
-                    }
+                    utførendeHelsepersonErDerfinert = true;
                 }
             }
             if (utførendeHelsepersonErDerfinert)

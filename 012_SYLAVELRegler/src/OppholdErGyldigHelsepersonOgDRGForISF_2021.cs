@@ -2,10 +2,9 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 using SYLAVEL.Logg;
-using SYLAVEL.Regler.Interface;
 
 namespace SYLAVEL.Regler
 {

@@ -4,7 +4,7 @@ namespace SYLAVEL.Regler
     using System.Linq;
     using SYLAVEL.Logg;
     using SYLAVEL.Model;
-    using SYLAVEL.Model.Enums;
+    using static SYLAVEL.Model.Enums;
     using SYLAVEL.Model.Konfigurasjon;
 
     /// <summary>

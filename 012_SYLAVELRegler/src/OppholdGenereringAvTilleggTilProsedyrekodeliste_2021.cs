@@ -1,7 +1,6 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
 using SYLAVEL.Model.Konfigurasjon;
-using SYLAVEL.Regler.Interface;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 using System;
 using System.Collections.Generic;
@@ -35,7 +35,7 @@ namespace SYLAVEL.Regler
             {
                 // ToList fixes the episode set before the stay's personnel list is changed inside
                 // the loop.
-                foreach (var episode in opphold.Episoder.Where(p => p.Resultat.ErGyldigForOppholdsbeskrivelse && p.Resultat.Spesialisering == EpisodeSpesialisering.Somatikk).ToList())
+                foreach (var episode in opphold.Episoder.Where(p => p.Resultat.ErGyldigForOppholdsbeskrivelse && p.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt).ToList())
                 {
                     if (episode.Kontakt.Helsepersoner == null)
                         continue;

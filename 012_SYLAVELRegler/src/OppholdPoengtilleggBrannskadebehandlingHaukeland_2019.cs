@@ -62,7 +62,7 @@ namespace SYLAVEL.Regler
                 {
                     if (opphold.DRGBeregningResultat != null && _drgKodeVekterDictionary.ContainsKey(opphold.DRGBeregningResultat.DRG.DRGKode))
                     {
-                        DRG drg = konfigurasjon.Brukerkonfigurasjon.FinnDRG(opphold.DRGBeregningResultat.DRG.DRGKode);
+                        Model.Konfigurasjon.DRG drg = konfigurasjon.Brukerkonfigurasjon.FinnDRG(opphold.DRGBeregningResultat.DRG.DRGKode);
                         // The supplement is the table weight minus the configured base points, so
                         // the stay ends up at the table weight. For example, DRG 472 with 11.714
                         // in the table and configured base points of 8.0 gives a supplement of

@@ -36,7 +36,7 @@ namespace SYLAVEL.Regler
 
                 // Looks up the stay's DRG in configuration; a missing entry makes the validity
                 // check below fail.
-                DRG drgDetaljer = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opphold.DRGBeregningResultat?.DRG.DRGKode);
+                Model.Konfigurasjon.DRG drgDetaljer = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opphold.DRGBeregningResultat?.DRG.DRGKode);
 
                 if (opphold.Episoder.Any(e => e.Kontakt?.Aktivitetssted == 4 || e.Kontakt?.Aktivitetssted == 5) // Sjekk at en av episodene har aktivitetssted 4 eller 5
                     && opphold.DRGBeregningResultat is not null
@@ -46,8 +46,8 @@ namespace SYLAVEL.Regler
                 {
                     // At least one episode must have a contact type other than planned or acute
                     // treatment; an episode without a contact also satisfies this.
-                    if (opphold.Episoder.Any(e => e.Kontakt?.Type != KontaktType.PlanlagtBehandling &&
-                    e.Kontakt?.Type != KontaktType.AkuttBehandling))
+                    if (opphold.Episoder.Any(e => e.Kontakt?.Type != 6 &&
+                    e.Kontakt?.Type != 7))
                     {
                         if (opphold.ErPHVEllerTSB)
                         {

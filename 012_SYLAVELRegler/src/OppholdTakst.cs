@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 
 namespace SYLAVEL.Regler
@@ -67,7 +67,7 @@ namespace SYLAVEL.Regler
                 {
                     // Only episodes valid for the stay description and in the internal-medicine
                     // specialty pass fee codes on.
-                    var godkjenteEpisodeListe = opphold.Episoder.Where(p => p.Resultat.ErGyldigForOppholdsbeskrivelse && p.Resultat.Spesialisering == EpisodeSpesialisering.IndremedisineskeSpesialiteter).ToList();
+                    var godkjenteEpisodeListe = opphold.Episoder.Where(p => p.Resultat.ErGyldigForOppholdsbeskrivelse && p.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt).ToList();
 
                     foreach (var godkjentEpisode in godkjenteEpisodeListe)
                     {

@@ -1,6 +1,6 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 using System;
 using System.Collections.Generic;
@@ -41,7 +41,7 @@ namespace SYLAVEL.Regler
                     opphold.LOSDøgnskillerForPoengberegning = episodeneIOppholdet.First().Resultat.LOSDøgnskiller;
                     opphold.LOS24TimersperioderForPoengberegning = episodeneIOppholdet.First().Resultat.LOS24Timersperioder;
                 }
-                else if (episodeneIOppholdet.Any(p => p.Resultat.Spesialisering == EpisodeSpesialisering.Tannhelse && p.UtDatoTid == null))
+                else if (episodeneIOppholdet.Any(p => p.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold && p.UtDatoTid == null))
                 {
                     opphold.LOSDøgnskillerForPoengberegning = null;
                     opphold.LOS24TimersperioderForPoengberegning = null;

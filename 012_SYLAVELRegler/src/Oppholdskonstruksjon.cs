@@ -1,6 +1,6 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,17 +47,17 @@ namespace SYLAVEL.Regler
                 var episodelisteForSamleopphold = new List<IGrouping<string, Episode>>();
 
                 // Group behandlinger to separate episoder into a common stay based on patient identifier, organization and discharge- and admission dates/times
-                if (orgNiva == OrganisatoriskNivå.Enhet.ToString().ToLowerInvariant())
+                if (orgNiva == OrganisatoriskNivå.SammeRapporteringsenhet.ToString().ToLowerInvariant())
                 {
                     episodelisteForSamleopphold = episodeGruppeIEresultat.GroupBy(episode => episode.Rapporteringsenhet.Rapporteringsenhetsnummer).ToList();
                 }
-                else if (orgNiva == OrganisatoriskNivå.Helseforetak.ToString().ToLowerInvariant())
+                else if (orgNiva == OrganisatoriskNivå.Uavhengig.ToString().ToLowerInvariant())
                 {
                     // At health-trust level the whole patient group is one candidate group, with
                     // no split by unit.
                     episodelisteForSamleopphold = new List<IGrouping<string, Episode>>() { episodeGruppeIEresultat }.ToList();
                 }
-                else if (orgNiva == OrganisatoriskNivå.Fylkeskommune.ToString().ToLowerInvariant())
+                else if (orgNiva == OrganisatoriskNivå.SammeForetak.ToString().ToLowerInvariant())
                 {
                     episodelisteForSamleopphold = episodeGruppeIEresultat.GroupBy(episode => episode.Rapporteringsenhet.Foretaksnummer).ToList();
                 }

@@ -1,3 +1,4 @@
+using System;
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
 using SYLAVEL.Model.Konfigurasjon;
@@ -7,6 +8,11 @@ namespace SYLAVEL.Regler
     public class RegelBase
     {
         public int SekvensNummer {get; private set; }
+
+        public virtual Guid Id { get; }
+        public virtual string Beskrivelse { get; }
+        public virtual DateTime GyldigFraDato { get; }
+        public virtual DateTime GyldigTilDato { get; }
 
         /// <summary>
         /// Rules without an explicit sequence number default to 99.

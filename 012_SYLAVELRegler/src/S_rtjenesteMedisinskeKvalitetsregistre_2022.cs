@@ -1,8 +1,7 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
-using SYLAVEL.Model.Metadata;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -65,7 +64,7 @@ namespace SYLAVEL.Regler
                     var ssk = new EpisodeSærtjenesteKobling()
                     {
                         Episode = episode,
-                        Særtjenestetype = (int)ESærtjenesteType.MedisinskKvalitetsregister,
+                        Særtjenestetype = (int)SærtjenesteType.MedisinskeKvalitetsregistre,
                         Særtjeneste_Id = sk.Id
                     };
 

@@ -1,8 +1,7 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
-using SYLAVEL.Model.Metadata;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -65,7 +64,7 @@ namespace SYLAVEL.Regler
                 if (!(harProsedyreMedNettbasertTjenestetilbud || harTaksterKnyttetTilNettbasertTjenestetilbud)) { continue; }
 
                 //hvis episoden er registrert med spesialisering PHV eller TSB skal det ikke opprettes særtjenester om samarbeidsaktiviteter
-                var erPHVellerTBSEpisode = episode.Resultat.Spesialisering == EpisodeSpesialisering.Psykisk_helsevern_for_voksne && episode.Resultat.ErPHVEllerTSB;
+                var erPHVellerTBSEpisode = episode.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold && episode.Resultat.ErPHVEllerTSB;
                 // This requires both the adult mental health specialisation and the PHV/TSB flag.
                 // An episode with only one of the two is not excluded.
                 if (erPHVellerTBSEpisode) { continue; }
@@ -101,7 +100,7 @@ namespace SYLAVEL.Regler
                 var ssk = new EpisodeSærtjenesteKobling()
                 {
                     Episode = episode,
-                    Særtjenestetype = (int)ESærtjenesteType.Samarbeidsaktiviteter,
+                    Særtjenestetype = (int)SærtjenesteType.Samarbeidsaktiviteter,
                     Særtjeneste_Id = sk.Id
                 };
 

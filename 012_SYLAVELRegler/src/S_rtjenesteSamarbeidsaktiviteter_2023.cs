@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
 
 namespace SYLAVEL.Regler
@@ -53,7 +53,7 @@ namespace SYLAVEL.Regler
                 {
                     // && binds tighter than ||, so this reads as indirect care, or somatics that
                     // is not PHV/TSB.
-                    if (episode.Resultat.ErIndirekteHelsehjelp || episode.Resultat.Spesialisering == EpisodeSpesialisering.Somatikk && !episode.Resultat.ErPHVEllerTSB)
+                    if (episode.Resultat.ErIndirekteHelsehjelp || episode.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt && !episode.Resultat.ErPHVEllerTSB)
                     {
                         var ingenPHV_TSB = false;
                         if (episode.Prosedyrer != null)

@@ -98,7 +98,7 @@ namespace SYLAVEL.Regler
                                 var episodeKobling = new EpisodeSærtjenesteKobling()
                                 {
                                     Episode = episode,
-                                    Særtjenestetype = SærtjenestetypeTabell.SAMARBEID,
+                                    Særtjenestetype = (int)Enums.SærtjenesteType.Samarbeidsaktiviteter,
                                     Særtjeneste_Id = særtjeneste.Id,
                                 };
 

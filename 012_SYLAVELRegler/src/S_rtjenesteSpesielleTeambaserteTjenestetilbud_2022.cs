@@ -1,8 +1,7 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model.Konfigurasjon;
-using SYLAVEL.Model.Metadata;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -62,7 +61,7 @@ namespace SYLAVEL.Regler
                     var ssk = new EpisodeSærtjenesteKobling()
                     {
                         Episode = episode,
-                        Særtjenestetype = (int)ESærtjenesteType.SpesialisthelsetjenesteTeambasert,
+                        Særtjenestetype = (int)SærtjenesteType.SpesielleTeamtjenesteTilbud,
                         Særtjeneste_Id = sk.Id
                     };
 

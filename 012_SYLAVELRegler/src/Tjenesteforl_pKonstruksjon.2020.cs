@@ -184,7 +184,7 @@ namespace SYLAVEL.Regler
 				EOCConstructionTool.EOCResult eocResult = eocResolver.Execute(eocConstrentionInput);
 
 				// Throws if the tool returns more than one combination for the same event Id.
-				var eocAndEventCombination = eocResult.EOCAndEventCombinationList.ToDictionary(e => e.Value.EventId, e => e);
+				var eocAndEventCombination = eocResult.EOCAndEventCombinationList.ToDictionary(e => e.Value.EventId, e => e.Value);
 
 
 

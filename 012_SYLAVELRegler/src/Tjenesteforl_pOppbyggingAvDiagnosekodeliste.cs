@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
+using Konfigurasjon = SYLAVEL.Model.Konfigurasjon;
 using System;
 using System.Collections.Generic;
 using System.Linq;

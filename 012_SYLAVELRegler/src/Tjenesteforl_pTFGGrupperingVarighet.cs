@@ -1,5 +1,6 @@
 using SYLAVEL.Logg;
 using SYLAVEL.Model;
+using Konfigurasjon = SYLAVEL.Model.Konfigurasjon;
 using System;
 using System.Collections.Generic;
 

@@ -18,7 +18,7 @@ namespace SYLAVEL.Model.Konfigurasjon
         /// </summary>
         public static string HentTempMappe()
         {
-            var filsti = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\SYLAVEL\\";
+            var filsti = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SYLAVEL") + Path.DirectorySeparatorChar;
             if (!Directory.Exists(filsti))
             {
                 Directory.CreateDirectory(filsti);
