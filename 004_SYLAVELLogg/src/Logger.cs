@@ -20,7 +20,7 @@ namespace SYLAVEL.Logg
             // created wins.
             LoggFilMappesti = ConfigurationManager.AppSettings.Get("LoggFilMappesti");
             if (string.IsNullOrEmpty(LoggFilMappesti))
-                LoggFilMappesti = @"c:\SYLAVEL.Logg";
+                LoggFilMappesti = System.IO.Path.Combine(System.IO.Path.GetPathRoot(AppContext.BaseDirectory), "SYLAVEL.Logg");
 
             // The property must be set before Configure so a pattern such as
             // %property{LogDirectory} in the log4net config resolves to this folder.

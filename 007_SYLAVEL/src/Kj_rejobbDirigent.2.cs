@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using SYLAVEL.Modell;
-using SYLAVEL.Modell.Konfigurasjon;
+using SYLAVEL.Model;
+using SYLAVEL.Model.Konfigurasjon;
 
 namespace SYLAVEL;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -17,7 +18,7 @@ namespace SYLAVEL
     /// Runs every registered module once, in ascending SekvensNummer order, over shared lists that
     /// the modules fill in place.
     /// </summary>
-    public class KjørejobbDirigent
+    public class KjørejobbDirigent : IKjørejobbDirigent
     {
         private readonly ILogger _logger;
         private readonly List<IModul> _moduler;
@@ -57,8 +58,8 @@ namespace SYLAVEL
                 _logger.Info("AssemblyPath: " + assemblyPath);
                 // Both DLLs must be in the assembly folder; if either is missing, GetAssemblyName
                 // throws, and the catch below turns that into a failed run.
-                var versionNumberDRG = AssemblyName.GetAssemblyName(assemblyPath + @"\DRG.dll")?.Version;
-                var eocAssembly = AssemblyName.GetAssemblyName(assemblyPath + @"\EOCConstructionTool.dll");
+                var versionNumberDRG = AssemblyName.GetAssemblyName(Path.Combine(assemblyPath, "DRG.dll"))?.Version;
+                var eocAssembly = AssemblyName.GetAssemblyName(Path.Combine(assemblyPath, "EOCConstructionTool.dll"));
 
                 var versionNumberEOC = eocAssembly.Version;
 

@@ -78,7 +78,7 @@ namespace SYLAVEL
         /// Returns null for a null or empty list, which callers treat as no duplicates; otherwise
         /// each duplicated code is listed once, e.g. codes A, A, B, A give just A.
         /// </summary>
-        private static List<string> SjekkDRGListeForDuplikater(List<DRG> drgListe)
+        private static List<string> SjekkDRGListeForDuplikater(List<global::SYLAVEL.Model.Konfigurasjon.DRG> drgListe)
         {
             if (drgListe == null || drgListe.Count == 0)
             {

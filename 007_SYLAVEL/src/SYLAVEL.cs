@@ -10,7 +10,8 @@ using SYLAVEL.Regler;
 using Bootstrap;
 using Bootstrap.Unity;
 
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
 
 
 namespace SYLAVEL
@@ -110,6 +111,17 @@ namespace SYLAVEL
             // The container starts last, so an exception from the checks or loading above leaves
             // it unstarted.
             Bootstrapper.With.Unity().Start();
+        }
+
+        /// <summary>
+        /// As Initialiser(Brukerkonfigurasjon), with the definition files and
+        /// RegelGyldighetsperiode.txt looked for in the given folder.
+        /// </summary>
+        public void Initialiser(Brukerkonfigurasjon brukerkonfigurasjon, string konfigurasjonsMappesti)
+        {
+            KonfigurasjonsMappesti = konfigurasjonsMappesti;
+            brukerkonfigurasjon.KonfigurasjonsMappesti = konfigurasjonsMappesti;
+            Initialiser(brukerkonfigurasjon);
         }
 
         private void InitialiserDRGogTFGKomponenter(Brukerkonfigurasjon brukerkonfigurasjon)

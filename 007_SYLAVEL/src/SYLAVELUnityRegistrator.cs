@@ -1,5 +1,6 @@
 using Bootstrap.Unity;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
 using SYLAVEL.Logg;
 using SYLAVEL.Moduler;
 using SYLAVEL.Regler;
@@ -12,7 +13,7 @@ namespace SYLAVEL
     /// two sets of strings must match exactly, because the link between them is resolved by name
     /// and not by type.
     /// </summary>
-    public class SYLAVELUnityRegistrator : IUnityRegistration
+    public class SYLAVELUnityRegistrator : IUnityRegistration, INPKUnityRegistrator
     {
         /// <summary>
         /// Only registration happens here, so no rule or module is built yet. A wrong name or an
