@@ -10,6 +10,7 @@ using Xunit;
 
 namespace SYLAVEL.Tests
 {
+    [Collection("Motor")]
     public class ModulDRGGrupperingTests
     {
         private static Episode LagEpisode(long id, string prosedyrekode)

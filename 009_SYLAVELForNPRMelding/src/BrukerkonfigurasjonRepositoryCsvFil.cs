@@ -18,10 +18,12 @@ namespace SYLAVEL.ForNPRMelding
                 Parametere = LastParametere(konfigurasjonsMappesti),
                 DRGListe = LastDRGListe(konfigurasjonsMappesti),
                 STGListe = LastSTGGListe(konfigurasjonsMappesti),
+                TFGListe = LastTFGListe(konfigurasjonsMappesti),
                 EpisodeseleksjonVilkårListe = LastEpisodeseleksjon(konfigurasjonsMappesti),
                 HelsepersonellOgDRGKombinasjonerListe = LagHelsepersonellOgDRGKombinasjonerListe(konfigurasjonsMappesti),
 				EnhetOgDRGKombinasjoner = LagEnhetOgDRGKombinasjoner(konfigurasjonsMappesti),
 				KodeUnntaksListe = LagKodeUnntaksListe(konfigurasjonsMappesti),
+                KommuneListe = new KommuneRepository().HentKommuneListe(konfigurasjonsMappesti),
             };
             
             // Kjørejobbsekvens must be a comma-separated list of integers, e.g. "3,1,2" gives [3,
@@ -64,11 +66,11 @@ namespace SYLAVEL.ForNPRMelding
             return innholdFraFil.Skip(1).Select(rad => new EpisodeseleksjonVilkår(rad)).ToList();
         }
 
-        private List<DRG> LastDRGListe(string konfigurasjonsMappesti)
+        private List<Model.Konfigurasjon.DRG> LastDRGListe(string konfigurasjonsMappesti)
         {
             var filaksess = new FilAksess(konfigurasjonsMappesti);
             string[] innholdFraFil = filaksess.LesKonfigurasjonsFil("SYLAVEL_DRGListe");
-            return innholdFraFil.Skip(1).Select(rad => new DRG(rad)).ToList();
+            return innholdFraFil.Skip(1).Select(rad => new Model.Konfigurasjon.DRG(rad)).ToList();
         }
 
         private List<STG> LastSTGGListe(string konfigurasjonsMappesti)
@@ -76,6 +78,13 @@ namespace SYLAVEL.ForNPRMelding
             var filaksess = new FilAksess(konfigurasjonsMappesti);
             string[] innholdFraFil = filaksess.LesKonfigurasjonsFil("SYLAVEL_STGListe");
             return innholdFraFil.Skip(1).Select(rad => new STG(rad)).ToList();
+        }
+
+        private List<TFG> LastTFGListe(string konfigurasjonsMappesti)
+        {
+            var filaksess = new FilAksess(konfigurasjonsMappesti);
+            string[] innholdFraFil = filaksess.LesKonfigurasjonsFil("SYLAVEL_TFGListe");
+            return innholdFraFil.Skip(1).Select(rad => new TFG(rad)).ToList();
         }
 
         private Parametere LastParametere(string konfigurasjonsMappesti)

@@ -76,7 +76,7 @@ namespace SYLAVEL.ForNPRMelding
 							{
 								// Reading episodeID here throws a new exception if the attribute
 								// is missing, replacing the original error.
-								logger.Error("Kunne ikke opprette episode: EpisodeId: " + episodeXml.Attribute("episodeID").Value);
+								logger.Error("Kunne ikke opprette episode: EpisodeId: " + episodeXml.Attribute("episodeID").Value, null);
 								throw;
 							}
 						}

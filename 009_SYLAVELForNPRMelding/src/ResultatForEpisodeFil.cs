@@ -1,5 +1,5 @@
 using System;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 
 namespace SYLAVEL.ForNPRMelding
 {
