@@ -256,9 +256,9 @@ namespace SYLAVEL.DataAksess
             modelBuilder.Entity<EpisodeSærtjenesteKobling>().HasOptional(p => p.HReseptOppgjørsdata);
 
             //Logg
-            modelBuilder.Entity<Logg>().Property(p => p.Nivå).HasMaxLength(50);
-            modelBuilder.Entity<Logg>().Property(p => p.Melding).HasMaxLength(2000);
-            modelBuilder.Entity<Logg>().Property(p => p.Feilmelding).HasMaxLength(2000);
+            modelBuilder.Entity<Model.Logg>().Property(p => p.Nivå).HasMaxLength(50);
+            modelBuilder.Entity<Model.Logg>().Property(p => p.Melding).HasMaxLength(2000);
+            modelBuilder.Entity<Model.Logg>().Property(p => p.Feilmelding).HasMaxLength(2000);
 
             //KodeUnntak
             modelBuilder.Entity<KodeUnntak>().Property(p => p.Kode).HasMaxLength(50);

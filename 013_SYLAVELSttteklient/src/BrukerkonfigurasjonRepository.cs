@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace SYLAVEL.Støtteklient
 {
-    using SYLAVEL.Model.Konfigurasjon;
+    using global::SYLAVEL.Model.Konfigurasjon;
 
     /// <summary>
     /// Loads user configuration from files and/or the database. The constructor inherited from the

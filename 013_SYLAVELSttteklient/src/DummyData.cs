@@ -5,6 +5,8 @@ using SYLAVEL.Model.Konfigurasjon;
 
 namespace SYLAVEL.Støtteklient
 {
+    using DRG = global::SYLAVEL.Model.Konfigurasjon.DRG;
+
     /// <summary>
     /// Fixed in-memory sample data for the support client: episodes, stays, special services,
     /// service courses and a user configuration. Every call builds new object graphs, so callers

@@ -2,6 +2,7 @@ using SYLAVEL.Logg;
 using System;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 
 namespace SYLAVEL.Støtteklient
 {
@@ -179,6 +180,8 @@ namespace SYLAVEL.Støtteklient
             konfigurasjon.Parametere.Kjørejobbsekvens = "31,32,33,34";
             konfigurasjon.KjørejobbsekvensListe = new System.Collections.Generic.List<int> { 31, 32, 33, 34 };
             konfigurasjon.Parametere.RegelsettDato = new DateTime(2020, 1, 1);
+            // DummyData holds no TFG list; the TFG grouping needs the one in the configuration folder.
+            konfigurasjon.TFGListe = new Model.Konfigurasjon.FilAksess(KonfigurasjonsMappesti).LesKonfigurasjonsFil("SYLAVEL_TFGListe").Skip(1).Select(rad => new Model.Konfigurasjon.TFG(rad)).ToList();
 
             var opphold = dummyData.LastOpphold();
             var særtjenester = dummyData.LastSærtjenester();

@@ -90,7 +90,7 @@ namespace SYLAVEL.Støtteklient
         private void HentUtFilstiOgMetodenavnFraProduktversjon()
         {
             //Henter ut aktuell dll. Hardkoder pga av at vi må vite hvilken dll vi skal hente
-            foreach (string file in Directory.GetFiles(@"c:\SYLAVELKonfigurasjon\DRGGrupperingsKomponent", "*.dll", SearchOption.AllDirectories))
+            foreach (string file in Directory.GetFiles(Path.Combine(Path.GetPathRoot(AppContext.BaseDirectory), "SYLAVELKonfigurasjon", "DRGGrupperingsKomponent"), "*.dll", SearchOption.AllDirectories))
             {
                 var produktversjon = FileVersionInfo.GetVersionInfo(file).ProductVersion;
                 if (!string.Equals(produktversjon, _produktversjon, StringComparison.InvariantCultureIgnoreCase))

@@ -20,7 +20,7 @@ namespace SYLAVEL.Støtteklient.Ado
         /// Replaces the stored DRG rows with ids 1..n in list order, for example three groups get
         /// ids 1, 2 and 3. The ids start again at 1 on every call.
         /// </summary>
-        internal void Lagre(List<DRG> drgListe)
+        internal void Lagre(List<Model.Konfigurasjon.DRG> drgListe)
         {
             var stopWatch = Stopwatch.StartNew();
             _logger.Info("Lagrer tabell DRG");
@@ -83,7 +83,7 @@ namespace SYLAVEL.Støtteklient.Ado
         /// <summary>
         /// Adds one row with the given id and returns the next free id.
         /// </summary>
-        private long LeggTilDRG(DataTable tabell, long drgId, DRG drg)
+        private long LeggTilDRG(DataTable tabell, long drgId, Model.Konfigurasjon.DRG drg)
         {
             var row = tabell.NewRow();
 

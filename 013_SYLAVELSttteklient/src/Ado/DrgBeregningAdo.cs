@@ -4,7 +4,7 @@ using SYLAVEL.Logg;
 using SYLAVEL.Regler;
 using System.Linq;
 using System.Collections.Generic;
-using SYLAVEL.Model.Enums;
+using static SYLAVEL.Model.Enums;
 using SYLAVEL.Model;
 using System.Diagnostics;
 
@@ -39,7 +39,7 @@ namespace SYLAVEL.Støtteklient.Ado
                 {
                     // Rows are filled by DRGBeregningFilaksess straight into the table built by
                     // LagDRGBeregningResultatTabell.
-                    LeggTilDRGBeregningResultat(episodeResultatTabell, DrgBeregningFilaksessFiltype.EpisodeDRGBeregningResultat);
+                    LeggTilDRGBeregningResultat(episodeResultatTabell, DrgBeregningFilaksessFiltype.Episode);
                 }
                 else
                 {
@@ -81,7 +81,7 @@ namespace SYLAVEL.Støtteklient.Ado
             {
                 if (lagreDRGGrupperingStreng)
                 {
-                    LeggTilDRGBeregningResultat(oppholdTabell, DrgBeregningFilaksessFiltype.OppholdDRGBeregningResultat);
+                    LeggTilDRGBeregningResultat(oppholdTabell, DrgBeregningFilaksessFiltype.Opphold);
                 }
                 else
                 {
@@ -114,7 +114,7 @@ namespace SYLAVEL.Støtteklient.Ado
             {
                 if (lagreDRGGrupperingStreng)
                 {
-                    LeggTilDRGBeregningResultat(særtjenesteTabell, DrgBeregningFilaksessFiltype.SærtjenesteDRGBeregningResultat);
+                    LeggTilDRGBeregningResultat(særtjenesteTabell, DrgBeregningFilaksessFiltype.Særtjeneste);
                 }
                 else
                 {
@@ -147,7 +147,7 @@ namespace SYLAVEL.Støtteklient.Ado
             {
                 if (lagreDRGGrupperingStreng)
                 {
-                    LeggTilDRGBeregningResultat(tjenesteforløpTabell, DrgBeregningFilaksessFiltype.TjenesteforløpDRGBeregningResultat);
+                    LeggTilDRGBeregningResultat(tjenesteforløpTabell, DrgBeregningFilaksessFiltype.Tjenesteforløp);
                 }
                 else
                 {

@@ -1,7 +1,7 @@
 namespace SYLAVEL.Støtteklient.Ado
 {
-    using SYLAVEL.Logg;
-    using SYLAVEL.Model;
+    using global::SYLAVEL.Logg;
+    using global::SYLAVEL.Model;
     using System;
     using System.Collections.Generic;
     using System.Data;

@@ -1,12 +1,12 @@
 namespace SYLAVEL.Støtteklient.Ado
 {
-    using SYLAVEL.Logg;
-    using SYLAVEL.Model;
+    using global::SYLAVEL.Logg;
+    using global::SYLAVEL.Model;
     using System;
     using System.Collections.Generic;
     using System.Data;
     using System.Diagnostics;
-    using TjenesteforløpPoeng = SYLAVEL.Model.TjenesteforløpPoeng;
+    using TjenesteforløpPoeng = global::SYLAVEL.Model.TjenesteforløpPoeng;
 
     internal class TjenesteforløpPoengAdo : AdoBase
     {
