@@ -57,10 +57,10 @@ namespace SYLAVEL.Tests
             var mappe = Path.GetDirectoryName(melding);
             var episoder = File.ReadAllLines(Directory.GetFiles(mappe, "melding_resultat_Episoder*.csv").Single());
             var opphold = File.ReadAllLines(Directory.GetFiles(mappe, "melding_resultat_Opphold*.csv").Single());
-            Assert.Equal(5, episoder.Length);
+            Assert.Equal(6, episoder.Length);
             Assert.StartsWith("1;100001;E1;288B;", episoder[1]);
             Assert.StartsWith("3;100002;E3;415O;", episoder[3]);
-            Assert.Equal(5, opphold.Length);
+            Assert.Equal(6, opphold.Length);
             var kolonner = opphold[0].Split(';').ToList();
             var første = opphold[1].Split(';');
             Assert.Equal("288B", første[kolonner.IndexOf("OppholdDRGKode")]);

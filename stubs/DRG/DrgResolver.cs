@@ -1,10 +1,11 @@
 // Stand-in for the DRG grouper, which can't be had here. It holds only the members that
 // SYLAVEL.Regler calls. Its definition file is its own plain JSON:
 //   { "fallback": "470",
-//     "drg": [ { "code": "288B", "name": "...", "diagnoses": ["E66"], "procedures": ["JDF10"] } ],
+//     "drg": [ { "code": "288B", "name": "...", "mdc": "10", "diagnoses": ["E66"], "procedures": ["JDF10"] } ],
 //     "dg":  [ { "code": "F32", "varval": "19X99" } ] }
 // Execute returns the first "drg" entry, in file order, that one of the case's procedure codes
 // or its main diagnosis (the first code of the first pair) leads to; else the fallback code.
+// The result's (major) diagnostic category is the "mdc" of the code returned.
 // "dg" is read by the rules themselves, not by the stand-in.
 using System;
 using System.Collections.Generic;
@@ -28,6 +29,7 @@ namespace DRG
                 var entry = new DefinitionsStore.Entry
                 {
                     Code = (string)drg["code"],
+                    Mdc = (string)drg["mdc"] ?? throw new InvalidDataException("Every code needs its mdc."),
                     Diagnoses = (drg["diagnoses"] ?? new JArray()).Select(d => (string)d).ToList(),
                     Procedures = (drg["procedures"] ?? new JArray()).Select(p => (string)p).ToList()
                 };
@@ -55,15 +57,14 @@ namespace DRG
             var index = DefinitionsStore.Entries.FindIndex(e =>
                 e.Procedures.Intersect(caseData.ProcedureCodes).Any() ||
                 (hoveddiagnose != null && e.Diagnoses.Contains(hoveddiagnose)));
-            var code = index >= 0 ? DefinitionsStore.Entries[index].Code : DefinitionsStore.FallbackCode;
-            var kategori = string.IsNullOrEmpty(hoveddiagnose) ? string.Empty : hoveddiagnose.Substring(0, 1);
+            var entry = index >= 0 ? DefinitionsStore.Entries[index] : DefinitionsStore.Entries.First(e => e.Code == DefinitionsStore.FallbackCode);
             return new DrgGroupingResult
             {
-                Result = code,
+                Result = entry.Code,
                 Code = index >= 0 ? "0" : "1",
                 GroupingRule = index >= 0 ? (index + 1).ToString() : "0",
-                DiagnosticCategory = kategori,
-                MajorDiagnosticCategory = kategori,
+                DiagnosticCategory = entry.Mdc,
+                MajorDiagnosticCategory = entry.Mdc,
                 ComplicationAndComorbidityLevel = Math.Max(0, caseData.DiagnoseCodes.Count - 1),
                 OtherFeatures = string.Empty,
                 DiagnosisPropertyCount = caseData.DiagnoseCodes.Count,
@@ -77,6 +78,7 @@ namespace DRG
         public class Entry
         {
             public string Code;
+            public string Mdc;
             public List<string> Diagnoses;
             public List<string> Procedures;
         }
