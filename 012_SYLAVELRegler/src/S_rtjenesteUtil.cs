@@ -40,14 +40,12 @@ namespace SYLAVEL.Regler
 
         public static DateTime FinnSærtjenesteTilDato(DateTime fraDato, DateTime tilDato, string periodetype)
         {
+            var periodeFraDato = FinnSærtjenesteFraDato(fraDato, tilDato, periodetype);
             switch (periodetype?.ToLowerInvariant())
             {
-                case "måned":
-                case "tertial":
-                case "år":
-                    var fra = FinnSærtjenesteFraDato(fraDato, tilDato, periodetype);
-                    var måneder = periodetype.ToLowerInvariant() == "måned" ? 1 : periodetype.ToLowerInvariant() == "tertial" ? 4 : 12;
-                    return fra.AddMonths(måneder).AddDays(-1);
+                case "måned": return periodeFraDato.AddMonths(1).AddDays(-1);
+                case "tertial": return periodeFraDato.AddMonths(4).AddDays(-1);
+                case "år": return periodeFraDato.AddYears(1).AddDays(-1);
                 default: return tilDato;
             }
         }
@@ -67,23 +65,20 @@ namespace SYLAVEL.Regler
         }
 
         /// <summary>
-        /// D and M of each pair in turn, padded with empty fields or cut to lengde fields.
+        /// D and M of each pair in turn, padded with empty fields or cut to lengde fields, as
+        /// DRGBeregningLagKodeLister writes the DRG grouping string.
         /// </summary>
         public static string LagKommaseparertStrengMedDiagnosekoder(List<Kodepar> kodepar, int lengde)
         {
-            return LagKommaseparertStreng(kodepar.SelectMany(k => new[] { k.D, k.M }), lengde);
+            return LagKommaseparertStrengMedProsedyrekoder(kodepar.SelectMany(k => new[] { k.D, k.M }).ToList(), lengde);
         }
 
         public static string LagKommaseparertStrengMedProsedyrekoder(List<string> prosedyrekoder, int lengde)
         {
-            return LagKommaseparertStreng(prosedyrekoder, lengde);
-        }
-
-        private static string LagKommaseparertStreng(IEnumerable<string> verdier, int lengde)
-        {
-            var liste = verdier.Take(lengde).ToList();
-            liste.AddRange(Enumerable.Repeat(string.Empty, lengde - liste.Count));
-            return string.Join(",", liste);
+            using (var kodeLister = new DRGBeregningLagKodeLister(null))
+            {
+                return kodeLister.LagKommaseparertStreng(prosedyrekoder, lengde);
+            }
         }
     }
 }
