@@ -4,7 +4,7 @@ using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Metadata;
 using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
-using SYLAVEL.Modell;
+using SYLAVEL.Model;
 
 #nullable disable
 namespace SYLAVEL.DataAksess.Migrations

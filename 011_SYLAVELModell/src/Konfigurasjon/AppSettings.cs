@@ -1,3 +1,5 @@
+using System;
+
 namespace SYLAVEL.Modell.Konfigurasjon;
 
 public class AppSettings

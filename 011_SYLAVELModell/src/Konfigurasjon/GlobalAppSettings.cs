@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+
 namespace SYLAVEL.Modell.Konfigurasjon;
 
 public static class GlobalAppSettings

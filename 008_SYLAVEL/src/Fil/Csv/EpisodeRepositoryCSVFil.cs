@@ -1,5 +1,5 @@
 using SYLAVEL.Logg;
-using SYLAVEL.Modell;
+using SYLAVEL.Model;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -23,9 +23,9 @@ namespace SYLAVEL.Fil.Csv
         /// This field is static, so every instance uses the logger passed to the most recently
         /// constructed one.
         /// </summary>
-        private static ISylavelLogger _logger;
+        private static ILogger _logger;
 
-        public EpisodeRepositoryCSVFil(ISylavelLogger logger)
+        public EpisodeRepositoryCSVFil(ILogger logger)
         {
             _logger = logger;
         }

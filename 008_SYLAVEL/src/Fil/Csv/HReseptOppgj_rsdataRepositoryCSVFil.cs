@@ -1,5 +1,5 @@
 using SYLAVEL.Logg;
-using SYLAVEL.Modell;
+using SYLAVEL.Model;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -12,11 +12,11 @@ namespace SYLAVEL.Fil.Csv
     [ExcludeFromCodeCoverage]
     public class HReseptOppgjørsdataRepositoryCSVFil
     {
-        private static ISylavelLogger _logger;
+        private static ILogger _logger;
 
         private static IList<Episode> _episoder;
 
-        public HReseptOppgjørsdataRepositoryCSVFil(IList<Episode> episoder, ISylavelLogger logger)
+        public HReseptOppgjørsdataRepositoryCSVFil(IList<Episode> episoder, ILogger logger)
         {
             _logger = logger;
             _episoder = episoder;

@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using SYLAVEL.Logg;
-using SYLAVEL.Modell;
+using SYLAVEL.Model;
 
 namespace SYLAVEL.Fil.Csv
 {
@@ -8,9 +12,9 @@ namespace SYLAVEL.Fil.Csv
     public class UtvalgEpisodeRepositoryCSVFil
     {
         public static int EpisodeId;
-        private static ISylavelLogger _logger = null;
+        private static ILogger _logger = null;
 
-        public UtvalgEpisodeRepositoryCSVFil(ISylavelLogger logger)
+        public UtvalgEpisodeRepositoryCSVFil(ILogger logger)
         {
             _logger = logger;
         }

@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using SYLAVEL.Logg;
 using System.Text;
-using SYLAVEL.Modell;
+using SYLAVEL.Model;
 
 namespace SYLAVEL.Fil.Csv
 {
@@ -10,10 +14,10 @@ namespace SYLAVEL.Fil.Csv
         /// These fields are static, so every instance uses the logger and episodes passed to the
         /// most recently constructed instance.
         /// </summary>
-        private static ISylavelLogger _logger;
+        private static ILogger _logger;
         private static IList<Episode> _episoder;
 
-        public UtvalgHReseptOppgjørsdataRepositoryCSVFil(ISylavelLogger logger, IList<Episode> episoder)
+        public UtvalgHReseptOppgjørsdataRepositoryCSVFil(ILogger logger, IList<Episode> episoder)
         {
             _logger = logger;
             _episoder = episoder;
@@ -36,16 +40,16 @@ namespace SYLAVEL.Fil.Csv
             {
                 utvalgListen = _episoder.Select(x => x.Pasient.Nr).Distinct().ToList();
             }
-            // Skip(1) drops the header row. Columns are read by position: 0 id, 1 patient, 2 sex,
-            // 3 birth year, 4 municipality, 5 dispensing date, 6 ATC, 7 refund code, 8 prescribing
+            // Skip(1) drops the header row. Columns are read by position: 0 id, 1 patient, 2 birth year,
+            // 3 sex, 4 municipality, 5 dispensing date, 6 ATC, 7 refund code, 8 prescribing
             // unit. Every row is parsed before the filter runs, so any row with a non-numeric id,
             // sex or year, or an unparsable date, throws. This happens even when the row would not
             // be selected. The date is parsed with the current culture.
             var hreseptOppgjørsdataResultat = leverandorerLinjer.Skip(1)
                 .Select(hr => hr.Split(';'))
                 .Select(verdier => new { verdier, enkeltregningId = Convert.ToInt32(verdier[0]) })
-                .Select(n => new { n.verdier, n.enkeltregningId, kjønn = Convert.ToInt32(n.verdier[2]) })
-                .Select(n => new { n.verdier, n.enkeltregningId, n.kjønn, fødselsÅr = Convert.ToInt32(n.verdier[3]) })
+                .Select(n => new { n.verdier, n.enkeltregningId, kjønn = Convert.ToInt32(n.verdier[3]) })
+                .Select(n => new { n.verdier, n.enkeltregningId, n.kjønn, fødselsÅr = Convert.ToInt32(n.verdier[2]) })
                 .Select(n => new { n.verdier, n.enkeltregningId, n.kjønn, n.fødselsÅr, utleveringsdato = Convert.ToDateTime(n.verdier[5]) })
                 .Select(n => new { x = n, rekvirentvirksomhet = string.IsNullOrEmpty(n.verdier[8]) ? (int?)null : Convert.ToInt32(n.verdier[8]) })
                 .Select(n => new HReseptOppgjørsdata
@@ -128,8 +132,8 @@ namespace SYLAVEL.Fil.Csv
             var hreseptOppgjørsdataListen = hreseptOppgjørsdataListe.Skip(1)
                 .Select(hr => hr.Split(';'))
                 .Select(verdier => new { verdier, enkeltregningId = Convert.ToInt32(verdier[0]) })
-                .Select(n => new { n.verdier, n.enkeltregningId, kjønn = Convert.ToInt32(n.verdier[2]) })
-                .Select(n => new { n.verdier, n.enkeltregningId, n.kjønn, fødselsÅr = Convert.ToInt32(n.verdier[3]) })
+                .Select(n => new { n.verdier, n.enkeltregningId, kjønn = Convert.ToInt32(n.verdier[3]) })
+                .Select(n => new { n.verdier, n.enkeltregningId, n.kjønn, fødselsÅr = Convert.ToInt32(n.verdier[2]) })
                 .Select(n => new { n.verdier, n.enkeltregningId, n.kjønn, n.fødselsÅr, utleveringsdato = Convert.ToDateTime(n.verdier[5]) })
                 .Select(n => new { x = n, rekvirentvirksomhet = string.IsNullOrEmpty(n.verdier[8]) ? (int?)null : Convert.ToInt32(n.verdier[8]) })
                 .Select(n => new HReseptOppgjørsdata
