@@ -2,16 +2,16 @@ using System.Data;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using SYLAVEL.Logg;
-using SYLAVEL.Modell;
+using SYLAVEL.Model;
 
 namespace SYLAVEL.DataAksess.Ado.Inndata;
 
 [ExcludeFromCodeCoverage(Justification = "Testes med integrasjonstester")]
 internal class AvdelingsoppholdAdo : AdoBase
 {
-    private readonly ISylavelLogger _logger;
+    private readonly ILogger _logger;
 
-    internal AvdelingsoppholdAdo(ISylavelLogger logger)
+    internal AvdelingsoppholdAdo(ILogger logger)
     {
         _logger = logger;
     }

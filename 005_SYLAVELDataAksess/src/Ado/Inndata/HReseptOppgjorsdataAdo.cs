@@ -1,5 +1,5 @@
 using SYLAVEL.Logg;
-using SYLAVEL.Modell;
+using SYLAVEL.Model;
 using System.Data;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
@@ -9,9 +9,9 @@ namespace SYLAVEL.DataAksess.Ado.Inndata;
 [ExcludeFromCodeCoverage]
 internal class HReseptOppgjørsdataAdo : AdoBase
 {
-    private readonly ISylavelLogger _logger;
+    private readonly ILogger _logger;
 
-    public HReseptOppgjørsdataAdo(ISylavelLogger logger)
+    public HReseptOppgjørsdataAdo(ILogger logger)
     {
         _logger = logger;
     }

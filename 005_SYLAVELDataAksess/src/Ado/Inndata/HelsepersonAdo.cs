@@ -1,5 +1,5 @@
 using SYLAVEL.Logg;
-using SYLAVEL.Modell;
+using SYLAVEL.Model;
 using System.Data;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
@@ -9,9 +9,9 @@ namespace SYLAVEL.DataAksess.Ado.Inndata;
 [ExcludeFromCodeCoverage]
 internal class HelsepersonAdo : AdoBase
 {
-    private readonly ISylavelLogger _logger;
+    private readonly ILogger _logger;
     private int helsepersonId;
-    internal HelsepersonAdo(ISylavelLogger logger)
+    internal HelsepersonAdo(ILogger logger)
     {
         _logger = logger;
     }

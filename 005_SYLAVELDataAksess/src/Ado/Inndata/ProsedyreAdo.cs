@@ -2,15 +2,15 @@ using System.Data;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using SYLAVEL.Logg;
-using SYLAVEL.Modell;
+using SYLAVEL.Model;
 
 namespace SYLAVEL.DataAksess.Ado.Inndata;
 
 [ExcludeFromCodeCoverage]
 internal class ProsedyreAdo : AdoBase
 {
-    private readonly ISylavelLogger _logger;
-    internal ProsedyreAdo(ISylavelLogger logger)
+    private readonly ILogger _logger;
+    internal ProsedyreAdo(ILogger logger)
     {
         _logger = logger;
     }

@@ -2,16 +2,16 @@ using System.Data;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using SYLAVEL.Logg;
-using SYLAVEL.Modell;
+using SYLAVEL.Model;
 
 namespace SYLAVEL.DataAksess.Ado.Inndata;
 
 [ExcludeFromCodeCoverage]
 internal class TakstAdo : AdoBase
 {
-    private readonly ISylavelLogger _logger;
+    private readonly ILogger _logger;
     private int takstId=0;
-    internal TakstAdo(ISylavelLogger logger)
+    internal TakstAdo(ILogger logger)
     {
         _logger = logger;
     }

@@ -2,15 +2,15 @@ using System.Data;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using SYLAVEL.Logg;
-using SYLAVEL.Modell;
+using SYLAVEL.Model;
 
 namespace SYLAVEL.DataAksess.Ado.Inndata;
 
 [ExcludeFromCodeCoverage]
 internal class TilstandAdo : AdoBase
 {
-    private readonly ISylavelLogger _logger;
-    internal TilstandAdo(ISylavelLogger logger)
+    private readonly ILogger _logger;
+    internal TilstandAdo(ILogger logger)
     {
         _logger = logger;
     }
