@@ -364,7 +364,7 @@ internal class OppholdAdo : AdoBase
         rad["Tjenesteforløp_Id"] =
             opphold.TjenesteforløpId.HasValue ? opphold.TjenesteforløpId : DBNull.Value;
         rad["Rapporteringsenhet_Id"] = opphold.Rapporteringsenhet.Id;
-        rad["Poeng_Id"] = opphold.Poeng?.Id;
+        rad["Poeng_Id"] = opphold.Poeng == null ? DBNull.Value : opphold.Poeng.Id;
 
         rad["FørsteTellendeEpisode_Id"] = opphold.FørsteTellendeEpisode == null
             ? DBNull.Value
