@@ -141,8 +141,8 @@ namespace SYLAVEL.DataAksess.Ado
             dataRad["Grupperingsstreng"] = særtjeneste.Grupperingsstreng ?? (object)DBNull.Value;
             dataRad["Tjenesteforløp_Id"] = særtjeneste.Tjenesteforløp.Id;
             dataRad["EOCRegler"] = særtjeneste.EOCRegler ?? (object)DBNull.Value;
-            // A missing result gives a plain null here, not DBNull.
-            dataRad["DRGBeregningResultat_Id"] = særtjeneste.DRGBeregningResultat?.Id;
+            // A missing result is stored as DBNull.
+            dataRad["DRGBeregningResultat_Id"] = særtjeneste.DRGBeregningResultat?.Id ?? (object)DBNull.Value;
 
             særtjenesteTabell.Rows.Add(dataRad);
         }
