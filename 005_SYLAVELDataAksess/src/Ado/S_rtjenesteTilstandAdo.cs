@@ -75,9 +75,8 @@ internal class SærtjenesteTilstandAdo : AdoBase
         {
             var row = tabell.NewRow();
             row["Id"] = tilstandId;
-            row["ErHovedtilstand"] = tilstand.ErHovedtilstand;
-            // A missing axis becomes a database null. ErHovedtilstand has no such fallback, so a
-            // null there is stored as it is.
+            row["ErHovedtilstand"] = tilstand.ErHovedtilstand ?? (object)DBNull.Value;
+            // A missing axis becomes a database null. A missing ErHovedtilstand does the same.
             row["Akse"] = tilstand.Akse ?? (object)DBNull.Value;
             row["TilstandNr"] = tilstand.TilstandNr;
             row["OpphavEpisode_Id"] = tilstand.OpphavEpisode is not null ? tilstand.OpphavEpisode.Id : DBNull.Value;
