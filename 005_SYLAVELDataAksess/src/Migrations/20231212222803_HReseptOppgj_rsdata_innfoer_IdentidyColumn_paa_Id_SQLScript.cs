@@ -54,6 +54,12 @@ ALTER TABLE  [dbo].[HReseptOppgjørsdata]
 ADD Id_Key Bigint Identity(1, 1); 
 
 
+GO
+
+UPDATE k SET k.[HReseptOppgjørsdata_Id] = h.[Id_Key]
+FROM [dbo].[EpisodeSærtjenesteKobling] k
+INNER JOIN [dbo].[HReseptOppgjørsdata] h ON h.[Id] = k.[HReseptOppgjørsdata_Id];
+
 Alter Table [dbo].[HReseptOppgjørsdata] DROP COLUMN Id;
 
 
