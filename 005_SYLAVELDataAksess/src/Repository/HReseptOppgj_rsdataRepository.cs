@@ -39,7 +39,7 @@ namespace SYLAVEL.DataAksess.Repository
                 // Pasient-info er ikke med i databasen
                 hReseptOppgjørsdata.ForEach(hResept => HReseptOppgjørsdataHelper.KoblePasientOgRapportingsenhet(_episoder, hResept));
                
-                Context.SaveChangesAsync();
+                Context.SaveChanges();
 
                 return hReseptOppgjørsdata;
             }
