@@ -86,7 +86,7 @@ namespace EOCConstructionTool
             }
 
             //secondLoopSkippedEvents has the Events which are not constructed in the loops. These events are the other events so combine these events to other EOC
-            var otherEvents = secondLoopSkippedEvents.GroupBy(y => y.EventEndDateTime == null ? 0 : y.EventEndDateTime.Value.Year, (g => g));
+            var otherEvents = secondLoopSkippedEvents.GroupBy(y => (y.EventEndDateTime ?? y.EventStartDateTime).Year, (g => g));
             foreach (var otherEvent in otherEvents)
             {
                 var events2 = otherEvent.OrderBy(e => e.EventEvaluationRank).ToList();
