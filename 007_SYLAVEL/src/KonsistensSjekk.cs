@@ -21,8 +21,7 @@ namespace SYLAVEL
 
             List<string> problemerMedDRGDefinisjonsdata = DRGKomponent.SjekkDRGKonsistens(brukerkonfigurasjon.DRGListe);
             List<string> problemerMedSTGDefinisjonsdata = DRGKomponent.SjekkSTGKonsistens(brukerkonfigurasjon.STGListe);
-            // The TFG result is computed but never added to the message, so TFG problems alone
-            // never make this method throw.
+            // The TFG result is added to the message like the DRG and STG results.
             List<string> problemerMedTFGDefinisjonsdata = DRGKomponent.SjekkTFGKonsistens(brukerkonfigurasjon.TFGListe);
 
             // A null result and an empty list both count as no problems.
@@ -36,6 +35,12 @@ namespace SYLAVEL
             {
                 feil = true;
                 beskrivelse += $"Definisjonsdata for STG inneholder STGKoder som ikke finnes i STGListen.{Environment.NewLine}Det gjelder følgende koder:{Environment.NewLine}{string.Join(", ", problemerMedSTGDefinisjonsdata)}{Environment.NewLine}";
+            }
+
+            if (problemerMedTFGDefinisjonsdata != null && problemerMedTFGDefinisjonsdata.Count > 0)
+            {
+                feil = true;
+                beskrivelse += $"Definisjonsdata for TFG inneholder TFGKoder som ikke finnes i TFGListen.{Environment.NewLine}Det gjelder følgende koder:{Environment.NewLine}{string.Join(", ", problemerMedTFGDefinisjonsdata)}{Environment.NewLine}";
             }
 
             if (feil)
