@@ -424,7 +424,7 @@ namespace SYLAVEL.Fil.Csv
                     : Convert.ToInt32(delVerdier[2]);
                 var episodeId = Convert.ToInt32(delVerdier[0]);
                 var tilstandNr = Convert.ToInt32(delVerdier[1]);
-                var koderNr = Convert.ToInt32(delVerdier[3]);
+                var koderNr = string.IsNullOrEmpty(delVerdier[3]) ? 0 : Convert.ToInt32(delVerdier[3]);
                 var kodeverkKode = delVerdier[5];
                 var verdi = delVerdier[4];
 
