@@ -530,7 +530,7 @@ namespace SYLAVEL.Fil.Csv
                 int? akseKode = string.IsNullOrEmpty(kolonne[2]) ? null : Convert.ToInt32(kolonne[2]);
                 int episodeId = Convert.ToInt32(kolonne[0]);
                 int tilstandNr = Convert.ToInt32(kolonne[1]);
-                int kodeNr = Convert.ToInt32(kolonne[3]);
+                int kodeNr = string.IsNullOrEmpty(kolonne[3]) ? 0 : Convert.ToInt32(kolonne[3]);
                 string kodeVerk = kolonne[5];
                 string kode = kolonne[4];
 
