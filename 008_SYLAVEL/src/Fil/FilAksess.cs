@@ -52,7 +52,7 @@ namespace SYLAVEL.Fil
                 .Select(n => n.filsti))
             {
                 // Empty lines are dropped, so the result has no blank rows.
-                return File.ReadAllLines(csvFil, Encoding.UTF7)
+                return File.ReadAllLines(csvFil, Encoding.Latin1)
                            .Where(p => p.Length != 0).ToArray();
             }
             
