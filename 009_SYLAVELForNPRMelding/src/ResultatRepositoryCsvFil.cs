@@ -108,8 +108,8 @@ namespace SYLAVEL.ForNPRMelding
                 EpisodeId = episode.Id,
                 Pasientnummer = episode.Pasient.Nr,
                 MeldingEpisodeId = episode.EpisodeId,
-                EpisodeDRGKode = episode.Resultat.DRGBeregningResultat != null ? episode.Resultat.DRGBeregningResultat.DRG.DRGKode : "",
-                EpisodeDRGNavn = episode.Resultat.DRGBeregningResultat != null ? episode.Resultat.DRGBeregningResultat.DRG.DRGNavn : "",
+                EpisodeDRGKode = DRGKode(episode.Resultat.DRGBeregningResultat),
+                EpisodeDRGNavn = episode.Resultat.DRGBeregningResultat != null && episode.Resultat.DRGBeregningResultat.DRG != null ? episode.Resultat.DRGBeregningResultat.DRG.DRGNavn : "",
                 OppholdId = 0,
 
                 DRGGrupperingAlder = episode.Resultat.DRGGrupperingAlder,
@@ -154,8 +154,8 @@ namespace SYLAVEL.ForNPRMelding
                     Pasientnummer = opphold.Pasient.Nr,
                     MeldingEpisodeId = episodekoblingerForOpphold.First(p => p.Episode_Id == episodeResultat.Episode_Id).MeldingEpisodeId,
 
-                    EpisodeDRGKode = episodeResultat.DRGBeregningResultat != null ? episodeResultat.DRGBeregningResultat.DRG.DRGKode : "",
-                    EpisodeDRGNavn = episodeResultat.DRGBeregningResultat != null ? episodeResultat.DRGBeregningResultat.DRG.DRGNavn : "",
+                    EpisodeDRGKode = DRGKode(episodeResultat.DRGBeregningResultat),
+                    EpisodeDRGNavn = episodeResultat.DRGBeregningResultat != null && episodeResultat.DRGBeregningResultat.DRG != null ? episodeResultat.DRGBeregningResultat.DRG.DRGNavn : "",
                     OppholdId = Convert.ToInt32(opphold.Id),
 
                     DRGGrupperingAlder = episodeResultat.DRGGrupperingAlder,
