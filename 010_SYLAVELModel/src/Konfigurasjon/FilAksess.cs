@@ -41,7 +41,7 @@ namespace SYLAVEL.Model.Konfigurasjon
 
             if (filstier.FirstOrDefault() != null)
             {
-                return File.ReadAllLines(filstier.FirstOrDefault() ?? "", System.Text.Encoding.UTF7).Where(p => p.Length != 0).ToArray();
+                return File.ReadAllLines(filstier.FirstOrDefault() ?? "", System.Text.Encoding.Latin1).Where(p => p.Length != 0).ToArray();
             }
 
             if (filMåFinnes)
