@@ -46,7 +46,7 @@ namespace SYLAVEL.Regler
             // The grouper input always starts with the main-condition pair. If there is no main
             // condition, or the first pair begins with a code configured to be moved, an empty
             // pair takes that slot.
-            if (!tilstander.Any(p => p.ErHovedtilstand.Value) || kodeUnntaksListe.Any(k => kodeparListe[0].D == k.Kode))
+            if (!tilstanderMedKoder.Any(p => p.ErHovedtilstand.Value) || kodeUnntaksListe.Any(k => kodeparListe[0].D == k.Kode))
             {
                 kodeparListe.Insert(0, new Kodepar());
             }
