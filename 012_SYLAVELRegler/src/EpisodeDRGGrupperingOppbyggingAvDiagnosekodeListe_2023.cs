@@ -62,9 +62,9 @@ namespace SYLAVEL.Regler
                 diagnoseparListe.Add(kodepar);
             }
 
-            // With no main condition, an empty pair is put first so the first slot stays reserved
-            // for the main condition. .Value throws if ErHovedtilstand is null.
-            if (!tilstander.Any(p => p.ErHovedtilstand.Value))
+            // With no main condition that has codes, an empty pair is put first so the first slot
+            // stays reserved for the main condition. .Value throws if ErHovedtilstand is null.
+            if (!tilstanderMedKoder.Any(p => p.ErHovedtilstand.Value))
                 diagnoseparListe.Insert(0, new DiagnosePar(string.Empty, string.Empty));
 
             foreach (var diagnosePar in diagnoseparListe)
