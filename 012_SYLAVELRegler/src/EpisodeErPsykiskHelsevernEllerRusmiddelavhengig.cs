@@ -96,9 +96,9 @@ namespace SYLAVEL.Regler
                 {
                     if(episode.Kontakt.Takster != null)
                     {
-                        // A tariff with a null Takstnummer throws at ToUpperInvariant. The list
+                        // A tariff with a null Takstnummer is skipped before ToUpperInvariant. The list
                         // lookup is a linear, exact match after upper-casing.
-                        foreach (var takst in episode.Kontakt.Takster.Where(takst => _takstKoder.Contains(takst.Takstnummer.ToUpperInvariant())))
+                        foreach (var takst in episode.Kontakt.Takster.Where(takst => takst.Takstnummer != null && _takstKoder.Contains(takst.Takstnummer.ToUpperInvariant())))
                         {
                             episode.Resultat.ErPHVEllerTSB = true;
                             break;
