@@ -75,7 +75,7 @@ namespace SYLAVEL.Regler
                     {
                         // Takes the first condition explicitly marked as principal; a null
                         // ErHovedtilstand counts as not principal.
-                        Tilstand hovedTilstand = e.Tilstander.Where(t => t.ErHovedtilstand.HasValue && t.ErHovedtilstand.Value).FirstOrDefault();
+                        Tilstand hovedTilstand = e.Tilstander?.Where(t => t.ErHovedtilstand.HasValue && t.ErHovedtilstand.Value).FirstOrDefault();
                         // Only the first code of the principal condition is compared against the
                         // list.
                         if (hovedTilstand != null && kodelisteForDGSomErPHV.Any(k => k.Key == hovedTilstand.Koder[0].Verdi))
