@@ -12,7 +12,7 @@ namespace SYLAVEL.Regler
     {
         #region IRegelOpphold Members
 
-        public Guid Id
+        public override Guid Id
         {
             get
             {
@@ -20,17 +20,17 @@ namespace SYLAVEL.Regler
             }
         }
 
-        public string Beskrivelse
+        public override string Beskrivelse
         {
             get { return "Regel for oppbygging av DiagnosekodeListe for gruppering av Opphold"; }
         }
 
-        public DateTime GyldigFraDato
+        public override DateTime GyldigFraDato
         {
             get { return new DateTime(2017, 1, 1); }
         }
 
-        public DateTime GyldigTilDato
+        public override DateTime GyldigTilDato
         {
             // Only valid through 2022, unlike the other stay rules.
             get { return new DateTime(2022, 12, 31); }
