@@ -118,8 +118,9 @@ namespace SYLAVEL.Regler
             var tilstand = episode.Tilstander.First(tilstand => tilstand.ErHovedtilstand == true);
 
             var tilstandsNrForHovedtilstand = tilstand.TilstandNr;
+            var akseForHovedtilstand = tilstand.Akse;
 
-            var opholdsTilstand = opphold.Tilstander.First(tilstand => tilstand.OpphavEpisode == opphold.FørsteTellendeEpisode && tilstand.TilstandNr == tilstandsNrForHovedtilstand);
+            var opholdsTilstand = opphold.Tilstander.First(tilstand => tilstand.OpphavEpisode == opphold.FørsteTellendeEpisode && tilstand.TilstandNr == tilstandsNrForHovedtilstand && tilstand.Akse == akseForHovedtilstand);
             opholdsTilstand.ErHovedtilstand = true;
 
             return true;
