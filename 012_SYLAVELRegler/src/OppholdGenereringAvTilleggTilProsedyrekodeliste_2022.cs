@@ -111,8 +111,8 @@ namespace SYLAVEL.Regler
                     {
                         // Pairs are compared by both codes, so a condition repeated with the same
                         // first two codes counts once. A null pair from a codeless secondary
-                        // condition would throw here.
-                        if (!nyeKodepar.Any(p => p.Kode1 == item.Kode1 && p.Kode2 == item.Kode2))
+                        // condition is skipped.
+                        if (item != null && !nyeKodepar.Any(p => p.Kode1 == item.Kode1 && p.Kode2 == item.Kode2))
                         {
                             nyeKodepar.Add(item);
                         }
