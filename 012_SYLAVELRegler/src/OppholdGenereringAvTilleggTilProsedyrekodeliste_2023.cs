@@ -130,7 +130,7 @@ namespace SYLAVEL.Regler
                     // main A/B plus secondary A/B gives one unique pair, and SYLAVEL_008 is added.
                     foreach (var kodepar in kodeparListe)
                     {
-                        if (!kodeparListeUnik.Any(p => p.Kode1 == kodepar.Kode1 && p.Kode2 == kodepar.Kode2))
+                        if (kodepar != null && !kodeparListeUnik.Any(p => p.Kode1 == kodepar.Kode1 && p.Kode2 == kodepar.Kode2))
                         {
                             kodeparListeUnik.Add(kodepar);
                         }
