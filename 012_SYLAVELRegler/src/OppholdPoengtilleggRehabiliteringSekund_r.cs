@@ -48,9 +48,9 @@ namespace SYLAVEL.Regler
                     continue;
                 }
 
-                // A null day count makes the <= comparison false, so the negation lets the stay
-                // through, and .Value below then throws unless a rehabilitation code is missing.
-                if (!(opphold.LOSDøgnskillerForPoengberegning <= drg.TrimpunktØvre) &&
+                // A stay without a day count is skipped, since .Value below needs one.
+                if (opphold.LOSDøgnskillerForPoengberegning.HasValue &&
+                    !(opphold.LOSDøgnskillerForPoengberegning <= drg.TrimpunktØvre) &&
                     opphold.Tilstander != null)
                 {
                     var tilstandskoderForOppholdet =
