@@ -31,7 +31,7 @@ namespace SYLAVEL.Regler
 
                 // Looks up the computed DRG in the configuration. If there is no result, or no
                 // matching entry, drg is null and the eligibility check below fails.
-                var drg = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opphold.DRGBeregningResultat?.DRG.DRGKode);
+                var drg = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opphold.DRGBeregningResultat?.DRG?.DRGKode);
 
                 // Requires an episode at activity site 4 or 5, a DRG result outside the error
                 // groups, and a DRG marked eligible in configuration. The null checks come before
