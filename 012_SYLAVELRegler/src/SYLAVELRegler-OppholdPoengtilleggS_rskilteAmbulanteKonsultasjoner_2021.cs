@@ -29,7 +29,7 @@ namespace SYLAVEL.Regler
                 opho.Poeng.PoengtilleggSærskiltAmbulantKonsultasjon = 0M;
                 // Looks up the configured DRG entry for the stay's DRG code; a missing entry gives
                 // null and no bonus.
-                var DRG = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opho.DRGBeregningResultat?.DRG.DRGKode);
+                var DRG = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opho.DRGBeregningResultat?.DRG?.DRGKode);
 
 
 
