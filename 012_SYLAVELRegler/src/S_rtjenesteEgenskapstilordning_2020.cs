@@ -79,12 +79,13 @@ namespace SYLAVEL.Regler
                         continue;
 
                     // Replaces the service's STG with the configured one; when it is not found,
-                    // only a log line is written before the null is used below.
+                    // a log line is written and the service is skipped.
                     STG stg = konfigurasjon.Brukerkonfigurasjon.FinnSTG(særtjeneste.STG.STGKode);
 
                     if (stg == null)
                     {
                         logger.Info("Finner ikke STG kode: " + særtjeneste.STG.STGKode + " - Episode: " + episodeForKobling.EpisodeId + " ");
+                        continue;
                     }
 
                     //Hent puljen
