@@ -41,9 +41,10 @@ namespace SYLAVEL.Regler
                         if (tilvisningsSTG == null)
                         {
                             logger.Info($"Finner ikke STG kode: {særtjeneste.STG.STGKode} - Episode: {episode.EpisodeId} ");
+                            continue;
                         }
 
-                        // A missing STG is logged, but the next line then dereferences it.
+                        // A missing STG is logged and the special service is skipped.
                         særtjeneste.STG = tilvisningsSTG;
                         særtjeneste.Periodetype = tilvisningsSTG.Periode;
 
