@@ -40,7 +40,7 @@ namespace SYLAVEL.Regler
                         EpisodeseleksjonVilkår hjemmebehandling = vilkårListe.FirstOrDefault(p => p.VilkårNr == 2);
                         // The condition must be both dominant for the stay description and valid
                         // for stay construction. Either one alone leaves the flag false.
-                        if (hjemmebehandling.ErDominantForOppholdsbeskrivelse && hjemmebehandling.ErGyldigForOppholdskonstruksjon)
+                        if (hjemmebehandling != null && hjemmebehandling.ErDominantForOppholdsbeskrivelse && hjemmebehandling.ErGyldigForOppholdskonstruksjon)
                         {
                             episode.Resultat.ErGyldigForOpprettelseAvSærtjeneste = true;
                         }
@@ -51,7 +51,7 @@ namespace SYLAVEL.Regler
                     {
                         //Vilkår for SykehusintertransportVilkår = 6
                         EpisodeseleksjonVilkår interntransport = vilkårListe.FirstOrDefault(p => p.VilkårNr == 6);
-                        if (interntransport.ErDominantForOppholdsbeskrivelse && interntransport.ErGyldigForOppholdskonstruksjon)
+                        if (interntransport != null && interntransport.ErDominantForOppholdsbeskrivelse && interntransport.ErGyldigForOppholdskonstruksjon)
                         {
                             episode.Resultat.ErGyldigForOpprettelseAvSærtjeneste = true;
                         }
