@@ -9,13 +9,13 @@ namespace SYLAVEL.Regler
 {
     public class TjenesteforløpBeregningVarighet : RegelBase, IRegelTjenesteForløp
     {
-        public Guid Id => new Guid("D601F88D-913E-4D63-8696-9A7A2F11D5F8");
+        public override Guid Id => new Guid("D601F88D-913E-4D63-8696-9A7A2F11D5F8");
 
-        public string Beskrivelse => "Regel for beregning av Tjenesteforløpets varighet";
+        public override string Beskrivelse => "Regel for beregning av Tjenesteforløpets varighet";
 
-        public DateTime GyldigFraDato => new DateTime(2020, 1, 1);
+        public override DateTime GyldigFraDato => new DateTime(2020, 1, 1);
 
-        public DateTime GyldigTilDato => new DateTime(2099, 12, 31);
+        public override DateTime GyldigTilDato => new DateTime(2099, 12, 31);
 
         public TjenesteforløpBeregningVarighet() : base()
         {
