@@ -11,7 +11,7 @@
       public class TjenesteforløpDRGBeregningFilaksess : DRGBeregningFilaksess, IDisposable
       {
           private const string TjenesteforløpFil = "Tjenesteforløp.csv";
-          private static StreamWriter _sw;
+          private StreamWriter _sw;
           private string _filsti;
 
           /// <summary>
@@ -29,8 +29,7 @@
               // enabled.
               _filsti = FilAksess.HentTempMappe() + TjenesteforløpFil;
               SlettDRGBeregningResultatFil();
-              // The static writer is shared across instances, and a later instance replaces it for
-              // all of them.
+              // Each instance has its own writer.
               _sw = new StreamWriter(_filsti, false);
           }
 
@@ -50,8 +49,7 @@
           /// <param name="disposing"></param>
           protected virtual void Dispose(bool disposing)
           {
-              // When saving is off, _filsti stays null while any writer from an earlier instance
-              // remains open.
+              // When saving is off, _filsti and _sw stay null.
               if (_sw != null)
               {
                   _sw.Close();
