@@ -174,7 +174,7 @@ namespace SYLAVEL.Regler
             }
 
             var diagnosekoder = LagKommaseparertStreng(diagnoseKodeListe, 60);
-            var prosedyrekode = LagKommaseparertStreng(prosedyrekoder, 100);
+            var prosedyrekode = LagKommaseparertStreng(prosedyrekoder ?? new List<string>(), 100);
 
             // The empty field keeps a fixed column position; fields: sex, age, discharge mode,
             // duration, empty, 60 diagnosis fields, 100 procedure fields.
