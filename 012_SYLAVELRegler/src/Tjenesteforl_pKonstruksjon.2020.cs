@@ -14,7 +14,7 @@ namespace SYLAVEL.Regler
 	/// </summary>
 	public class TjenesteforløpKonstruksjon_2020 : RegelBase, IRegelTjenesteForløpKonstruksjon
 	{
-		public Guid Id
+		public override Guid Id
 		{
 			get
 			{
@@ -22,7 +22,7 @@ namespace SYLAVEL.Regler
 			}
 		}
 
-		public string Beskrivelse
+		public override string Beskrivelse
 		{
 			get
 			{
@@ -30,7 +30,7 @@ namespace SYLAVEL.Regler
 			}
 		}
 
-		public DateTime GyldigFraDato
+		public override DateTime GyldigFraDato
 		{
 			get
 			{
@@ -38,7 +38,7 @@ namespace SYLAVEL.Regler
 			}
 		}
 
-		public DateTime GyldigTilDato
+		public override DateTime GyldigTilDato
 		{
 			get
 			{
