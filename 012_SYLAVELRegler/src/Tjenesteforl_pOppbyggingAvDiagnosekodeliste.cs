@@ -116,7 +116,7 @@ namespace SYLAVEL.Regler
                     }
                     else if (eventData.Særtjeneste != null)
                     {
-                        if (!tjenesteforløp.TFGGrupperingDiagnosekodeListe.Exists(x => x.Kode1 == eventData.Særtjeneste.STG.STGKode && x.Kode2 == string.Empty))
+                        if (eventData.Særtjeneste.STG != null && !tjenesteforløp.TFGGrupperingDiagnosekodeListe.Exists(x => x.Kode1 == eventData.Særtjeneste.STG.STGKode && x.Kode2 == string.Empty))
                         {
                             tjenesteforløp.TFGGrupperingDiagnosekodeListe.Add
                                 (
