@@ -35,9 +35,9 @@ namespace SYLAVEL.Støtteklient
                     HReseptOppgjørsdataHelper.KoblePasientOgRapportingsenhet(_episoder, hResept)
                 );
 
-                // The save task is not awaited, so the list is returned before the save completes,
-                // and any error from the save does not reach this catch.
-                Context.SaveChangesAsync();
+                // The changes are saved before the list is returned,
+                // and any error from the save reaches this catch.
+                Context.SaveChanges();
 
                 return hReseptOppgjørsdataListe;
             }
