@@ -35,51 +35,56 @@ namespace SYLAVEL.Støtteklient
 
         /// <summary>
         /// Constraints on every table are disabled so truncate and delete can run in any order,
-        /// then re-enabled and re-validated at the end. If a command throws partway, that last step
-        /// is skipped and constraints stay disabled.
+        /// then re-enabled and re-validated at the end. If a command throws partway, the transaction
+        /// is rolled back, constraint changes included.
         /// </summary>
         public void SlettAlleResultater()
         {
-            Context.Database.ExecuteSqlCommand("EXEC sp_msforeachtable 'ALTER TABLE ? NOCHECK CONSTRAINT all'");
+            using (var transaksjon = Context.Database.BeginTransaction())
+            {
+                Context.Database.ExecuteSqlCommand("EXEC sp_msforeachtable 'ALTER TABLE ? NOCHECK CONSTRAINT all'");
 
-            Context.Database.ExecuteSqlCommand("truncate table EpisodeOppholdKobling");
-            Context.Database.ExecuteSqlCommand("truncate table OppholdSærtjenesteTjenesteforløpKobling");
+                Context.Database.ExecuteSqlCommand("truncate table EpisodeOppholdKobling");
+                Context.Database.ExecuteSqlCommand("truncate table OppholdSærtjenesteTjenesteforløpKobling");
 
 
-            // Codes are deleted before their conditions and procedures, since the subqueries need
-            // those parent rows to find them.
-            Context.Database.ExecuteSqlCommand("delete from Kode where Tilstand_Id in (select Id from Tilstand where Opphold_Id is not null)");
-            Context.Database.ExecuteSqlCommand("delete from Kode where Prosedyre_Id in (select Id from Prosedyre where Opphold_Id is not null)");
-            Context.Database.ExecuteSqlCommand("delete from Kode where Tilstand_Id in (select Id from Tilstand where Særtjeneste_Id is not null)");
-            Context.Database.ExecuteSqlCommand("delete from Tilstand where Opphold_Id is not null");
-            Context.Database.ExecuteSqlCommand("delete from Tilstand where Særtjeneste_Id is not null");
-            // Conditions tied to episodes (Opphold_Id null) are kept, but their main-condition
-            // flag is reset so the next run sets it again.
-            Context.Database.ExecuteSqlCommand("update Tilstand SET ErHovedtilstand = NULL where Opphold_Id is null");
+                // Codes are deleted before their conditions and procedures, since the subqueries need
+                // those parent rows to find them.
+                Context.Database.ExecuteSqlCommand("delete from Kode where Tilstand_Id in (select Id from Tilstand where Opphold_Id is not null)");
+                Context.Database.ExecuteSqlCommand("delete from Kode where Prosedyre_Id in (select Id from Prosedyre where Opphold_Id is not null)");
+                Context.Database.ExecuteSqlCommand("delete from Kode where Tilstand_Id in (select Id from Tilstand where Særtjeneste_Id is not null)");
+                Context.Database.ExecuteSqlCommand("delete from Tilstand where Opphold_Id is not null");
+                Context.Database.ExecuteSqlCommand("delete from Tilstand where Særtjeneste_Id is not null");
+                // Conditions tied to episodes (Opphold_Id null) are kept, but their main-condition
+                // flag is reset so the next run sets it again.
+                Context.Database.ExecuteSqlCommand("update Tilstand SET ErHovedtilstand = NULL where Opphold_Id is null");
 
-            Context.Database.ExecuteSqlCommand("delete from Prosedyre where Opphold_Id is not null");
-            Context.Database.ExecuteSqlCommand("delete from Helseperson where Opphold_Id is not null");
+                Context.Database.ExecuteSqlCommand("delete from Prosedyre where Opphold_Id is not null");
+                Context.Database.ExecuteSqlCommand("delete from Helseperson where Opphold_Id is not null");
 
-            Context.Database.ExecuteSqlCommand("delete from Takst where Opphold_Id is not null");
-            Context.Database.ExecuteSqlCommand("delete from Takst where Særtjeneste_Id is not null");
+                Context.Database.ExecuteSqlCommand("delete from Takst where Opphold_Id is not null");
+                Context.Database.ExecuteSqlCommand("delete from Takst where Særtjeneste_Id is not null");
 
-            Context.Database.ExecuteSqlCommand("delete from UnikLegekontaktDRGKode where Opphold_Id is not null");
+                Context.Database.ExecuteSqlCommand("delete from UnikLegekontaktDRGKode where Opphold_Id is not null");
 
-            Context.Database.ExecuteSqlCommand("delete from Tjenesteforløp");
-            Context.Database.ExecuteSqlCommand("delete from TjenesteforløpPoeng");
+                Context.Database.ExecuteSqlCommand("delete from Tjenesteforløp");
+                Context.Database.ExecuteSqlCommand("delete from TjenesteforløpPoeng");
 
-            Context.Database.ExecuteSqlCommand("delete from Opphold");
-            Context.Database.ExecuteSqlCommand("delete from OppholdPoeng");
+                Context.Database.ExecuteSqlCommand("delete from Opphold");
+                Context.Database.ExecuteSqlCommand("delete from OppholdPoeng");
 
-            Context.Database.ExecuteSqlCommand("truncate table EpisodeResultat");
+                Context.Database.ExecuteSqlCommand("truncate table EpisodeResultat");
 
-            Context.Database.ExecuteSqlCommand("delete from DRGBeregningResultat");
-            Context.Database.ExecuteSqlCommand("delete from EpisodeSærtjenesteKobling");
-            Context.Database.ExecuteSqlCommand("delete from særtjeneste");
+                Context.Database.ExecuteSqlCommand("delete from DRGBeregningResultat");
+                Context.Database.ExecuteSqlCommand("delete from EpisodeSærtjenesteKobling");
+                Context.Database.ExecuteSqlCommand("delete from særtjeneste");
             
-            // WITH CHECK re-validates existing rows, so a leftover orphan row makes this command
-            // fail.
-            Context.Database.ExecuteSqlCommand("EXEC sp_msforeachtable 'ALTER TABLE ? WITH CHECK CHECK CONSTRAINT all'");
+                // WITH CHECK re-validates existing rows, so a leftover orphan row makes this command
+                // fail.
+                Context.Database.ExecuteSqlCommand("EXEC sp_msforeachtable 'ALTER TABLE ? WITH CHECK CHECK CONSTRAINT all'");
+
+                transaksjon.Commit();
+            }
         }
 
         /// <summary>
