@@ -79,8 +79,8 @@ namespace SYLAVEL.Støtteklient
         }
         private void BeregnDRG(string inputString)
         {
-            var outputStingBuilder = new StringBuilder(string.Empty);
-            // The output buffer starts with default capacity. 60 and 100 are passed as maxd and
+            var outputStingBuilder = new StringBuilder(string.Empty, 100);
+            // The output buffer starts with a capacity of maxo. 60 and 100 are passed as maxd and
             // maxo to the grouper.
             _nordDRG(inputString, outputStingBuilder, 60, 100);
             var grp = outputStingBuilder.ToString().Split(',');
