@@ -158,9 +158,8 @@ namespace SYLAVEL.Støtteklient.Ado
             row["Grupperingsstreng"] = særtjeneste.Grupperingsstreng ?? (object)System.DBNull.Value;            
             row["Tjenesteforløp_Id"] = særtjeneste.Tjenesteforløp.Id;
             row["EOCRegler"] = særtjeneste.EOCRegler ?? (object)System.DBNull.Value;
-            // The null-conditional leaves null rather than DBNull when no DRGBeregningResultat is
-            // set; a DataRow stores that assignment as DBNull.
-            row["DRGBeregningResultat_Id"] = særtjeneste.DRGBeregningResultat?.Id;
+            // A missing DRGBeregningResultat is stored as DBNull.
+            row["DRGBeregningResultat_Id"] = særtjeneste.DRGBeregningResultat?.Id ?? (object)System.DBNull.Value;
 
             særtjenesteTabell.Rows.Add(row);
         }
