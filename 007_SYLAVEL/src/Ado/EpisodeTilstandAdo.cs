@@ -67,7 +67,7 @@ namespace SYLAVEL.Ado
             {
                 DataRow rad = tabell.NewRow();
 
-                rad["ErHovedtilstand"] = tilstand.ErHovedtilstand;
+                rad["ErHovedtilstand"] = tilstand.ErHovedtilstand != null ? (object)tilstand.ErHovedtilstand : System.DBNull.Value;
                 rad["Akse"] = tilstand.Akse != null ? (object)tilstand.Akse : System.DBNull.Value;
                 rad["TilstandNr"] = tilstand.TilstandNr;
                 // Only the key of the source episode is stored; with no source episode the cell is

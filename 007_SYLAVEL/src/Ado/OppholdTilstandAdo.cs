@@ -81,7 +81,7 @@ namespace SYLAVEL.Ado
             {
                 DataRow row = tabell.NewRow();
                 row["Id"] = tilstandId;
-                row["ErHovedtilstand"] = tilstand.ErHovedtilstand;
+                row["ErHovedtilstand"] = (object)tilstand.ErHovedtilstand ?? DBNull.Value;
                 // The cast to object lets a nullable Akse with no value be stored as DBNull.
                 row["Akse"] = (object)tilstand.Akse ?? DBNull.Value;
                 row["TilstandNr"] = tilstand.TilstandNr;

@@ -104,7 +104,7 @@ namespace SYLAVEL.Ado
             {
                 DataRow row = tabell.NewRow();
                 row["Id"] = tilstandId;
-                row["ErHovedtilstand"] = t.ErHovedtilstand;
+                row["ErHovedtilstand"] = t.ErHovedtilstand.HasValue ? (object)t.ErHovedtilstand.GetValueOrDefault() : System.DBNull.Value;
                 // A missing axis value is written as DBNull.Value, because DataRow does not accept
                 // a C# null.
                 row["Akse"] = t.Akse.HasValue ? (object)t.Akse.GetValueOrDefault() : System.DBNull.Value;

@@ -79,7 +79,7 @@ namespace SYLAVEL.Støtteklient.Ado
             {
                 DataRow rad = tabell.NewRow();
                 rad["Id"] = tilstandId;
-                rad["ErHovedtilstand"] = tilstand.ErHovedtilstand;
+                rad["ErHovedtilstand"] = tilstand.ErHovedtilstand.HasValue ? tilstand.ErHovedtilstand.Value : (object)DBNull.Value;
                 rad["Akse"] = tilstand.Akse.HasValue ? tilstand.Akse.Value : (object)DBNull.Value;
                 rad["TilstandNr"] = tilstand.TilstandNr;
                 rad["OpphavEpisode_Id"] = tilstand.OpphavEpisode != null ? tilstand.OpphavEpisode.Id : (object)DBNull.Value;

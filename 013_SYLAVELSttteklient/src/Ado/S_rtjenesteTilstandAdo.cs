@@ -80,7 +80,7 @@ namespace SYLAVEL.Støtteklient.Ado
             {
                 var row = tabell.NewRow();
                 row["Id"] = tilstandId;
-                row["ErHovedtilstand"] = t.ErHovedtilstand;
+                row["ErHovedtilstand"] = (object) t.ErHovedtilstand ?? System.DBNull.Value;
                 // Boxing before ?? turns a null Akse into DBNull rather than null.
                 row["Akse"] = (object) t.Akse ?? System.DBNull.Value;
                 row["TilstandNr"] = t.TilstandNr;
