@@ -30,7 +30,7 @@ public class FilAksess
 
         foreach (var fil in filer)
         {
-            var tekst = File.ReadAllLines(fil, Encoding.UTF7).Where(p => p.Length > 0).ToArray();
+            var tekst = File.ReadAllLines(fil, Encoding.Latin1).Where(p => p.Length > 0).ToArray();
             return tekst;
         }
 
@@ -56,7 +56,7 @@ public class FilAksess
 
         foreach (var fil in filer)
         {
-            var tekst = File.ReadLines(fil, Encoding.UTF7).Where(p => p.Length > 0);
+            var tekst = File.ReadLines(fil, Encoding.Latin1).Where(p => p.Length > 0);
             return tekst;
         }
 
