@@ -70,7 +70,7 @@
               }
   
               //Dersom tilstandene er sekundære tilstander settes opp med et tomt kodepar
-              if(!tilstander.Any(p => p.ErHovedtilstand.Value == true))
+              if(!tilstanderSomHarKoder.Any(p => p.ErHovedtilstand.Value == true))
               {
                   // With no main condition an empty pair is placed first, so the secondary
                   // conditions never take the main slot.
