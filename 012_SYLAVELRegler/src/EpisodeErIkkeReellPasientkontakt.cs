@@ -61,8 +61,8 @@ namespace SYLAVEL.Regler
 
                 if (episode.Kontakt != null && episode.Kontakt.Takster != null)
                 {
-                    // The comparison ignores case. A null Takstnummer would throw here.
-                    if (episode.Kontakt.Takster.Any(x => x.Takstnummer.ToUpperInvariant() == "201C"))
+                    // The comparison ignores case. A null Takstnummer does not match.
+                    if (episode.Kontakt.Takster.Any(x => x.Takstnummer?.ToUpperInvariant() == "201C"))
                     {
                         episode.Resultat.ErIkkeReellPasientkontakt = true;
 

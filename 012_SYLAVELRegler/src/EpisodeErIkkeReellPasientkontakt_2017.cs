@@ -71,7 +71,7 @@ namespace SYLAVEL.Regler
 
                 //Det er ikke en reell pasientkontakt hvis det finnes en takst som samsvarer med en unntakstakst
                 if (todoEpisode.Kontakt != null && todoEpisode.Kontakt.Takster != null &&
-                    todoEpisode.Kontakt.Takster.Any(x => x.Takstnummer.ToUpperInvariant() == "201C" || x.Takstnummer.ToUpperInvariant() == "201D"))
+                    todoEpisode.Kontakt.Takster.Any(x => x.Takstnummer?.ToUpperInvariant() == "201C" || x.Takstnummer?.ToUpperInvariant() == "201D"))
                 {
                     todoEpisode.Resultat.ErIkkeReellPasientkontakt = true;
                     // Continue skips the later checks once the flag is set, since they can only

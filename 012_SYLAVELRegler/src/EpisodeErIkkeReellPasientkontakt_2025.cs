@@ -36,8 +36,8 @@ namespace SYLAVEL.Regler
                     && episode.Kontakt.Takster != null)
                 {
                     // Fee codes 201C and 201D are matched case-insensitively; a null fee number
-                    // would throw here.
-                    if (episode.Kontakt.Takster.Any(x => x.Takstnummer.ToUpperInvariant() == "201C" || x.Takstnummer.ToUpperInvariant() == "201D"))
+                    // matches neither.
+                    if (episode.Kontakt.Takster.Any(x => x.Takstnummer?.ToUpperInvariant() == "201C" || x.Takstnummer?.ToUpperInvariant() == "201D"))
                     {
                         episode.Resultat.ErIkkeReellPasientkontakt = true;
                         continue;

@@ -62,8 +62,8 @@ namespace SYLAVEL.Regler
                     if (episode.Kontakt != null && episode.Kontakt.Takster != null)
                     {
                         // Fee numbers are upper-cased before matching, so lower-case entries also
-                        // count. A null fee number would throw here.
-                        var takster = episode.Kontakt.Takster.Where(takst => _takstKoder.Contains(takst.Takstnummer.ToUpperInvariant()));
+                        // count. A null fee number is skipped.
+                        var takster = episode.Kontakt.Takster.Where(takst => takst.Takstnummer != null && _takstKoder.Contains(takst.Takstnummer.ToUpperInvariant()));
 
                         foreach (var takst in takster)
                         {
