@@ -59,7 +59,7 @@ namespace SYLAVEL.Regler
 
                 // Looks up the configured DRG to read whether it allows the outpatient supplement;
                 // the lookup finds nothing when the stay has no DRG result.
-                Model.Konfigurasjon.DRG drg = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opphold.DRGBeregningResultat?.DRG.DRGKode);
+                Model.Konfigurasjon.DRG drg = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opphold.DRGBeregningResultat?.DRG?.DRGKode);
 
             if (opphold.Aktivitetssted != 4 && opphold.Aktivitetssted != 5)
                     continue;

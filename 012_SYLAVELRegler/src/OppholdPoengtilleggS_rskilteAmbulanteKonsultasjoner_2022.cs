@@ -30,7 +30,7 @@ namespace SYLAVEL.Regler
             {
                 opphold.Poeng.PoengtilleggSærskiltAmbulantKonsultasjon = decimal.Zero;
 
-                Model.Konfigurasjon.DRG drg = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opphold.DRGBeregningResultat?.DRG.DRGKode);
+                Model.Konfigurasjon.DRG drg = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opphold.DRGBeregningResultat?.DRG?.DRGKode);
 
                 // Requires an episode at activity site 4 or 5, a DRG result outside error groups,
                 // and a configured DRG marked as valid for the outpatient bonus.

@@ -36,7 +36,7 @@ namespace SYLAVEL.Regler
 
                 // Looks up the stay's DRG in configuration; a missing entry makes the validity
                 // check below fail.
-                Model.Konfigurasjon.DRG drgDetaljer = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opphold.DRGBeregningResultat?.DRG.DRGKode);
+                Model.Konfigurasjon.DRG drgDetaljer = konfigurasjon.Brukerkonfigurasjon.DRGListe.FirstOrDefault(x => x.DRGKode == opphold.DRGBeregningResultat?.DRG?.DRGKode);
 
                 if (opphold.Episoder.Any(e => e.Kontakt?.Aktivitetssted == 4 || e.Kontakt?.Aktivitetssted == 5) // Sjekk at en av episodene har aktivitetssted 4 eller 5
                     && opphold.DRGBeregningResultat is not null
