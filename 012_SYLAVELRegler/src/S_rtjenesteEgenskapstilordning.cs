@@ -60,12 +60,12 @@ namespace SYLAVEL.Regler {
                     Episode episode = episoderDict[koblet.EpisodeId];
                     if (episode == null) continue;
 
-                    // A missing STG code is logged, but the null is still assigned, so the
-                    // following Periode read throws.
+                    // A missing STG code is logged and the special service is skipped.
                     STG stg = konfigurasjon.Brukerkonfigurasjon.FinnSTG(særtjeneste.STG.STGKode);
                     if (stg == null)
                     {
                         logger.Info("Finner ikke STG kode: " + særtjeneste.STG.STGKode + " - Episode: " + episode.EpisodeId + " ");
+                        continue;
                     }
 
                     særtjeneste.STG = stg;
