@@ -110,7 +110,7 @@ namespace SYLAVEL.Regler
                             }
 
                             //Hvis det ikke finnes en hovedtilstand kodet i proaba, må vi fylle på den første hvitelisten med tom-verdier
-                            if (!episode.Tilstander.Any(p => p.ErHovedtilstand == true))
+                            if (!filtrert.Any(p => p.ErHovedtilstand == true))
                             {
                                 // Without a main diagnosis an empty code pair goes first, so the
                                 // first position always stands for the main diagnosis.

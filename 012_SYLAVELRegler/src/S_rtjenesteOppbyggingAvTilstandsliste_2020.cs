@@ -94,7 +94,7 @@ namespace SYLAVEL.Regler
 
                             // With no main condition, an empty Kodepar is put in front so that
                             // position 0 always stands for the main condition.
-                            if (!episode.Tilstander.Any(p => p.ErHovedtilstand == true))
+                            if (!gjeldendeTilstander.Any(p => p.ErHovedtilstand == true))
                             {
                                 særtjeneste.TilstandsKoder.Insert(0, new Kodepar());
                             }
