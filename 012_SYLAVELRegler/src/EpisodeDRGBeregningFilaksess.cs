@@ -14,10 +14,9 @@ namespace SYLAVEL.Regler
     {
         private const string EpisodeFil = "Episode.csv";
         /// <summary>
-        /// The writer is static, so a second instance overwrites the file and replaces the writer
-        /// shared with the first.
+        /// Each instance has its own writer; a second instance still overwrites the file.
         /// </summary>
-        private static StreamWriter _sw;
+        private StreamWriter _sw;
         private string _filsti;
 
         public EpisodeDRGBeregningFilaksess(bool lagreDRGGrupperingStreng = true)
@@ -42,7 +41,7 @@ namespace SYLAVEL.Regler
 
         protected virtual void Dispose(bool disposing)
         {
-            // Closes the shared static writer, which also affects any other live instance.
+            // Closes this instance's writer.
             _sw?.Close();
         }
 

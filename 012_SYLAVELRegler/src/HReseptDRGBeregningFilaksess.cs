@@ -11,7 +11,7 @@
       public class HReseptDRGBeregningFilaksess : DRGBeregningFilaksess, IDisposable
       {
           private const string SærtjenesteHReseptFil = "SærtjenesteHResept.csv";
-          private static StreamWriter _sw;
+          private StreamWriter _sw;
           private string _filsti;
 
           /// <summary>
@@ -27,7 +27,7 @@
 
               // Saving is off when the flag is false, and then no path or writer is set.
               _filsti = FilAksess.HentTempMappe() + SærtjenesteHReseptFil;
-              // The writer is static and shared, and with false as the second argument an existing
+              // Each instance has its own writer, and with false as the second argument an existing
               // file is overwritten.
               _sw = new StreamWriter(_filsti, false);
           }
@@ -48,7 +48,7 @@
           /// <param name="disposing"></param>
           protected virtual void Dispose(bool disposing)
           {
-              // Closing the shared writer affects every instance of this class.
+              // Disposing closes this instance's writer.
               if (_sw != null)
               {
                   _sw.Close();

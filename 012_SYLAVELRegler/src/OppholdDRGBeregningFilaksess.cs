@@ -26,7 +26,7 @@ namespace SYLAVEL.Regler
         /// <summary>
         /// For skriving i fil til debugging
         /// </summary>
-        private static StreamWriter sw;
+        private StreamWriter sw;
 
         #endregion
 
@@ -53,9 +53,8 @@ namespace SYLAVEL.Regler
             // The file name is appended directly to the temp folder path, so the folder value must
             // end with a separator.
             filsti = FilAksess.HentTempMappe() + OppholdFil;
-            // sw is static, so every instance created with writing on replaces the shared writer,
-            // and disposing any instance closes the writer all instances use. The false argument
-            // truncates the file on each construction.
+            // Each instance has its own writer. The false argument truncates the file on each
+            // construction.
             sw = new StreamWriter(filsti, false);
         }
         #endregion Konstruktør

@@ -11,7 +11,7 @@
       public class SærtjenesteDRGBeregningFilaksess : DRGBeregningFilaksess, IDisposable
       {
           private const string SærtjenesteFil = "Særtjeneste.csv";
-          private static StreamWriter _sw;
+          private StreamWriter _sw;
           private string _filsti;
 
           /// <summary>
@@ -28,8 +28,7 @@
               // The path is the temp folder joined directly with the file name, so the temp folder
               // path must end with a separator.
               _filsti = FilAksess.HentTempMappe() + SærtjenesteFil;
-              // The writer is static, so every instance shares one writer and a new instance
-              // replaces the one an older instance was using.
+              // Each instance has its own writer.
               _sw = new StreamWriter(_filsti, false);
           }
 
@@ -49,7 +48,7 @@
           /// <param name="disposing"></param>
           protected virtual void Dispose(bool disposing)
           {
-              // Disposing closes the shared writer, which affects every instance of this class.
+              // Disposing closes this instance's writer.
               if (_sw != null)
               {
                   _sw.Close();

@@ -12,9 +12,9 @@ namespace SYLAVEL.Fil
     {
         private const string EpisodeFil = "Episode.csv";
         /// <summary>
-        /// The writer is static, so it is shared by every instance of this class.
+        /// Each instance has its own writer.
         /// </summary>
-        private static StreamWriter _sw;
+        private StreamWriter _sw;
         private string _filsti;
 
         public EpisodeDRGBeregningFilaksess(bool lagreDrgGrupperingStreng = true)
@@ -37,7 +37,7 @@ namespace SYLAVEL.Fil
 
         protected virtual void Dispose(bool disposing)
         {
-            // Closes the shared static writer, which also closes it for any other instance.
+            // Closes this instance's writer.
             _sw?.Close();
         }
 

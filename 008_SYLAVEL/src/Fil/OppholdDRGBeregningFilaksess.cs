@@ -11,9 +11,9 @@ namespace SYLAVEL.Fil
     {
         private const string OppholdFil = "Opphold.csv";
         /// <summary>
-        /// The static writer is shared by all instances, and disposing any one of them closes it.
+        /// Each instance has its own writer, which disposing closes.
         /// </summary>
-        private static StreamWriter sw;
+        private StreamWriter sw;
         private string filsti;
 
         public OppholdDRGBeregningFilaksess(bool lagreDrgGrupperingStreng = true)

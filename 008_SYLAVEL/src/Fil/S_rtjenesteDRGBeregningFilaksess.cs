@@ -12,9 +12,9 @@ namespace SYLAVEL.Fil
     {
         private const string SærtjenesteFil = "Særtjeneste.csv";
         /// <summary>
-        /// The static writer is shared by all instances, and disposing any one of them closes it.
+        /// Each instance has its own writer, which disposing closes.
         /// </summary>
-        private static StreamWriter _sw;
+        private StreamWriter _sw;
         private string _filsti;
 
         public SærtjenesteDRGBeregningFilaksess(bool lagreDrgGrupperingStreng = true)
