@@ -40,34 +40,39 @@ namespace SYLAVEL
 		{
 			// Constraint checks are switched off on every table so rows can be deleted in any
 			// order despite foreign keys. The last statement turns them back on with WITH CHECK,
-			// which checks the rows that remain. If a statement fails in between, the checks stay
-			// off.
-			Context.Database.ExecuteSqlCommand("EXEC sp_msforeachtable 'ALTER TABLE ? NOCHECK CONSTRAINT all'");
-			// The truncated tables must not be referenced by an enabled foreign key, or TRUNCATE
-			// fails.
-			Context.Database.ExecuteSqlCommand("truncate table EpisodeOppholdKobling");
-			// Codes are removed before the Tilstand and Prosedyre rows they point to, because the
-			// subqueries need those rows to still exist.
-			Context.Database.ExecuteSqlCommand("delete from Kode where Tilstand_Id in (select Id from Tilstand where Opphold_Id is not null)");
-			Context.Database.ExecuteSqlCommand("delete from Kode where Prosedyre_Id in (select Id from Prosedyre where Opphold_Id is not null)");
-			Context.Database.ExecuteSqlCommand("delete from Kode where Tilstand_Id in (select Id from Tilstand where Særtjeneste_Id is not null)");
-			Context.Database.ExecuteSqlCommand("delete from Tilstand where Opphold_Id is not null");
-			Context.Database.ExecuteSqlCommand("delete from Tilstand where Særtjeneste_Id is not null");
-			// Episode conditions, where Opphold_Id is null, are kept and only have the computed
-			// flag cleared.
-			Context.Database.ExecuteSqlCommand("update Tilstand SET ErHovedtilstand = NULL where Opphold_Id is null");
-			Context.Database.ExecuteSqlCommand("delete from Prosedyre where Opphold_Id is not null");
-			Context.Database.ExecuteSqlCommand("delete from Helseperson where Opphold_Id is not null");
-			Context.Database.ExecuteSqlCommand("delete from Takst where Opphold_Id is not null");
-			Context.Database.ExecuteSqlCommand("delete from Takst where Særtjeneste_Id is not null");
-			Context.Database.ExecuteSqlCommand("delete from UnikLegekontaktDRGKode where Opphold_Id is not null");
-			Context.Database.ExecuteSqlCommand("delete from Opphold");
-			Context.Database.ExecuteSqlCommand("delete from OppholdPoeng");
-			Context.Database.ExecuteSqlCommand("truncate table EpisodeResultat");
-			Context.Database.ExecuteSqlCommand("delete from DRGBeregningResultat");
-			Context.Database.ExecuteSqlCommand("delete from EpisodeSærtjenesteKobling");
-			Context.Database.ExecuteSqlCommand("delete from særtjeneste");
-			Context.Database.ExecuteSqlCommand("EXEC sp_msforeachtable 'ALTER TABLE ? WITH CHECK CHECK CONSTRAINT all'");
+			// which checks the rows that remain. If a statement fails in between, the transaction
+			// is rolled back, the switched-off checks included.
+			using (var transaksjon = Context.Database.BeginTransaction())
+			{
+				Context.Database.ExecuteSqlCommand("EXEC sp_msforeachtable 'ALTER TABLE ? NOCHECK CONSTRAINT all'");
+				// The truncated tables must not be referenced by an enabled foreign key, or TRUNCATE
+				// fails.
+				Context.Database.ExecuteSqlCommand("truncate table EpisodeOppholdKobling");
+				// Codes are removed before the Tilstand and Prosedyre rows they point to, because the
+				// subqueries need those rows to still exist.
+				Context.Database.ExecuteSqlCommand("delete from Kode where Tilstand_Id in (select Id from Tilstand where Opphold_Id is not null)");
+				Context.Database.ExecuteSqlCommand("delete from Kode where Prosedyre_Id in (select Id from Prosedyre where Opphold_Id is not null)");
+				Context.Database.ExecuteSqlCommand("delete from Kode where Tilstand_Id in (select Id from Tilstand where Særtjeneste_Id is not null)");
+				Context.Database.ExecuteSqlCommand("delete from Tilstand where Opphold_Id is not null");
+				Context.Database.ExecuteSqlCommand("delete from Tilstand where Særtjeneste_Id is not null");
+				// Episode conditions, where Opphold_Id is null, are kept and only have the computed
+				// flag cleared.
+				Context.Database.ExecuteSqlCommand("update Tilstand SET ErHovedtilstand = NULL where Opphold_Id is null");
+				Context.Database.ExecuteSqlCommand("delete from Prosedyre where Opphold_Id is not null");
+				Context.Database.ExecuteSqlCommand("delete from Helseperson where Opphold_Id is not null");
+				Context.Database.ExecuteSqlCommand("delete from Takst where Opphold_Id is not null");
+				Context.Database.ExecuteSqlCommand("delete from Takst where Særtjeneste_Id is not null");
+				Context.Database.ExecuteSqlCommand("delete from UnikLegekontaktDRGKode where Opphold_Id is not null");
+				Context.Database.ExecuteSqlCommand("delete from Opphold");
+				Context.Database.ExecuteSqlCommand("delete from OppholdPoeng");
+				Context.Database.ExecuteSqlCommand("truncate table EpisodeResultat");
+				Context.Database.ExecuteSqlCommand("delete from DRGBeregningResultat");
+				Context.Database.ExecuteSqlCommand("delete from EpisodeSærtjenesteKobling");
+				Context.Database.ExecuteSqlCommand("delete from særtjeneste");
+				Context.Database.ExecuteSqlCommand("EXEC sp_msforeachtable 'ALTER TABLE ? WITH CHECK CHECK CONSTRAINT all'");
+
+				transaksjon.Commit();
+			}
 		}
 
 		public void LagreOppholdMedAdo(IList<Opphold> oppholdsListe, string inndatatype, Logger logger, bool lagreDRGGrupperingStreng)
