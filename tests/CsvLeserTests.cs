@@ -43,7 +43,8 @@ namespace SYLAVEL.Tests
         [Fact]
         public void Episodefilene_gir_episoder_med_prosedyrer_og_tilstander_på_rett_episode()
         {
-            var episoder = new EpisodeRepositoryCSVFil(new Logger()).LastEpisoder(EpisodeMappe()).OrderBy(e => e.Id).ToList();
+            var mappe = EpisodeMappe();
+            var episoder = new EpisodeRepositoryCSVFil(new Logger()).LastEpisoder(mappe).OrderBy(e => e.Id).ToList();
 
             Assert.Equal(new long[] { 1, 2 }, episoder.Select(e => e.Id));
             var (første, andre) = (episoder[0], episoder[1]);
@@ -54,6 +55,10 @@ namespace SYLAVEL.Tests
             Assert.Equal((12, "2ad"), (andre.Kontakt.Type, andre.Kontakt.Takster.Single().Takstnummer));
             Assert.Empty(andre.Prosedyrer);
             Assert.Equal("Z00", andre.Tilstander.Single().Koder.Single().Verdi);
+
+            File.AppendAllLines(Path.Combine(mappe, "Tilstand.csv"), new[] { "1;2;;;;" });
+            var utenKoder = new EpisodeRepositoryCSVFil(new Logger()).LastEpisoder(mappe).Single(e => e.Id == 1).Tilstander.Single(t => t.TilstandNr == 2);
+            Assert.Empty(utenKoder.Koder);
         }
 
         [Fact]

@@ -28,6 +28,9 @@ namespace SYLAVEL.Tests
 
             var parametere = Path.Combine(mappe, "SYLAVEL_Parametere.csv");
             var latin1 = Encoding.Latin1;
+            var stgListe = Path.Combine(mappe, "SYLAVEL_STGListe.csv");
+            File.WriteAllText(stgListe, File.ReadAllText(stgListe, latin1).Replace("Hjemmedialyse", "Dialyse+opplæring"), latin1);
+            Assert.Equal("Dialyse+opplæring", new BrukerkonfigurasjonRepositoryCsvFil().LastBrukerkonfigurasjon(mappe).FinnSTG("S01A").STGNavn);
             File.WriteAllLines(parametere, File.ReadAllLines(parametere, latin1).Where(rad => !rad.StartsWith("TrimpunktGrense")), latin1);
             Assert.Throws<InvalidOperationException>(() => new BrukerkonfigurasjonRepositoryCsvFil().LastBrukerkonfigurasjon(mappe));
 

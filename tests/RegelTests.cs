@@ -110,6 +110,11 @@ namespace SYLAVEL.Tests
             episode.Tilstander[1].ErHovedtilstand = false;
             Utfør(new EpisodeDRGGrupperingOppbyggingAvDiagnosekodeListe(98), episode);
             Assert.Equal(",", episode.DRGGrupperingDiagnosekodeListe[0].Kode1 + "," + episode.DRGGrupperingDiagnosekodeListe[0].Kode2);
+
+            episode.Tilstander[1].ErHovedtilstand = true;
+            episode.Tilstander[1].Koder = null;
+            Utfør(new EpisodeDRGGrupperingOppbyggingAvDiagnosekodeListe(98), episode);
+            Assert.Equal(new[] { ",", "E11," }, episode.DRGGrupperingDiagnosekodeListe.Select(d => d.Kode1 + "," + d.Kode2));
         }
     }
 }

@@ -34,5 +34,18 @@ namespace SYLAVEL.Tests
             Assert.Equal(new long[] { 3 }, forlop[1].EventIds);
             Assert.Equal(2024, forlop[1].EOCUnitNumber);
         }
+
+        [Fact]
+        public void En_hendelse_uten_sluttdato_havner_i_aarsforlopet_for_startaaret()
+        {
+            var resolver = new EOCResolver();
+            resolver.LoadDefinitionDataFromJsonFile(Path.Combine(AppContext.BaseDirectory, "Konfigurasjon", "EOCDefinitionData.json"));
+            var hendelse = Hendelse(1, "814P", new DateTime(2025, 2, 1));
+            hendelse.EventEndDateTime = null;
+
+            var resultat = resolver.Execute(new List<EventData> { hendelse });
+
+            Assert.Equal(2025, Assert.Single(resultat.EOCList.Values).EOCUnitNumber);
+        }
     }
 }
