@@ -38,10 +38,10 @@ namespace SYLAVEL.ForNPRMelding
         {
             var resultaterForEpisodeFil = new List<ResultatForEpisodeFil>();
             var logger = new Logger();
-            var tellerBareForTest = 1;
-            // Progress is logged every "by" stays, at least every 1000, or every twentieth of the
+            var teller = 1;
+            // Progress is logged every loggIntervall stays, at least every 1000, or every twentieth of the
             // list when that is larger; for 50000 stays it logs every 2500.
-            var by = Math.Max(1000, resultat.OppholdListe.Count / 20);
+            var loggIntervall = Math.Max(1000, resultat.OppholdListe.Count / 20);
 
             logger.Info("Oppretter resultater ...");
             foreach (var opphold in resultat.OppholdListe)
@@ -56,10 +56,10 @@ namespace SYLAVEL.ForNPRMelding
                 var resultaterForOpphold = LagResultaterForOpphold(opphold, episoderesultaterForOpphold, episodekoblingerForOpphold);
                 resultaterForEpisodeFil.AddRange(resultaterForOpphold);
 
-                if (tellerBareForTest++ == by)
+                if (teller++ == loggIntervall)
                 {
                     logger.Info("Opprettet resultat for opphold " + opphold.Id + "/" + resultat.OppholdListe.Count);
-                    tellerBareForTest = 1;
+                    teller = 1;
                 }
 
                 // Must run after the stay's results are built; episodes left in the list

@@ -58,8 +58,8 @@ namespace SYLAVEL.Regler
 
                     // Only units of type 7 or 3 are considered, and units without an official
                     // department code are skipped.
-                    var eHier = e.Enheter.Where(p => p.Type == 7 || p.Type == 3);
-                    var eMedKode = eHier.Where(enhet => enhet.OffisiellAvdelingskode != null);
+                    var aktuelleEnheter = e.Enheter.Where(p => p.Type == 7 || p.Type == 3);
+                    var eMedKode = aktuelleEnheter.Where(enhet => enhet.OffisiellAvdelingskode != null);
                     // Any such unit whose code starts with 6 or 7 marks the episode, regardless of
                     // diagnosis.
                     var psykiskeHelsevernKoder = eMedKode.Where(enhet => enhet.OffisiellAvdelingskode.StartsWith("6") || enhet.OffisiellAvdelingskode.StartsWith("7"));

@@ -70,11 +70,11 @@ namespace SYLAVEL.Regler
                     {
                         // Only the first configured row for a condition number is used; duplicate
                         // rows are ignored.
-                        EpisodeseleksjonVilkår storskjemaTjenestegruppenr = episodeseleksjonVilkårList.FirstOrDefault(p => p.VilkårNr == VilkårNrForErSærfinansiert);
-                        if (storskjemaTjenestegruppenr != null)
+                        EpisodeseleksjonVilkår vilkårErSærfinansiert = episodeseleksjonVilkårList.FirstOrDefault(p => p.VilkårNr == VilkårNrForErSærfinansiert);
+                        if (vilkårErSærfinansiert != null)
                         {
-                            episode.Resultat.ErGyldigForOppholdskonstruksjon &= storskjemaTjenestegruppenr.ErGyldigForOppholdskonstruksjon;
-                            episode.Resultat.ErDominantForOppholdsbeskrivelse &= storskjemaTjenestegruppenr.ErDominantForOppholdsbeskrivelse;
+                            episode.Resultat.ErGyldigForOppholdskonstruksjon &= vilkårErSærfinansiert.ErGyldigForOppholdskonstruksjon;
+                            episode.Resultat.ErDominantForOppholdsbeskrivelse &= vilkårErSærfinansiert.ErDominantForOppholdsbeskrivelse;
                         }
                     }
 

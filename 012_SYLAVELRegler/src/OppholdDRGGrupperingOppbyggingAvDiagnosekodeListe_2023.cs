@@ -48,12 +48,12 @@ namespace SYLAVEL.Regler
         {
             // Kept in a field so the configuration is available outside this call.
             _konfigurasjon = konfigurasjon;
-            var dkm = new ListeMedDiagnosekodeverdier(_konfigurasjon);
+            var diagnosekodeVerdi = new ListeMedDiagnosekodeverdier(_konfigurasjon);
             foreach (var opphold in oppholdsListe)
             {
                 // The list starts from the stay's conditions; the second argument to Generer is
                 // passed as true for every stay.
-                opphold.DRGGrupperingDiagnosekodeListe = dkm.Generer(opphold.Tilstander, true);
+                opphold.DRGGrupperingDiagnosekodeListe = diagnosekodeVerdi.Generer(opphold.Tilstander, true);
 
                 // DRG codes of the episodes are appended only when more than one episode describes
                 // the stay; with one or none the list holds the conditions alone.
@@ -64,7 +64,7 @@ namespace SYLAVEL.Regler
             }
 
             // Dispose is reached only if no stay throws, since it is not in a finally block.
-            dkm.Dispose();
+            diagnosekodeVerdi.Dispose();
         }
 
         /// <summary>

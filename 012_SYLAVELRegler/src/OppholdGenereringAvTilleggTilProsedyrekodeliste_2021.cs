@@ -23,80 +23,80 @@ namespace SYLAVEL.Regler
 
         public void Utfør(List<Episode> episoder, List<Opphold> oppholdsListe, Konfigurasjon konfigurasjon, ILogger logger)
         {
-            foreach (Opphold opo in oppholdsListe)
+            foreach (Opphold opphold in oppholdsListe)
             {
                 #region Generering av SYLAVEL_002
                 // Each code is added to both lists so the result list and the procedure list stay
                 // in step.
-                if (opo.ErPHVEllerTSB)
+                if (opphold.ErPHVEllerTSB)
                 {
                     //Presiser PHV Eller TSB for resultatlisten
-                    opo.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_002");
+                    opphold.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_002");
 
                     //Legg på kodelista aswell
-                    opo.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opo.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_002", Kodeverk = "SYLAVEL" } } });
+                    opphold.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opphold.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_002", Kodeverk = "SYLAVEL" } } });
                 }
                 #endregion
                 #region Generering av SYLAVEL_003
-                if (opo.Hovedepisode?.InnmåteHastegrad == 1)
+                if (opphold.Hovedepisode?.InnmåteHastegrad == 1)
                 {
                     //Presiser SYLAVEL_003 for resultatlisten
-                    opo.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_003");
+                    opphold.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_003");
 
                     //Legg på kodelista aswell
-                    opo.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opo.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_003", Kodeverk = "SYLAVEL" } } });
+                    opphold.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opphold.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_003", Kodeverk = "SYLAVEL" } } });
                 }
                 #endregion
                 #region Generering av SYLAVEL_004
                 // From here on Hovedepisode is dereferenced without a null check, unlike the
                 // SYLAVEL_003 check above.
-                if (opo.Hovedepisode.Kontakt?.Type == 7)
+                if (opphold.Hovedepisode.Kontakt?.Type == 7)
                 {
                     //Presiser SYLAVEL_004 for resultatlisten
-                    opo.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_004");
+                    opphold.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_004");
 
                     //Legg på kodelista aswell
-                    opo.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opo.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_004", Kodeverk = "SYLAVEL" } } });
+                    opphold.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opphold.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_004", Kodeverk = "SYLAVEL" } } });
                 }
                 #endregion
                 #region Generering av SYLAVEL_005
                 // Only stays with an end date can get SYLAVEL_005; a date in January to June
                 // qualifies, so month 6 does and month 7 does not.
-                if (opo.UtDatoTid != null)
+                if (opphold.UtDatoTid != null)
                 {
                     //Generere SYLAVEL_005 hvis utdato er i måned 1-6
-                    if (opo.UtDatoTid.Value.Month < 7)
+                    if (opphold.UtDatoTid.Value.Month < 7)
                     {
                         //Presiser SYLAVEL_005 for resultatlisten
-                        opo.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_005");
+                        opphold.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_005");
 
                         //Legg på kodelista aswell
-                        opo.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opo.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_005", Kodeverk = "SYLAVEL" } } });
+                        opphold.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opphold.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_005", Kodeverk = "SYLAVEL" } } });
                     }
                 }
                 #endregion
                 #region Generering av SYLAVEL_006
-                if (opo.Hovedepisode.Kontakt?.Type == 6)
+                if (opphold.Hovedepisode.Kontakt?.Type == 6)
                 {
                     //Presiser SYLAVEL_006 for resultatlisten
-                    opo.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_006");
+                    opphold.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_006");
 
                     //Legg på kodelista aswell
-                    opo.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opo.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_006", Kodeverk = "SYLAVEL" } } });
+                    opphold.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opphold.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_006", Kodeverk = "SYLAVEL" } } });
                 }
                 #endregion
                 #region Generering av SYLAVEL_007
-                if (opo.Hovedepisode.Enheter != null)
+                if (opphold.Hovedepisode.Enheter != null)
                 {
                     // Any unit of the main episode whose official department code starts with one
                     // of the three prefixes adds SYLAVEL_007 once; null codes are skipped.
-                    if (opo.Hovedepisode.Enheter.Any(e => e.OffisiellAvdelingskode != null && (e.OffisiellAvdelingskode.StartsWith("B99981") || e.OffisiellAvdelingskode.StartsWith("B99982") || e.OffisiellAvdelingskode.StartsWith("B99983"))))
+                    if (opphold.Hovedepisode.Enheter.Any(e => e.OffisiellAvdelingskode != null && (e.OffisiellAvdelingskode.StartsWith("B99981") || e.OffisiellAvdelingskode.StartsWith("B99982") || e.OffisiellAvdelingskode.StartsWith("B99983"))))
                     {
                         //Presiser SYLAVEL_007 for resultatlisten
-                        opo.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_007");
+                        opphold.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_007");
 
                         //Legg på kodelista aswell
-                        opo.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opo.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_007", Kodeverk = "SYLAVEL" } } });
+                        opphold.Prosedyrer.Add(new Prosedyre() { OpphavEpisode = null, ProsedyreNr = opphold.Prosedyrer.Count + 1, Koder = new List<Kode>() { new Kode() { KodeNr = 1, Verdi = "SYLAVEL_007", Kodeverk = "SYLAVEL" } } });
                     }
                 }
                 #endregion

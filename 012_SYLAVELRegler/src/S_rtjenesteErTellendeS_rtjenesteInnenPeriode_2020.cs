@@ -66,9 +66,9 @@ namespace SYLAVEL.Regler
             // Assumes unique service ids; ToDictionary throws on a duplicate.
             Dictionary<long, Særtjeneste> særtjenesterDict = særtjenester.ToDictionary(x => x.Id, x => x);
 
-            var gruppertSøyleDiagram =  særtjenester.GroupBy(e => new { e.Pasient.Nr, e.STG.STGGruppeKode, e.Periodetype, e.Periodenummer });
+            var grupperteSærtjenester =  særtjenester.GroupBy(e => new { e.Pasient.Nr, e.STG.STGGruppeKode, e.Periodetype, e.Periodenummer });
 
-            var gruppertSorterteSærtjenester = gruppertSøyleDiagram.Select(
+            var gruppertSorterteSærtjenester = grupperteSærtjenester.Select(
                 gruppe =>
                     new
                     {

@@ -80,7 +80,7 @@ namespace SYLAVEL.Regler
                 {
                     // Age, length of stay and discharge mode are fixed values, so grouping depends
                     // only on sex, condition codes and procedure codes.
-                    DRG.CaseData sAg = new DRG.CaseData() {
+                    DRG.CaseData caseData = new DRG.CaseData() {
                         Sex = særtjeneste.Pasient.KjønnKode.ToString(),
                         Age = "10000",
                         LengthOfStay = "1",
@@ -94,12 +94,12 @@ namespace SYLAVEL.Regler
                     foreach (Kodepar diagnoseKode in særtjeneste.TilstandsKoder)
                     {
                         DiagnosisPair diagPair = new DiagnosisPair(diagnoseKode.D, diagnoseKode.M, seqNr);
-                        sAg.DiagnoseCodes.Add(diagPair);
+                        caseData.DiagnoseCodes.Add(diagPair);
                         seqNr++;
                     }
 
                     // Utfører DRG Grupering på særtjenesten
-                    DrgGroupingResult result = stgGruppering.Beregn(sAg);
+                    DrgGroupingResult result = stgGruppering.Beregn(caseData);
 
                     // On a null result the grouping rule and the STG code stay as they were.
                     if (result != null)
@@ -114,13 +114,13 @@ namespace SYLAVEL.Regler
                     særtjeneste.Grupperingsstreng =
                         String.Join(",", new string[]
                             {
-                                sAg.Sex,
-                                sAg.Age,
-                                sAg.DischargeMode,
-                                sAg.LengthOfStay,
+                                caseData.Sex,
+                                caseData.Age,
+                                caseData.DischargeMode,
+                                caseData.LengthOfStay,
                                 string.Empty,
                                 SærtjenesteUtil.LagKommaseparertStrengMedDiagnosekoder(særtjeneste.TilstandsKoder, 60),
-                                SærtjenesteUtil.LagKommaseparertStrengMedProsedyrekoder(sAg.ProcedureCodes.ToList(), 100)
+                                SærtjenesteUtil.LagKommaseparertStrengMedProsedyrekoder(caseData.ProcedureCodes.ToList(), 100)
                             });
                 }
             }

@@ -83,7 +83,7 @@ namespace SYLAVEL.Regler
 
                     // The link carries the new Særtjeneste's Id; the list-building rules later use
                     // it to find the episode again.
-                    var episodeSærtjenesteType = new EpisodeSærtjenesteKobling()
+                    var episodeSærtjenesteKobling = new EpisodeSærtjenesteKobling()
                     {
                         Episode = episode,
                         Særtjenestetype = 5,
@@ -97,7 +97,7 @@ namespace SYLAVEL.Regler
                         episode.EpisodeSærtjenesteKoblinger = new List<EpisodeSærtjenesteKobling>();
                     }
 
-                    episode.EpisodeSærtjenesteKoblinger.Add(episodeSærtjenesteType);
+                    episode.EpisodeSærtjenesteKoblinger.Add(episodeSærtjenesteKobling);
                     særtjenester.Add(særtjeneste);
                 }
             }

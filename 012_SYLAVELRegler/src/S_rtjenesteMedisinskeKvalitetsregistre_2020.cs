@@ -84,7 +84,7 @@ namespace SYLAVEL.Regler
 
                     // Særtjeneste_Id ties the link to the new record so later rules can look up
                     // this episode.
-                    var episodeSærtjenesteType = new EpisodeSærtjenesteKobling()
+                    var episodeSærtjenesteKobling = new EpisodeSærtjenesteKobling()
                     {
                         Episode = episode,
                         Særtjenestetype = 6,
@@ -96,7 +96,7 @@ namespace SYLAVEL.Regler
                         episode.EpisodeSærtjenesteKoblinger = new List<EpisodeSærtjenesteKobling>();
                     }
 
-                    episode.EpisodeSærtjenesteKoblinger.Add(episodeSærtjenesteType);
+                    episode.EpisodeSærtjenesteKoblinger.Add(episodeSærtjenesteKobling);
                     særtjenester.Add(særtjeneste);
                 }
             }

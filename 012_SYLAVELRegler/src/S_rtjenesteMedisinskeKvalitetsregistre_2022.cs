@@ -61,7 +61,7 @@ namespace SYLAVEL.Regler
 
                     // The link carries the special service's Id, so that Id must already be set
                     // when the object is constructed.
-                    var ssk = new EpisodeSærtjenesteKobling()
+                    var episodeSærtjenesteKobling = new EpisodeSærtjenesteKobling()
                     {
                         Episode = episode,
                         Særtjenestetype = (int)SærtjenesteType.MedisinskeKvalitetsregistre,
@@ -73,7 +73,7 @@ namespace SYLAVEL.Regler
                     {
                         episode.EpisodeSærtjenesteKoblinger = new List<EpisodeSærtjenesteKobling>();
                     }
-                    episode.EpisodeSærtjenesteKoblinger.Add(ssk);
+                    episode.EpisodeSærtjenesteKoblinger.Add(episodeSærtjenesteKobling);
 
                     // The output list is only ever appended to. Running this rule twice on the
                     // same input creates duplicate records.

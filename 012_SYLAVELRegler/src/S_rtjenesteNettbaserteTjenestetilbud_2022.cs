@@ -60,7 +60,7 @@ namespace SYLAVEL.Regler
 
                     // The link points to the new record through its Id, which has to exist once
                     // the object is built.
-                    var ssk = new EpisodeSærtjenesteKobling()
+                    var episodeSærtjenesteKobling = new EpisodeSærtjenesteKobling()
                     {
                         Episode = episode,
                         Særtjenestetype = (int)SærtjenesteType.NettbaserteTjenestetilbud,
@@ -72,7 +72,7 @@ namespace SYLAVEL.Regler
                     {
                         episode.EpisodeSærtjenesteKoblinger = new List<EpisodeSærtjenesteKobling>();
                     }
-                    episode.EpisodeSærtjenesteKoblinger.Add(ssk);
+                    episode.EpisodeSærtjenesteKoblinger.Add(episodeSærtjenesteKobling);
 
                     // Records are appended to the shared list, so rerunning the rule on the same
                     // data duplicates them.

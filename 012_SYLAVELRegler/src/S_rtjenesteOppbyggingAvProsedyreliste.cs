@@ -82,10 +82,10 @@ namespace SYLAVEL.Regler
             // matched to its source episode.
             var koblingsDict = SærtjenesteEpisodeHolder.LageKoblingsDictionary(dict);
 
-            foreach (var narkose in særtjenester)
+            foreach (var særtjeneste in særtjenester)
             {
                 SærtjenesteEpisodeHolder seHolder;
-                if (koblingsDict.TryGetValue(narkose.Id, out seHolder))
+                if (koblingsDict.TryGetValue(særtjeneste.Id, out seHolder))
                 {
                     // The key came from a holder built from this same dictionary, so the lookup is
                     // expected to find the episode.
@@ -100,7 +100,7 @@ namespace SYLAVEL.Regler
                         {
                             // The special-service type on this record's own link decides which
                             // dialysis and prescription codes belong to it.
-                            var episodeSærtjenesteKobling = episode.EpisodeSærtjenesteKoblinger.FirstOrDefault(s => s.Særtjeneste_Id == narkose.Id);
+                            var episodeSærtjenesteKobling = episode.EpisodeSærtjenesteKoblinger.FirstOrDefault(s => s.Særtjeneste_Id == særtjeneste.Id);
                             // A record without its own link on the episode gets neither procedure
                             // codes nor fee codes.
                             if(episodeSærtjenesteKobling == null) continue;
@@ -119,20 +119,20 @@ namespace SYLAVEL.Regler
 
                                     // Other codes are added without removing duplicates, so a code
                                     // repeated across procedures appears more than once.
-                                    narkose.Prosedyrekoder.Add(kode.Verdi);
+                                    særtjeneste.Prosedyrekoder.Add(kode.Verdi);
                                 }
                             }
                         }
                     }
 
                     var takstverdier = new List<string>();
-                    if (narkose.Takster != null)
+                    if (særtjeneste.Takster != null)
                     {
-                        takstverdier = LagListeMedTakstVerdier(narkose.Takster);
+                        takstverdier = LagListeMedTakstVerdier(særtjeneste.Takster);
                     }
                     // Fee codes are added after the procedure codes, even when the episode has no
                     // procedures.
-                    narkose.Prosedyrekoder.AddRange(takstverdier);
+                    særtjeneste.Prosedyrekoder.AddRange(takstverdier);
                     
                 }
             }

@@ -82,10 +82,10 @@ namespace SYLAVEL.Regler
             var dict = episoder.Where(x => x.EpisodeSærtjenesteKoblinger != null).ToDictionary(x => x.Id, x => x);
             var koblingsDict = SærtjenesteEpisodeHolder.LageKoblingsDictionary(dict);
 
-            foreach (var narkose in særtjenester)
+            foreach (var særtjeneste in særtjenester)
             {
                 SærtjenesteEpisodeHolder seHolder;
-                if (koblingsDict.TryGetValue(narkose.Id, out seHolder))
+                if (koblingsDict.TryGetValue(særtjeneste.Id, out seHolder))
                 {
                     var episode = dict[seHolder.EpisodeId];
 
@@ -104,9 +104,9 @@ namespace SYLAVEL.Regler
                             // already on the record, so repeats across diagnoses are skipped.
                             foreach (var kodepar in orderdList.Select(tilstand => SærtjenesteUtil.LagKodeparliste(tilstand)).Where(kodeparlisteForTilstand => kodeparlisteForTilstand != null)
                                 .SelectMany(kodeparlisteForTilstand => kodeparlisteForTilstand, (kodeparlisteForTilstand, kodepar) => new { kodeparlisteForTilstand, kodepar })
-                                .Where(@t => !narkose.TilstandsKoder.Any(p => p.D == @t.kodepar.D && p.M == @t.kodepar.M)).Select(@t => @t.kodepar))
+                                .Where(@t => !særtjeneste.TilstandsKoder.Any(p => p.D == @t.kodepar.D && p.M == @t.kodepar.M)).Select(@t => @t.kodepar))
                             {
-                                narkose.TilstandsKoder.Add(kodepar);
+                                særtjeneste.TilstandsKoder.Add(kodepar);
                             }
 
                             //Hvis det ikke finnes en hovedtilstand kodet i proaba, må vi fylle på den første hvitelisten med tom-verdier
@@ -114,14 +114,14 @@ namespace SYLAVEL.Regler
                             {
                                 // Without a main diagnosis an empty code pair goes first, so the
                                 // first position always stands for the main diagnosis.
-                                narkose.TilstandsKoder.Insert(0, new Kodepar());
+                                særtjeneste.TilstandsKoder.Insert(0, new Kodepar());
                             }
 
                             // The diagnoses are stored in the same sorted order that was used to
                             // build the code pairs.
                             foreach (var tilstand in orderdList)
                             {
-                                narkose.Tilstander.Add(tilstand);
+                                særtjeneste.Tilstander.Add(tilstand);
                             }
                         }    
                     }

@@ -97,7 +97,7 @@ namespace SYLAVEL.Regler
                     STG = new Model.Konfigurasjon.STG()
                 };
 
-                var ssk = new EpisodeSærtjenesteKobling()
+                var episodeSærtjenesteKobling = new EpisodeSærtjenesteKobling()
                 {
                     Episode = episode,
                     Særtjenestetype = (int)SærtjenesteType.Samarbeidsaktiviteter,
@@ -108,7 +108,7 @@ namespace SYLAVEL.Regler
                 {
                     episode.EpisodeSærtjenesteKoblinger = new List<EpisodeSærtjenesteKobling>();
                 }
-                episode.EpisodeSærtjenesteKoblinger.Add(ssk);
+                episode.EpisodeSærtjenesteKoblinger.Add(episodeSærtjenesteKobling);
 
                 // The shared list is only appended to, so running the rule twice duplicates
                 // records.

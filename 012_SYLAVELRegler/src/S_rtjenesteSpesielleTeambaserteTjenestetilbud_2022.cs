@@ -58,7 +58,7 @@ namespace SYLAVEL.Regler
 
                     // The link uses the record's Id, which must be assigned when the record is
                     // constructed.
-                    var ssk = new EpisodeSærtjenesteKobling()
+                    var episodeSærtjenesteKobling = new EpisodeSærtjenesteKobling()
                     {
                         Episode = episode,
                         Særtjenestetype = (int)SærtjenesteType.SpesielleTeamtjenesteTilbud,
@@ -70,7 +70,7 @@ namespace SYLAVEL.Regler
                     {
                         episode.EpisodeSærtjenesteKoblinger = new List<EpisodeSærtjenesteKobling>();
                     }
-                    episode.EpisodeSærtjenesteKoblinger.Add(ssk);
+                    episode.EpisodeSærtjenesteKoblinger.Add(episodeSærtjenesteKobling);
 
                     // Records are appended, so repeated runs produce duplicates.
                     særtjenester.Add(sk);

@@ -58,7 +58,7 @@ namespace SYLAVEL.Regler
 
 			// ToDictionary throws on a duplicate Id, so every stay and every special service must
 			// have a distinct Id.
-			var oppholIdLookup = oppholdsListe.ToDictionary(x => x.Id, x => x);
+			var oppholdIdLookup = oppholdsListe.ToDictionary(x => x.Id, x => x);
 
 			var særtjenesteIdLookup = særtjenester.ToDictionary(x => x.Id, x => x);
 
@@ -71,10 +71,10 @@ namespace SYLAVEL.Regler
 			{
 
 				//input for eoc construction tool
-				List<EOCConstructionTool.EventData> eocConstrentionInput = new List<EOCConstructionTool.EventData>();
+				List<EOCConstructionTool.EventData> eocConstructionInput = new List<EOCConstructionTool.EventData>();
 				// Keyed by event Id, so a stay and a special service with the same Id in one
 				// patient group make Add throw.
-				var eocConstrentionInputEventDataLookup = new Dictionary<long, KoblingEventOppholdSærtjeneste>();
+				var eocConstructionInputEventDataLookup = new Dictionary<long, KoblingEventOppholdSærtjeneste>();
 				// Rank follows input order and restarts at 1 for each patient; the first event
 				// seen gets rank 1.
 				int evaluationRank = 0;
@@ -86,7 +86,7 @@ namespace SYLAVEL.Regler
 					if (o.Opphold != null)
 					{
 						evaluationRank++;
-						eocConstrentionInputEventDataLookup.Add(o.Opphold.Id, new KoblingEventOppholdSærtjeneste(o.Opphold, null, evaluationRank));
+						eocConstructionInputEventDataLookup.Add(o.Opphold.Id, new KoblingEventOppholdSærtjeneste(o.Opphold, null, evaluationRank));
 						// A stay with no discharge time ends at its admission time, and a stay
 						// without a DRG code is sent with the main code "NULL".
 						EOCConstructionTool.EventData ed = new EOCConstructionTool.EventData() { EventId = o.Opphold.Id, EventEndDateTime = o.Opphold.UtDatoTid ?? o.Opphold.InnDatoTid, EventEvaluationRank = evaluationRank, EventMainCode = o.Opphold.DRGBeregningResultat?.DRG?.DRGKode ?? "NULL", EventCodes = new List<EOCConstructionTool.EventCode>(), EventStartDateTime = o.Opphold.InnDatoTid };
@@ -131,13 +131,13 @@ namespace SYLAVEL.Regler
 							EOCConstructionTool.EventCode ec = new EOCConstructionTool.EventCode() { EventCodeId = ++eventCodeId, EventId = ed.EventId, Code = "HDG_" + o.Opphold.DRGBeregningResultat.Hoveddiagnosekategori?.Substring(0, 2) };
 							ed.EventCodes.Add(ec);
 						}
-						eocConstrentionInput.Add(ed);
+						eocConstructionInput.Add(ed);
 					}
 
 					if (o.Særtjeneste != null)
 					{
 						evaluationRank++;
-						eocConstrentionInputEventDataLookup.Add(o.Særtjeneste.Id, new KoblingEventOppholdSærtjeneste(null, o.Særtjeneste, evaluationRank));
+						eocConstructionInputEventDataLookup.Add(o.Særtjeneste.Id, new KoblingEventOppholdSærtjeneste(null, o.Særtjeneste, evaluationRank));
 						EOCConstructionTool.EventData ed = new EOCConstructionTool.EventData() { EventId = o.Særtjeneste.Id, EventEndDateTime = o.Særtjeneste.PeriodeTilDato, EventEvaluationRank = evaluationRank, EventCodes = new List<EOCConstructionTool.EventCode>(), EventMainCode = o.Særtjeneste.STG.STGKode, EventStartDateTime = o.Særtjeneste.PeriodeFraDato };
 
 						foreach (Kodepar kp in o.Særtjeneste.TilstandsKoder)
@@ -172,7 +172,7 @@ namespace SYLAVEL.Regler
 						}
 
 
-						eocConstrentionInput.Add(ed);
+						eocConstructionInput.Add(ed);
 					}
 
 
@@ -181,7 +181,7 @@ namespace SYLAVEL.Regler
 
 				// eoc reslut
 				// This is where the rules is applyed and EOC's are created
-				EOCConstructionTool.EOCResult eocResult = eocResolver.Execute(eocConstrentionInput);
+				EOCConstructionTool.EOCResult eocResult = eocResolver.Execute(eocConstructionInput);
 
 				// Throws if the tool returns more than one combination for the same event Id.
 				var eocAndEventCombination = eocResult.EOCAndEventCombinationList.ToDictionary(e => e.Value.EventId, e => e.Value);
@@ -201,10 +201,10 @@ namespace SYLAVEL.Regler
 						Periodetype = PeriodeTypeEngelskTilNorsk(eoc.Value.EOCUnitType),
 						År = eoc.Value.Year,
 						KodeUtløsendeHendelse = eoc.Value.EOCMainEventCode,
-						IdUtløsendeOpphold = eocConstrentionInputEventDataLookup[eoc.Value.EventIds.First()].Opphold?.Id,
-						IdUtløsendeSærtjeneste = eocConstrentionInputEventDataLookup[eoc.Value.EventIds.First()].Særtjeneste?.Id,
-						UtløsendeOpphold = eocConstrentionInputEventDataLookup[eoc.Value.EventIds.First()].Opphold,
-						UtløsendeSærtjeneste = eocConstrentionInputEventDataLookup[eoc.Value.EventIds.First()].Særtjeneste,
+						IdUtløsendeOpphold = eocConstructionInputEventDataLookup[eoc.Value.EventIds.First()].Opphold?.Id,
+						IdUtløsendeSærtjeneste = eocConstructionInputEventDataLookup[eoc.Value.EventIds.First()].Særtjeneste?.Id,
+						UtløsendeOpphold = eocConstructionInputEventDataLookup[eoc.Value.EventIds.First()].Opphold,
+						UtløsendeSærtjeneste = eocConstructionInputEventDataLookup[eoc.Value.EventIds.First()].Særtjeneste,
 						AntallOpphold = 0,
 						AntallSærtjenester = 0,
 						AntallOppholdISF = 0,
@@ -214,72 +214,72 @@ namespace SYLAVEL.Regler
 
 					// Every event in the pathway must have a combination entry from the tool, or
 					// the indexer throws.
-					foreach (long eocEventGair in eoc.Value.EventIds)
+					foreach (long eventId in eoc.Value.EventIds)
 					{
 
-						KoblingEventOppholdSærtjeneste kop = eocConstrentionInputEventDataLookup[eocEventGair];
-						if (kop != null)
+						KoblingEventOppholdSærtjeneste kobling = eocConstructionInputEventDataLookup[eventId];
+						if (kobling != null)
 						{
-							OppholdSærtjenesteTjenesteforløpKobling opst = new OppholdSærtjenesteTjenesteforløpKobling();
+							OppholdSærtjenesteTjenesteforløpKobling oppholdSærtjenesteTjenesteforløpKobling = new OppholdSærtjenesteTjenesteforløpKobling();
 
-							if (kop.Opphold?.Id != null)
+							if (kobling.Opphold?.Id != null)
 							{
-								Opphold opphold = oppholIdLookup[kop.Opphold.Id];
-								opst.Opphold = opphold;
-								opst.Id = opphold.Id;
-								if (eocAndEventCombination[eocEventGair].RuleType == "InclusionRule")
+								Opphold opphold = oppholdIdLookup[kobling.Opphold.Id];
+								oppholdSærtjenesteTjenesteforløpKobling.Opphold = opphold;
+								oppholdSærtjenesteTjenesteforløpKobling.Id = opphold.Id;
+								if (eocAndEventCombination[eventId].RuleType == "InclusionRule")
 								{
-									opst.Regeltype = "I";
+									oppholdSærtjenesteTjenesteforløpKobling.Regeltype = "I";
 									// EOCRegler builds up across all pathways as rule type letter,
 									// then rule number and a comma, e.g. "T12," or "I3,".
-									oppholIdLookup[kop.Opphold.Id].EOCRegler += "I";
+									oppholdIdLookup[kobling.Opphold.Id].EOCRegler += "I";
 								}
-								else if (eocAndEventCombination[eocEventGair].RuleType == "TriggerRule")
+								else if (eocAndEventCombination[eventId].RuleType == "TriggerRule")
 								{
-									opst.Regeltype = "T";
-									oppholIdLookup[kop.Opphold.Id].EOCRegler += "T";
+									oppholdSærtjenesteTjenesteforløpKobling.Regeltype = "T";
+									oppholdIdLookup[kobling.Opphold.Id].EOCRegler += "T";
 								}
 								else
-								{ opst.Regeltype = null; }
+								{ oppholdSærtjenesteTjenesteforløpKobling.Regeltype = null; }
 
-								opst.Regelnummer = eocAndEventCombination[eocEventGair].RuleNumber;
-								oppholIdLookup[kop.Opphold.Id].EOCRegler += eocAndEventCombination[eocEventGair].RuleNumber.ToString() + ",";
+								oppholdSærtjenesteTjenesteforløpKobling.Regelnummer = eocAndEventCombination[eventId].RuleNumber;
+								oppholdIdLookup[kobling.Opphold.Id].EOCRegler += eocAndEventCombination[eventId].RuleNumber.ToString() + ",";
 								// The pathway Id is read when the link is made, so it must already
 								// be set when the Tjenesteforløp is created.
 								if (opphold != null) { opphold.TjenesteforløpId = tilstandsutløserOpphold.Id; }
 
 								tilstandsutløserOpphold.Opphold.Add(opphold);
-								if (opst.Opphold.Poeng.ErTellendeISFOpphold)
+								if (oppholdSærtjenesteTjenesteforløpKobling.Opphold.Poeng.ErTellendeISFOpphold)
 								{
 									tilstandsutløserOpphold.AntallOppholdISF = tilstandsutløserOpphold.AntallOppholdISF + 1;
 								}
 								tilstandsutløserOpphold.AntallOpphold = tilstandsutløserOpphold.AntallOpphold + 1;
 							}
 
-							if (kop.Særtjeneste?.Id != null)
+							if (kobling.Særtjeneste?.Id != null)
 							{
-								Særtjeneste særTjeneste = særtjenesteIdLookup[kop.Særtjeneste.Id];
-								opst.Særtjeneste = særTjeneste;
-								opst.Id = særTjeneste.Id;
-								if (eocAndEventCombination[eocEventGair].RuleType == "InclusionRule")
+								Særtjeneste særTjeneste = særtjenesteIdLookup[kobling.Særtjeneste.Id];
+								oppholdSærtjenesteTjenesteforløpKobling.Særtjeneste = særTjeneste;
+								oppholdSærtjenesteTjenesteforløpKobling.Id = særTjeneste.Id;
+								if (eocAndEventCombination[eventId].RuleType == "InclusionRule")
 								{
-									opst.Regeltype = "I";
-									særtjenesteIdLookup[kop.Særtjeneste.Id].EOCRegler += "I";
+									oppholdSærtjenesteTjenesteforløpKobling.Regeltype = "I";
+									særtjenesteIdLookup[kobling.Særtjeneste.Id].EOCRegler += "I";
 								}
-								else if (eocAndEventCombination[eocEventGair].RuleType == "TriggerRule")
+								else if (eocAndEventCombination[eventId].RuleType == "TriggerRule")
 								{
-									opst.Regeltype = "T";
-									særtjenesteIdLookup[kop.Særtjeneste.Id].EOCRegler += "T";
+									oppholdSærtjenesteTjenesteforløpKobling.Regeltype = "T";
+									særtjenesteIdLookup[kobling.Særtjeneste.Id].EOCRegler += "T";
 								}
 								else
-								{ opst.Regeltype = null; }
+								{ oppholdSærtjenesteTjenesteforløpKobling.Regeltype = null; }
 
-								opst.Regelnummer = eocAndEventCombination[eocEventGair].RuleNumber;
-								særTjeneste.EOCRegler += eocAndEventCombination[eocEventGair].RuleNumber.ToString() + ",";
+								oppholdSærtjenesteTjenesteforløpKobling.Regelnummer = eocAndEventCombination[eventId].RuleNumber;
+								særTjeneste.EOCRegler += eocAndEventCombination[eventId].RuleNumber.ToString() + ",";
 								if (særTjeneste != null) { særTjeneste.Tjenesteforløp.Id = tilstandsutløserOpphold.Id; }
 
 								tilstandsutløserOpphold.Særtjenester.Add(særTjeneste);
-								if (opst.Særtjeneste.ErTellendeISFSærtjeneste)
+								if (oppholdSærtjenesteTjenesteforløpKobling.Særtjeneste.ErTellendeISFSærtjeneste)
 								{
 									tilstandsutløserOpphold.AntallSærtjenesterISF = tilstandsutløserOpphold.AntallSærtjenesterISF + 1;
 								}
@@ -287,9 +287,9 @@ namespace SYLAVEL.Regler
 							}
 							// The rank is kept so later rules can restore the input order of the
 							// pathway's events.
-							opst.Rangeringsverdi = kop.Rangeringsverdi;
-							opst.Tjenesteforløp = tilstandsutløserOpphold;
-							tilstandsutløserOpphold.OppholdSærtjenesteTjenesteforløpKoblinger.Add(opst);
+							oppholdSærtjenesteTjenesteforløpKobling.Rangeringsverdi = kobling.Rangeringsverdi;
+							oppholdSærtjenesteTjenesteforløpKobling.Tjenesteforløp = tilstandsutløserOpphold;
+							tilstandsutløserOpphold.OppholdSærtjenesteTjenesteforløpKoblinger.Add(oppholdSærtjenesteTjenesteforløpKobling);
 						}
 
 					}
@@ -300,7 +300,7 @@ namespace SYLAVEL.Regler
 			// These assign only the local parameters; the caller's lists are unchanged, and
 			// updates reach it through the shared objects.
 			særtjenester = særtjenesteIdLookup.Values.ToList();
-			oppholdsListe = oppholIdLookup.Values.ToList();
+			oppholdsListe = oppholdIdLookup.Values.ToList();
 
 		}
 

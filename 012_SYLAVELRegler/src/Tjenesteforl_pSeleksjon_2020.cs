@@ -31,7 +31,7 @@ namespace SYLAVEL.Regler
         {
             // Gives every stay and every special service its own link record with accumulated
             // points starting at zero.
-            var oppholdOgSerItems = new List<TjenesteforløpPasientKobling>();
+            var oppholdOgSærtjenestePasientKoblingListe = new List<TjenesteforløpPasientKobling>();
 
             // Seleksjon av Opphold
             foreach (var opphold in oppholdsListe)
@@ -43,23 +43,22 @@ namespace SYLAVEL.Regler
                     AkkumulertOppholdPoengsum = 0M
                 };
 
-                oppholdOgSerItems.Add(oppholdPasientKobling);
+                oppholdOgSærtjenestePasientKoblingListe.Add(oppholdPasientKobling);
             }
 
             // Seleksjon av Særtjenester
             foreach (var særtjeneste in særtjenester)
             {
-                var søkkTjenestePasientKobling = new TjenesteforløpPasientKobling()
+                var særtjenestePasientKobling = new TjenesteforløpPasientKobling()
                 {
                     Pasient = særtjeneste.Pasient,
                     Særtjeneste = særtjeneste,
                     AkkumulertSærtjenestePoengsum = 0M
                 };
 
-                oppholdOgSerItems.Add(søkkTjenestePasientKobling);
+                oppholdOgSærtjenestePasientKoblingListe.Add(særtjenestePasientKobling);
             }
 
-            var oppholdOgSærtjenestePasientKoblingListe = oppholdOgSerItems;
 
 
             // Akkumulering av opphold per pasient

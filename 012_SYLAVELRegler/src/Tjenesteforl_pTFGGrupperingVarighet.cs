@@ -32,9 +32,9 @@ namespace SYLAVEL.Regler
         /// </summary>
         public void Utfør(List<Episode> episoder, List<Opphold> oppholdsListe, List<Særtjeneste> særtjenester, List<Tjenesteforløp> tjenesteforløpListe, List<TjenesteforløpPasientKobling> totalListe, Konfigurasjon.Konfigurasjon konfigurasjon, ILogger logger)
         {
-            foreach (var tpLøpenummer in tjenesteforløpListe)
+            foreach (var tjenesteforløp in tjenesteforløpListe)
             {
-                tpLøpenummer.TFGGrupperingVarighet = tpLøpenummer.VarighetDagerISF;
+                tjenesteforløp.TFGGrupperingVarighet = tjenesteforløp.VarighetDagerISF;
             }
         }
     }

@@ -50,19 +50,19 @@ internal class EpisodeResultatAdo(ISylavelLogger logger) : AdoBase
     /// </summary>
     private DataTable LagEpisodeResultatTabell()
     {
-        var resultatJournfortTabell = new DataTable("EpisodeResultat");
+        var episodeResultatTabell = new DataTable("EpisodeResultat");
 
         var episodeKolonne = new DataColumn(nameof(EpisodeResultat.Episode_Id))
         {
             DataType = Type.GetType("System.Int64")
         };
-        resultatJournfortTabell.Columns.Add(episodeKolonne);
+        episodeResultatTabell.Columns.Add(episodeKolonne);
 
         var erPasientBosattINorgeKolonne = new DataColumn(nameof(EpisodeResultat.ErPasientBosattINorge))
         {
             DataType = Type.GetType("System.Boolean")
         };
-        resultatJournfortTabell.Columns.Add(erPasientBosattINorgeKolonne);
+        episodeResultatTabell.Columns.Add(erPasientBosattINorgeKolonne);
 
         // Nullable columns use AllowDBNull so that a missing value in the model can be stored as
         // DBNull instead of failing row validation.
@@ -71,34 +71,34 @@ internal class EpisodeResultatAdo(ISylavelLogger logger) : AdoBase
             DataType = Type.GetType("System.Int32"),
             AllowDBNull = true
         };
-        resultatJournfortTabell.Columns.Add(drgGrupperingAlderKolonne);
+        episodeResultatTabell.Columns.Add(drgGrupperingAlderKolonne);
 
         var erLaboratorietjenesteKolonne = new DataColumn(nameof(EpisodeResultat.ErLaboratorietjeneste))
         {
             DataType = Type.GetType("System.Boolean")
         };
-        resultatJournfortTabell.Columns.Add(erLaboratorietjenesteKolonne);
+        episodeResultatTabell.Columns.Add(erLaboratorietjenesteKolonne);
 
         var losDøgnskillerKolonne = new DataColumn(nameof(EpisodeResultat.LOSDøgnskiller))
         {
             DataType = Type.GetType("System.Int32"),
             AllowDBNull = true
         };
-        resultatJournfortTabell.Columns.Add(losDøgnskillerKolonne);
+        episodeResultatTabell.Columns.Add(losDøgnskillerKolonne);
 
         var losDagerKolonne = new DataColumn(nameof(EpisodeResultat.LOSDager))
         {
             DataType = Type.GetType("System.Int32"),
             AllowDBNull = true
         };
-        resultatJournfortTabell.Columns.Add(losDagerKolonne);
+        episodeResultatTabell.Columns.Add(losDagerKolonne);
 
         var drgGrupperingVarighetKolonne = new DataColumn(nameof(EpisodeResultat.DRGGrupperingVarighet))
         {
             DataType = Type.GetType("System.Int32"),
             AllowDBNull = true
         };
-        resultatJournfortTabell.Columns.Add(drgGrupperingVarighetKolonne);
+        episodeResultatTabell.Columns.Add(drgGrupperingVarighetKolonne);
 
         var drgGrupperingAvslutningsmåteKolonne =
             new DataColumn(nameof(EpisodeResultat.DRGGrupperingAvslutningsmåte))
@@ -106,14 +106,14 @@ internal class EpisodeResultatAdo(ISylavelLogger logger) : AdoBase
                 DataType = Type.GetType("System.String"),
                 AllowDBNull = true
             };
-        resultatJournfortTabell.Columns.Add(drgGrupperingAvslutningsmåteKolonne);
+        episodeResultatTabell.Columns.Add(drgGrupperingAvslutningsmåteKolonne);
 
         var los24TimersperioderKolonne = new DataColumn(nameof(EpisodeResultat.LOS24Timersperioder))
         {
             DataType = Type.GetType("System.Decimal"),
             AllowDBNull = true
         };
-        resultatJournfortTabell.Columns.Add(los24TimersperioderKolonne);
+        episodeResultatTabell.Columns.Add(los24TimersperioderKolonne);
 
         // Several columns use literal names instead of nameof. They must still match the property
         // names used in the row filler, or setting the value throws for an unknown column.
@@ -121,58 +121,58 @@ internal class EpisodeResultatAdo(ISylavelLogger logger) : AdoBase
         {
             DataType = Type.GetType("System.Boolean")
         };
-        resultatJournfortTabell.Columns.Add(erSærfinansiertKolonne);
+        episodeResultatTabell.Columns.Add(erSærfinansiertKolonne);
 
         var erGyldigForOppholdskonstruksjonKolonne = new DataColumn("ErGyldigForOppholdskonstruksjon")
         {
             DataType = Type.GetType("System.Boolean")
         };
-        resultatJournfortTabell.Columns.Add(erGyldigForOppholdskonstruksjonKolonne);
+        episodeResultatTabell.Columns.Add(erGyldigForOppholdskonstruksjonKolonne);
 
         var erGyldigForOppholdsbeskrivelseKolonne = new DataColumn("ErGyldigForOppholdsbeskrivelse")
         {
             DataType = Type.GetType("System.Boolean")
         };
-        resultatJournfortTabell.Columns.Add(erGyldigForOppholdsbeskrivelseKolonne);
+        episodeResultatTabell.Columns.Add(erGyldigForOppholdsbeskrivelseKolonne);
 
         var spesialiseringKolonne = new DataColumn("Spesialisering")
         {
             DataType = Type.GetType("System.Int32")
         };
-        resultatJournfortTabell.Columns.Add(spesialiseringKolonne);
+        episodeResultatTabell.Columns.Add(spesialiseringKolonne);
 
         var erPHVELerTSBKolonne = new DataColumn("ErPHVEllerTSB")
         {
             DataType = Type.GetType("System.Boolean")
         };
-        resultatJournfortTabell.Columns.Add(erPHVELerTSBKolonne);
+        episodeResultatTabell.Columns.Add(erPHVELerTSBKolonne);
 
         var erGyldigForOpprettelseAvSærtjenesteKolonne =
             new DataColumn(nameof(EpisodeResultat.ErGyldigForOpprettelseAvSærtjeneste))
             {
                 DataType = Type.GetType("System.Boolean")
             };
-        resultatJournfortTabell.Columns.Add(erGyldigForOpprettelseAvSærtjenesteKolonne);
+        episodeResultatTabell.Columns.Add(erGyldigForOpprettelseAvSærtjenesteKolonne);
 
         var erDominantForOppholdsbeskrivelseKolonne =
             new DataColumn(nameof(EpisodeResultat.ErDominantForOppholdsbeskrivelse))
             {
                 DataType = Type.GetType("System.Boolean")
             };
-        resultatJournfortTabell.Columns.Add(erDominantForOppholdsbeskrivelseKolonne);
+        episodeResultatTabell.Columns.Add(erDominantForOppholdsbeskrivelseKolonne);
 
         var erGyldigTelemedisinskHelsehjelpKolonne =
             new DataColumn(nameof(EpisodeResultat.ErGyldigTelemedisinskHelsehjelp))
             {
                 DataType = Type.GetType("System.Boolean")
             };
-        resultatJournfortTabell.Columns.Add(erGyldigTelemedisinskHelsehjelpKolonne);
+        episodeResultatTabell.Columns.Add(erGyldigTelemedisinskHelsehjelpKolonne);
 
         var erIndirekteHelsehjelpKolonne = new DataColumn(nameof(EpisodeResultat.ErIndirekteHelsehjelp))
         {
             DataType = Type.GetType("System.Boolean")
         };
-        resultatJournfortTabell.Columns.Add(erIndirekteHelsehjelpKolonne);
+        episodeResultatTabell.Columns.Add(erIndirekteHelsehjelpKolonne);
 
         // Foreign key column named after the navigation property plus "_Id", following the
         // database naming for related rows.
@@ -181,21 +181,21 @@ internal class EpisodeResultatAdo(ISylavelLogger logger) : AdoBase
             {
                 DataType = Type.GetType("System.Int64")
             };
-        resultatJournfortTabell.Columns.Add(drgBeregningResultat_IdKolonne);
+        episodeResultatTabell.Columns.Add(drgBeregningResultat_IdKolonne);
 
         var inneholderHjemmebasertPeriotonealdialyseKolonne =
             new DataColumn(nameof(EpisodeResultat.InneholderHjemmebasertPeriotonealdialyse))
             {
                 DataType = Type.GetType("System.Boolean"),
             };
-        resultatJournfortTabell.Columns.Add(inneholderHjemmebasertPeriotonealdialyseKolonne);
+        episodeResultatTabell.Columns.Add(inneholderHjemmebasertPeriotonealdialyseKolonne);
 
         var inneholderPasientadministrertLegemiddelbehandlingKolonne =
             new DataColumn(nameof(EpisodeResultat.InneholderPasientadministrertLegemiddelbehandling))
             {
                 DataType = Type.GetType("System.Boolean"),
             };
-        resultatJournfortTabell.Columns.Add(inneholderPasientadministrertLegemiddelbehandlingKolonne);
+        episodeResultatTabell.Columns.Add(inneholderPasientadministrertLegemiddelbehandlingKolonne);
 
         var forsteUtskrivningsklartidspunktKolonne =
             new DataColumn(nameof(EpisodeResultat.FørsteUtskrivningsklartidspunkt))
@@ -203,38 +203,38 @@ internal class EpisodeResultatAdo(ISylavelLogger logger) : AdoBase
                 DataType = Type.GetType("System.DateTime"),
                 AllowDBNull = true
             };
-        resultatJournfortTabell.Columns.Add(forsteUtskrivningsklartidspunktKolonne);
+        episodeResultatTabell.Columns.Add(forsteUtskrivningsklartidspunktKolonne);
 
         var erUtførtAvISFGodkjentAvdelingKolonne =
             new DataColumn(nameof(EpisodeResultat.ErUtførtAvISFGodkjentAvdeling))
             {
                 DataType = Type.GetType("System.Boolean"),
             };
-        resultatJournfortTabell.Columns.Add(erUtførtAvISFGodkjentAvdelingKolonne);
+        episodeResultatTabell.Columns.Add(erUtførtAvISFGodkjentAvdelingKolonne);
 
         var erDodVedAnkomstKolonne = new DataColumn(nameof(EpisodeResultat.ErDødVedAnkomst))
         {
             DataType = Type.GetType("System.Boolean"),
         };
-        resultatJournfortTabell.Columns.Add(erDodVedAnkomstKolonne);
+        episodeResultatTabell.Columns.Add(erDodVedAnkomstKolonne);
 
         var erIkkeReellPasientkontaktKolonne = new DataColumn(nameof(EpisodeResultat.ErIkkeReellPasientkontakt))
         {
             DataType = Type.GetType("System.Boolean"),
         };
-        resultatJournfortTabell.Columns.Add(erIkkeReellPasientkontaktKolonne);
+        episodeResultatTabell.Columns.Add(erIkkeReellPasientkontaktKolonne);
 
         var erSamarbeidsaktivitetKolonne = new DataColumn(nameof(EpisodeResultat.ErSamarbeidsaktivitet))
         {
             DataType = Type.GetType("System.Boolean"),
         };
-        resultatJournfortTabell.Columns.Add(erSamarbeidsaktivitetKolonne);
+        episodeResultatTabell.Columns.Add(erSamarbeidsaktivitetKolonne);
 
         var erLysbehandlingKolonne = new DataColumn(nameof(EpisodeResultat.ErLysbehandling))
         {
             DataType = Type.GetType("System.Boolean"),
         };
-        resultatJournfortTabell.Columns.Add(erLysbehandlingKolonne);
+        episodeResultatTabell.Columns.Add(erLysbehandlingKolonne);
 
         // This flag is what the discharge-time update later filters on, so it must be saved
         // together with the changed time.
@@ -242,8 +242,8 @@ internal class EpisodeResultatAdo(ISylavelLogger logger) : AdoBase
         {
             DataType = Type.GetType("System.Boolean"),
         };
-        resultatJournfortTabell.Columns.Add(harUtDatoTidInnsattAvSYLAVEL);
-        return resultatJournfortTabell;
+        episodeResultatTabell.Columns.Add(harUtDatoTidInnsattAvSYLAVEL);
+        return episodeResultatTabell;
     }
     /// <summary>
     /// Copies one result into a new row. Optional values become DBNull, because a DataRow does not

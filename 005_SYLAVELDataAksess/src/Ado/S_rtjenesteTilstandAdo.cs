@@ -58,8 +58,8 @@ internal class SærtjenesteTilstandAdo : AdoBase
 
         // The column keeps the name OpphavEpisode_Id but is typed as a string. The episode id
         // written to it is converted to text when the row is filled.
-        var opphavFodestedsnummer = new DataColumn("OpphavEpisode_Id") { DataType = Type.GetType("System.String"), AllowDBNull = true };
-        tabell.Columns.Add(opphavFodestedsnummer);
+        var opphavEpisodeId = new DataColumn("OpphavEpisode_Id") { DataType = Type.GetType("System.String"), AllowDBNull = true };
+        tabell.Columns.Add(opphavEpisodeId);
 
         var særtjenesteId = new DataColumn("Særtjeneste_Id") { DataType = Type.GetType("System.Int64") };
         tabell.Columns.Add(særtjenesteId);

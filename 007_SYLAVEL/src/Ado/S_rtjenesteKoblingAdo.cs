@@ -38,8 +38,8 @@ namespace SYLAVEL.Ado
                     // Finds the links by the service's in-memory Id but stores them under the new
                     // running key. This scans every link for each service, so the cost grows with
                     // services times links.
-                    IEnumerable<EpisodeSærtjenesteKobling> balle = episodeSærtjenesteKoblinger.Where(e => e.Særtjeneste_Id == særtjeneste.Id);
-                    LeggTilEpisodeSærtjenesteKobling(episodeSærtjenesteKoblingTabell, særtjenesteId, balle);
+                    IEnumerable<EpisodeSærtjenesteKobling> koblinger = episodeSærtjenesteKoblinger.Where(e => e.Særtjeneste_Id == særtjeneste.Id);
+                    LeggTilEpisodeSærtjenesteKobling(episodeSærtjenesteKoblingTabell, særtjenesteId, koblinger);
                     // The key goes up even when a service has no links, to stay in step with
                     // SærtjenesteAdo.
                     særtjenesteId++;

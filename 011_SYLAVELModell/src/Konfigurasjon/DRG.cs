@@ -24,21 +24,21 @@ public class DRG
     /// </summary>
     public DRG(string rad)
     {
-        var høvel = rad.Split(';');
-        DRGKode = høvel[0];
-        DRGNavn = høvel[1];
-        Kostnadsvekt = Convert.ToDecimal(høvel[2]);
-        TrimpunktØvre = Convert.ToInt32(høvel[3]);
-        ProsedyreinnholdsType = høvel[4];
-        DRGBasispoeng = Convert.ToDecimal(høvel[5]);
-        HDGKode = Convert.ToInt32(høvel[6]);
+        var DRGDataListe = rad.Split(';');
+        DRGKode = DRGDataListe[0];
+        DRGNavn = DRGDataListe[1];
+        Kostnadsvekt = Convert.ToDecimal(DRGDataListe[2]);
+        TrimpunktØvre = Convert.ToInt32(DRGDataListe[3]);
+        ProsedyreinnholdsType = DRGDataListe[4];
+        DRGBasispoeng = Convert.ToDecimal(DRGDataListe[5]);
+        HDGKode = Convert.ToInt32(DRGDataListe[6]);
         // Flag fields are 0 or 1; any non-zero integer becomes true, and non-numeric text throws.
-        ErGyldigForSekundærRehabilitering = Convert.ToBoolean(Convert.ToInt32(høvel[7]));
-        DRGTjenestetype = høvel[8];
+        ErGyldigForSekundærRehabilitering = Convert.ToBoolean(Convert.ToInt32(DRGDataListe[7]));
+        DRGTjenestetype = DRGDataListe[8];
         // The tenth field is optional, so older nine-field rows still load with this flag false.
-        if (høvel.Length >= 10)
+        if (DRGDataListe.Length >= 10)
         {
-            ErGyldigForPoengtilleggAmbulantBehandling = Convert.ToBoolean(Convert.ToInt32(høvel[9]));
+            ErGyldigForPoengtilleggAmbulantBehandling = Convert.ToBoolean(Convert.ToInt32(DRGDataListe[9]));
         }
     }
 }

@@ -16,9 +16,9 @@ public class EpisodeseleksjonVilkår
     /// </summary>
     public EpisodeseleksjonVilkår(string vilkår)
     {
-        var høvel = vilkår.Split(';');
-        VilkårNr = Convert.ToInt32(høvel[0]);
-        ErGyldigForOppholdskonstruksjon = Convert.ToBoolean(Convert.ToInt32(høvel[2]));
-        ErDominantForOppholdsbeskrivelse = Convert.ToBoolean(Convert.ToInt32(høvel[3]));
+        var nyttVilkår = vilkår.Split(';');
+        VilkårNr = Convert.ToInt32(nyttVilkår[0]);
+        ErGyldigForOppholdskonstruksjon = Convert.ToBoolean(Convert.ToInt32(nyttVilkår[2]));
+        ErDominantForOppholdsbeskrivelse = Convert.ToBoolean(Convert.ToInt32(nyttVilkår[3]));
     }
 }

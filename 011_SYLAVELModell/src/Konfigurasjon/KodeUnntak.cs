@@ -21,8 +21,8 @@ public class KodeUnntak
     /// </summary>
     public KodeUnntak(string rad)
     {
-        var høvel = rad.Split(';');
-        Kode = høvel[0];
-        Unntakstype = høvel[1];
+        var data = rad.Split(';');
+        Kode = data[0];
+        Unntakstype = data[1];
     }
 }

@@ -22,12 +22,12 @@ public class Kommune
 
     public Kommune(string rad)
     {
-        var høvel = rad.Split(';');
-        Nummer = høvel[0];
-        Navn = høvel[1];
+        var kommuneData = rad.Split(';');
+        Nummer = kommuneData[0];
+        Navn = kommuneData[1];
         // Dates must match dd.MM.yyyy exactly, for example 01.01.2020; any other form throws
         // FormatException.
-        GyldigFraDato = DateTime.ParseExact(høvel[2], "dd.MM.yyyy", null);
-        GyldigTilDato = DateTime.ParseExact(høvel[3], "dd.MM.yyyy", null);
+        GyldigFraDato = DateTime.ParseExact(kommuneData[2], "dd.MM.yyyy", null);
+        GyldigTilDato = DateTime.ParseExact(kommuneData[3], "dd.MM.yyyy", null);
     }
 }

@@ -21,13 +21,13 @@ public class STG
     /// </summary>
     public STG(string rad)
     {
-        var høvel = rad.Split(';');
-        STGKode = høvel[0];
-        STGNavn = høvel[1];
-        Periode = høvel[2];
-        HDGKode = Convert.ToInt32(høvel[3]);
-        STGBasispoeng = Convert.ToDecimal(høvel[4]);
-        STGGruppeKode = Convert.ToInt32(høvel[5]);
-        STGGruppeNavn = høvel[6];
+        var STGDataListe = rad.Split(';');
+        STGKode = STGDataListe[0];
+        STGNavn = STGDataListe[1];
+        Periode = STGDataListe[2];
+        HDGKode = Convert.ToInt32(STGDataListe[3]);
+        STGBasispoeng = Convert.ToDecimal(STGDataListe[4]);
+        STGGruppeKode = Convert.ToInt32(STGDataListe[5]);
+        STGGruppeNavn = STGDataListe[6];
     }
 }

@@ -19,12 +19,12 @@ public class TFG
     /// </summary>
     public TFG(string rad)
     {
-        var høvel = rad.Split(';');
-        TFGKode = høvel[0];
-        TFGNavn = høvel[1];
-        Periode = høvel[2];
-        HDGKode = Convert.ToInt32(høvel[3]);
-        Kostnadsvekt = Convert.ToDecimal(høvel[4]);
-        TFGBasispoeng = Convert.ToDecimal(høvel[5]);
+        var TFGDataListe = rad.Split(';');
+        TFGKode = TFGDataListe[0];
+        TFGNavn = TFGDataListe[1];
+        Periode = TFGDataListe[2];
+        HDGKode = Convert.ToInt32(TFGDataListe[3]);
+        Kostnadsvekt = Convert.ToDecimal(TFGDataListe[4]);
+        TFGBasispoeng = Convert.ToDecimal(TFGDataListe[5]);
     }
 }

@@ -27,7 +27,7 @@ namespace SYLAVEL.Fil.Csv
         {
             _logger.Info("Leser HReseptOppgjørsdata fra fil");
             var timer = System.Diagnostics.Stopwatch.StartNew();
-            var leverandorerLinjer = LesHReseptOppgjørsdataFil(mappesti);
+            var hreseptOppgjørsdataLinjer = LesHReseptOppgjørsdataFil(mappesti);
             _logger.Info($"Tidsforbruk lesing av HReseptOppgjørsdata {timer.Elapsed}");
 
             timer.Restart();
@@ -45,7 +45,7 @@ namespace SYLAVEL.Fil.Csv
             // unit. Every row is parsed before the filter runs, so any row with a non-numeric id,
             // sex or year, or an unparsable date, throws. This happens even when the row would not
             // be selected. The date is parsed with the current culture.
-            var hreseptOppgjørsdataResultat = leverandorerLinjer.Skip(1)
+            var hreseptOppgjørsdataResultat = hreseptOppgjørsdataLinjer.Skip(1)
                 .Select(hr => hr.Split(';'))
                 .Select(verdier => new { verdier, enkeltregningId = Convert.ToInt32(verdier[0]) })
                 .Select(n => new { n.verdier, n.enkeltregningId, kjønn = Convert.ToInt32(n.verdier[3]) })
