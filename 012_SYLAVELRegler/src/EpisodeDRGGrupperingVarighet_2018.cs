@@ -64,42 +64,42 @@ namespace SYLAVEL.Regler
 
         public void Utfør(List<Episode> episoder, List<Opphold> oppholdsListe, Konfigurasjon konfigurasjon, ILogger logger)
         {
-            foreach (var todoEpisode in episoder)
+            foreach (var episode in episoder)
             {
                 // Cleared first so open or date-inconsistent episodes end with no duration rather
                 // than an old one.
-                todoEpisode.Resultat.DRGGrupperingVarighet = null;
+                episode.Resultat.DRGGrupperingVarighet = null;
 
                 //Hvis episoden ikke har UtDatoTid er episoden ikke avsluttet og DRGGrupperingVarighet beregnes ikke
                 //Beregning av DRGGrupperingVarighet er heller ikke aktuelt hvis det pga datofeil er høyere InnDatoTid enn UtDatoTid
-                if (todoEpisode.UtDatoTid.HasValue && todoEpisode.InnDatoTid <= todoEpisode.UtDatoTid.Value)
+                if (episode.UtDatoTid.HasValue && episode.InnDatoTid <= episode.UtDatoTid.Value)
                 {
                     // Day episodes always get 0; episodes with any other specialisation keep null.
-                    if (todoEpisode.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt) //DAG
+                    if (episode.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt) //DAG
                     {
-                        todoEpisode.Resultat.DRGGrupperingVarighet = 0;
+                        episode.Resultat.DRGGrupperingVarighet = 0;
                     }
-                    else if (todoEpisode.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold) //DØGN
+                    else if (episode.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold) //DØGN
                     {
-                        TimeSpan? varighet = todoEpisode.UtDatoTid.Value - todoEpisode.InnDatoTid;
+                        TimeSpan? varighet = episode.UtDatoTid.Value - episode.InnDatoTid;
                         // Inpatient stays under five hours count as 1 day only when PHV/TSB or
                         // acute arrival, otherwise 0.
                         if (varighet.Value.TotalHours >= 0 && varighet.Value.TotalHours < 5)
                         {
-                            if (todoEpisode.Resultat.ErPHVEllerTSB || todoEpisode.InnmåteHastegrad == 1)
+                            if (episode.Resultat.ErPHVEllerTSB || episode.InnmåteHastegrad == 1)
                             {
-                                todoEpisode.Resultat.DRGGrupperingVarighet = 1;
+                                episode.Resultat.DRGGrupperingVarighet = 1;
                             }
                             else
                             {
-                                todoEpisode.Resultat.DRGGrupperingVarighet = 0;
+                                episode.Resultat.DRGGrupperingVarighet = 0;
                             }
                         }
                         else
                         {
                             // Counts calendar days including both ends: in at 23:00 on day 1, out
                             // at 02:00 on day 3 gives 2 + 1 = 3.
-                            todoEpisode.Resultat.DRGGrupperingVarighet = (todoEpisode.UtDatoTid.Value.Date - todoEpisode.InnDatoTid.Date).Days + 1;
+                            episode.Resultat.DRGGrupperingVarighet = (episode.UtDatoTid.Value.Date - episode.InnDatoTid.Date).Days + 1;
                         }
                     }
                 }

@@ -60,33 +60,33 @@ namespace SYLAVEL.Regler
 
         public void Utfør(List<Episode> episoder, List<Opphold> oppholdsListe, Konfigurasjon konfigurasjon, ILogger logger)
         {
-            foreach (Episode todoEpisode in episoder)
+            foreach (Episode episode in episoder)
             {
                 // Reset first so an episode that fails any check below never keeps a true value
                 // from an earlier run.
-                todoEpisode.Resultat.ErGyldigTelemedisinskHelsehjelp = false;
+                episode.Resultat.ErGyldigTelemedisinskHelsehjelp = false;
 
                 bool harPlikthavende = false;
-                if (todoEpisode.Kontakt != null)
+                if (episode.Kontakt != null)
                 {
-                    if (todoEpisode.Kontakt.Helsepersoner != null)
+                    if (episode.Kontakt.Helsepersoner != null)
                     {
                         // A person with no role counts the same as role 1; the person must also be
                         // marked as performing.
-                        harPlikthavende = todoEpisode.Kontakt.Helsepersoner.Any(p => p.UtførendeHelsepersonell == 1 && (!p.Rolle.HasValue || p.Rolle == 1));
+                        harPlikthavende = episode.Kontakt.Helsepersoner.Any(p => p.UtførendeHelsepersonell == 1 && (!p.Rolle.HasValue || p.Rolle == 1));
                     }
 
-                    if (todoEpisode.Kontakt.Aktivitetssted == 3) // Avtalespesialist
+                    if (episode.Kontakt.Aktivitetssted == 3) // Avtalespesialist
                     {
-                        if (todoEpisode.Kontakt.IndirekteAktivitet.HasValue)
+                        if (episode.Kontakt.IndirekteAktivitet.HasValue)
                         {
-                            if (todoEpisode.Kontakt.IndirekteAktivitet == 11) // Konsultasjon telemedisin
+                            if (episode.Kontakt.IndirekteAktivitet == 11) // Konsultasjon telemedisin
                             {
                                 // The PHV/TSB flag must already be set by an earlier rule, or this
                                 // check sees its stale value.
-                                if ((harPlikthavende || todoEpisode.Resultat.ErPHVEllerTSB))
+                                if ((harPlikthavende || episode.Resultat.ErPHVEllerTSB))
                                 {
-                                    todoEpisode.Resultat.ErGyldigTelemedisinskHelsehjelp = true;
+                                    episode.Resultat.ErGyldigTelemedisinskHelsehjelp = true;
                                 }
                             }
                         }

@@ -65,15 +65,15 @@ namespace SYLAVEL.Regler
         public void Utfør(List<Episode> episoder, List<Opphold> oppholdsListe, Konfigurasjon konfigurasjon, ILogger logger)
         {
             // Episodes without a result are skipped and keep whatever value they already had.
-            foreach (var todoEpisode in episoder.Where(episode => episode.Resultat != null))
+            foreach (var episode in episoder.Where(episode => episode.Resultat != null))
             {
-                todoEpisode.Resultat.ErIkkeReellPasientkontakt = false;
+                episode.Resultat.ErIkkeReellPasientkontakt = false;
 
                 //Det er ikke en reell pasientkontakt hvis det finnes en takst som samsvarer med en unntakstakst
-                if (todoEpisode.Kontakt != null && todoEpisode.Kontakt.Takster != null &&
-                    todoEpisode.Kontakt.Takster.Any(x => x.Takstnummer?.ToUpperInvariant() == "201C" || x.Takstnummer?.ToUpperInvariant() == "201D"))
+                if (episode.Kontakt != null && episode.Kontakt.Takster != null &&
+                    episode.Kontakt.Takster.Any(x => x.Takstnummer?.ToUpperInvariant() == "201C" || x.Takstnummer?.ToUpperInvariant() == "201D"))
                 {
-                    todoEpisode.Resultat.ErIkkeReellPasientkontakt = true;
+                    episode.Resultat.ErIkkeReellPasientkontakt = true;
                     // Continue skips the later checks once the flag is set, since they can only
                     // set it to true again.
                     continue;
@@ -81,21 +81,21 @@ namespace SYLAVEL.Regler
 
                 // Conditions with a null code list are ignored rather than failing the whole
                 // check.
-                if (todoEpisode.Tilstander != null && todoEpisode.Tilstander.Any(t => t.Koder != null && t.Koder.Exists(k => k.Verdi.ToUpperInvariant() == "Z763")))
+                if (episode.Tilstander != null && episode.Tilstander.Any(t => t.Koder != null && t.Koder.Exists(k => k.Verdi.ToUpperInvariant() == "Z763")))
                 {
-                    todoEpisode.Resultat.ErIkkeReellPasientkontakt = true;
+                    episode.Resultat.ErIkkeReellPasientkontakt = true;
                     continue;
                 }
 
                 // Contact type 12 and indirect activity 21 are alternatives; either one alone is
                 // enough.
-                if (todoEpisode.Kontakt != null && todoEpisode.Kontakt.Type == 12)
+                if (episode.Kontakt != null && episode.Kontakt.Type == 12)
                 {
-                    todoEpisode.Resultat.ErIkkeReellPasientkontakt = true;
+                    episode.Resultat.ErIkkeReellPasientkontakt = true;
                 }
-                else if (todoEpisode.Kontakt != null && todoEpisode.Kontakt.IndirekteAktivitet == 21)
+                else if (episode.Kontakt != null && episode.Kontakt.IndirekteAktivitet == 21)
                 {
-                    todoEpisode.Resultat.ErIkkeReellPasientkontakt = true;
+                    episode.Resultat.ErIkkeReellPasientkontakt = true;
                 }
             }
         }

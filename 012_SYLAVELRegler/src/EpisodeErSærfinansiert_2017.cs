@@ -72,19 +72,19 @@ namespace SYLAVEL.Regler
 
         public void Utfør(List<Episode> episoder, List<Opphold> oppholdsListe, Konfigurasjon konfigurasjon, ILogger logger)
         {
-            foreach (Episode todoEpisode in episoder)
+            foreach (Episode episode in episoder)
             {
                 // The result is overwritten for every episode, so a true from earlier is cleared
                 // when the debtor code is not listed; a null result would throw.
-                todoEpisode.Resultat.ErSærfinansiert =
-                    todoEpisode.Debitor == SykepengeprosjektRaskereTilbake ||
-                    todoEpisode.Debitor == Forskningsprogram ||
-                    todoEpisode.Debitor == FinansiertAvKommunen ||
-                    todoEpisode.Debitor == SelvbetalendeNorskPasientOgSelvbetalendeKonvensjonspasient ||
-                    todoEpisode.Debitor == SelvbetalendePasienterEtterEUPasientrettighetsdirektiv ||
-                    todoEpisode.Debitor == ForsikringsfinansiertOpphold ||
-                    todoEpisode.Debitor == Annet ||
-                    todoEpisode.Debitor == Ukjent;
+                episode.Resultat.ErSærfinansiert =
+                    episode.Debitor == SykepengeprosjektRaskereTilbake ||
+                    episode.Debitor == Forskningsprogram ||
+                    episode.Debitor == FinansiertAvKommunen ||
+                    episode.Debitor == SelvbetalendeNorskPasientOgSelvbetalendeKonvensjonspasient ||
+                    episode.Debitor == SelvbetalendePasienterEtterEUPasientrettighetsdirektiv ||
+                    episode.Debitor == ForsikringsfinansiertOpphold ||
+                    episode.Debitor == Annet ||
+                    episode.Debitor == Ukjent;
             }
         }
     }

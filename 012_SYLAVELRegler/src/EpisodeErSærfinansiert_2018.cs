@@ -60,11 +60,11 @@ namespace SYLAVEL.Regler
             //Sjekker kun avviket pga. ikke-ordinær finansiering, er kun en debitorkode, ikke 2 slik som i 2015 og 2016
             var unntakskoderSærfinansiertSykehusBruker = konfigurasjon.Brukerkonfigurasjon.KodeUnntaksListe.Where(k => k.Unntakstype == "Debitorkoder som indikerer særfinansiering").ToList();
 
-            foreach (var todoEpisode in episoder)
+            foreach (var episode in episoder)
             {
                 // Debtor codes are compared as text, so the configuration must hold the exact
                 // decimal form, for example "30", not "030".
-                todoEpisode.Resultat.ErSærfinansiert = unntakskoderSærfinansiertSykehusBruker.Exists(k => k.Kode == todoEpisode.Debitor.ToString());
+                episode.Resultat.ErSærfinansiert = unntakskoderSærfinansiertSykehusBruker.Exists(k => k.Kode == episode.Debitor.ToString());
             }
         }
     }

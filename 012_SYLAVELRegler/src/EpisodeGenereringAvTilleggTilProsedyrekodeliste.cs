@@ -63,34 +63,34 @@ namespace SYLAVEL.Regler
 
         public void Utfør(List<Episode> episoder, List<Opphold> oppholdsListe, Konfigurasjon konfigurasjon, ILogger logger)
         {
-            foreach (var todoEpisode in episoder)
+            foreach (var episode in episoder)
             {
                 // A missing result counts as not PHV/TSB, so no code is added.
-                if ((todoEpisode.Resultat?.ErPHVEllerTSB??false))
+                if ((episode.Resultat?.ErPHVEllerTSB??false))
                 {
                     // Codes are appended without a duplicate check, so each run adds them again to
                     // the same list.
-                    todoEpisode.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_002");
+                    episode.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_002");
                 }
 
                 // Episoden er å anse som hastegrad 1 (jfr. beskrivelsen av hastegrad). For DRG2016/2017 vil dette kunne benyttes for blant annet å
                 // tildele Tilskudd til ressurskrevende behandlinger når ASIK 13 PHV, nødnummer, KIV el.l. benyttes.
-                if (todoEpisode.InnmåteHastegrad == 1)
+                if (episode.InnmåteHastegrad == 1)
                 {
-                    todoEpisode.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_003");
+                    episode.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_003");
                 }
 
-                if (todoEpisode.Kontakt?.IndirekteAktivitet == 13)
+                if (episode.Kontakt?.IndirekteAktivitet == 13)
                 {
-                    todoEpisode.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_004");
+                    episode.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_004");
                 }
 
-                if (todoEpisode.UtDatoTid.HasValue)
+                if (episode.UtDatoTid.HasValue)
                 {
                     // Any exit date from January to June adds this code, whatever the year.
-                    if (todoEpisode.UtDatoTid.Value.Month < 7)
+                    if (episode.UtDatoTid.Value.Month < 7)
                     {
-                        todoEpisode.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_005");
+                        episode.DRGGrupperingProsedyrekodeListe.Add("SYLAVEL_005");
                     }
                 }
             }

@@ -65,53 +65,53 @@ namespace SYLAVEL.Regler
 
         public void Utfør(List<Episode> episoder, List<Opphold> oppholdsListe, Konfigurasjon konfigurasjon, ILogger logger)
         {
-            foreach (var todoOpphold in oppholdsListe)
+            foreach (var opphold in oppholdsListe)
             {
                 decimal? DRGLOSInklAvgrensning = null;
 
-                if (todoOpphold.LOS24TimersperioderForPoengberegning.HasValue)
+                if (opphold.LOS24TimersperioderForPoengberegning.HasValue)
                 {
                     // Truncates to five decimals so the comparison below uses the same precision
                     // as the five-hour limit.
-                    DRGLOSInklAvgrensning = Math.Truncate(todoOpphold.LOS24TimersperioderForPoengberegning.Value * 100000) / 100000;
+                    DRGLOSInklAvgrensning = Math.Truncate(opphold.LOS24TimersperioderForPoengberegning.Value * 100000) / 100000;
                 }
 
                 //For å denne berenges må epsoden være en gyldig episode for oppholdsbeskrivelsen
-                var todoOppholdsBeskrivendeEpisoder = todoOpphold.Episoder.Where(p => p.Resultat.ErGyldigForOppholdsbeskrivelse).ToList();
+                var oppholdsbeskrivendeEpisoder = opphold.Episoder.Where(p => p.Resultat.ErGyldigForOppholdsbeskrivelse).ToList();
 
-                if (todoOppholdsBeskrivendeEpisoder.Count == 1)
+                if (oppholdsbeskrivendeEpisoder.Count == 1)
                 {
                     //Her kan gjøre følgende:
                     //DRG-grupperingsvarigheten for opphold som inneholder én episode kan settes til samme verdi som for episodens DRG-grupperingsvarighet.
-                    todoOpphold.DRGGrupperingVarighet = todoOppholdsBeskrivendeEpisoder.First().Resultat.DRGGrupperingVarighet;
+                    opphold.DRGGrupperingVarighet = oppholdsbeskrivendeEpisoder.First().Resultat.DRGGrupperingVarighet;
                 }
                 else
                 {
-                    if (todoOpphold.LOSDøgnskillerForPoengberegning == null)
+                    if (opphold.LOSDøgnskillerForPoengberegning == null)
                     {
-                        todoOpphold.DRGGrupperingVarighet = null;
+                        opphold.DRGGrupperingVarighet = null;
                     }
-                    else if (todoOppholdsBeskrivendeEpisoder.All(x => x.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt))
+                    else if (oppholdsbeskrivendeEpisoder.All(x => x.Resultat.Spesialisering == EpisodeSpesialisering.Kontakt))
                     {
-                        todoOpphold.DRGGrupperingVarighet = 0;
+                        opphold.DRGGrupperingVarighet = 0;
                     }
                     else if (DRGLOSInklAvgrensning < (Math.Truncate(5M / 24M * 100000) / 100000))
                     {
                         // The urgency test uses the first counting episode, not every episode in
                         // the stay.
-                        if (todoOpphold.FørsteTellendeEpisode.Resultat.ErPHVEllerTSB || todoOpphold.FørsteTellendeEpisode.InnmåteHastegrad == 1)
+                        if (opphold.FørsteTellendeEpisode.Resultat.ErPHVEllerTSB || opphold.FørsteTellendeEpisode.InnmåteHastegrad == 1)
                         {
-                            todoOpphold.DRGGrupperingVarighet = 1;
+                            opphold.DRGGrupperingVarighet = 1;
                         }
                         else
                         {
-                            todoOpphold.DRGGrupperingVarighet = 0;
+                            opphold.DRGGrupperingVarighet = 0;
                         }
                     }
                     else
                     {
                         // Day boundaries plus one: a stay crossing two midnights gives 3.
-                        todoOpphold.DRGGrupperingVarighet = todoOpphold.LOSDøgnskillerForPoengberegning + 1;
+                        opphold.DRGGrupperingVarighet = opphold.LOSDøgnskillerForPoengberegning + 1;
                     }
                 }
             }

@@ -69,22 +69,22 @@ namespace SYLAVEL.Regler
 
         public void Utfør(List<Episode> episoder, List<Opphold> oppholdsListe, Konfigurasjon konfigurasjon, ILogger logger)
         {
-            foreach (Opphold todoOpphold in oppholdsListe)
+            foreach (Opphold opphold in oppholdsListe)
             {
                 // Reset first so a stay that no longer qualifies loses a deduction left by an
                 // earlier run.
-                todoOpphold.Poeng.PoengfradragAssistertInseminasjon = 0.0M;
+                opphold.Poeng.PoengfradragAssistertInseminasjon = 0.0M;
                 // All three conditions must hold: the DRG code, the tariff and the procedure code;
                 // comparisons are case-sensitive.
-                if (todoOpphold.DRGBeregningResultat != null && todoOpphold.DRGBeregningResultat.DRG.DRGKode == AssistertBefruktningKode)
+                if (opphold.DRGBeregningResultat != null && opphold.DRGBeregningResultat.DRG.DRGKode == AssistertBefruktningKode)
                 {
-                    if (todoOpphold.Takster.Any(p => p.Takstnummer == TakstKode))
+                    if (opphold.Takster.Any(p => p.Takstnummer == TakstKode))
                     {
-                        if (todoOpphold.Prosedyrer.Any(p => p.Koder.Any(k => k.Verdi == Prosedyrekode)))
+                        if (opphold.Prosedyrer.Any(p => p.Koder.Any(k => k.Verdi == Prosedyrekode)))
                         {
                             // The deduction equals the negated DRG base points, so the stay nets
                             // to zero; for example 0.5 base points gives -0.5.
-                            todoOpphold.Poeng.PoengfradragAssistertInseminasjon = 0.0M - todoOpphold.Poeng.DRGBasispoeng;
+                            opphold.Poeng.PoengfradragAssistertInseminasjon = 0.0M - opphold.Poeng.DRGBasispoeng;
                         }
                     }
                 }
