@@ -107,7 +107,7 @@ namespace SYLAVEL.Moduler
             _logger.Info($"{melding}. Sluttidspunkt: {DateTime.Now.ToString()}");
 
             timeruret.Stop();
-            _logger.Info($"{melding}. Tidsforbruk: {timeruret.Elapsed.ToString()}");
+            _logger.Info($"{melding}. Tidsforbruk: {timeruret.Elapsed}");
         }
 
         /// <summary>

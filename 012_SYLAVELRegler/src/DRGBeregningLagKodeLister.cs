@@ -81,7 +81,7 @@ namespace SYLAVEL.Regler
             koder.AddRange(prosedyrerMedKoder.OrderBy(p => p.ProsedyreNr).SelectMany(p => p.Koder).Where(k => k.KodeNr >= 3).OrderBy(k => k.KodeNr).Select(k => k.Verdi));
 
             // Distinct keeps the first occurrence, so a duplicate keeps its earliest position.
-            return koder.Select(p => p).Distinct().ToList();
+            return koder.Distinct().ToList();
         }
 
         private IEnumerable<Kodepar> LagKodeparliste(Tilstand tilstand)

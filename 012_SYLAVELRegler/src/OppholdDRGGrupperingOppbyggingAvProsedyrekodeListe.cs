@@ -164,7 +164,7 @@ namespace SYLAVEL.Regler
 				.Select(k => k.Verdi)
 				);
 
-			return prosedyrekodeverdiListe.Select(p => p).Distinct().ToList();
+			return prosedyrekodeverdiListe.Distinct().ToList();
 		}
 
 		private static List<Prosedyre> FinnProsedyrerSomStammerFraEpisoderAvTypenAvdOppholdOgLOSDøgnskillerEr0(Opphold opphold)

@@ -76,7 +76,7 @@ namespace SYLAVEL.Regler
                         opphold.DRGGrupperingVarighet = 0;
                     }
                     //Dersom varigheten er under fem timer settes DRGGrupperingVarighet = 1 for PHV eller TSB, ellers 0
-                    else if (TimeIntervalDecimals < Math.Truncate((decimal)5 / 24 * 100000) / 100000)
+                    else if (TimeIntervalDecimals < Math.Truncate(5m / 24 * 100000) / 100000)
                     {
                         if (opphold.FørsteTellendeEpisode.Resultat.ErPHVEllerTSB)
                         {

@@ -55,7 +55,7 @@ namespace SYLAVEL.Regler
 
                             // The share must be strictly above 0.2, so exactly 20 % does not
                             // count.
-                            if (prosentISF > (decimal)0.2) { tf.Poeng.ErTellendeISFTjenesteforløp = true; }
+                            if (prosentISF > 0.2m) { tf.Poeng.ErTellendeISFTjenesteforløp = true; }
                         }
                     }
                 }
@@ -71,7 +71,7 @@ namespace SYLAVEL.Regler
 
                             // The same rule applies here: the ISF share must exceed 0.2. For
                             // example, 20 out of 100 gives exactly 0.2 and is not enough.
-                            if (prosentISF > (decimal)0.2) { tf.Poeng.ErTellendeISFTjenesteforløp = true; }
+                            if (prosentISF > 0.2m) { tf.Poeng.ErTellendeISFTjenesteforløp = true; }
                         }
                     }
                 }

@@ -169,7 +169,7 @@ namespace SYLAVEL.Støtteklient
                     Kjørejobbsekvens = "1,2,3,4,5,6,7,8",
                     DøgnskilleTerskelMaksimum = 100,
                     DøgnskilleTerskelMinimum = 10,
-                    PoengPerDøgnskille = (decimal)0.09,
+                    PoengPerDøgnskille = 0.09m,
                     TrimpunktGrense = 20,
                     Inndatatype = "Episode",
                     GyldigPeriodeForISFFraDato = new DateTime(2015, 1, 1),
