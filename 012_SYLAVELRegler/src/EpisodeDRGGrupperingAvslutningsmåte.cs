@@ -52,8 +52,8 @@ namespace SYLAVEL.Regler
                 {
                     episode.Resultat.DRGGrupperingAvslutningsmåte = null;
                 }
-                else if (episode.UtTilstand == 2 ||
-                            episode.UtTilstand == 3)
+                else if (episode.UtTilstand == Konstanter.UtTilstandSomDød ||
+                            episode.UtTilstand == Konstanter.UtTilstandSuicid)
                 {
                     episode.Resultat.DRGGrupperingAvslutningsmåte = SYLAVEL.Model.Konstanter.DRGAvslutningsmåteDød;
                 }
@@ -61,7 +61,7 @@ namespace SYLAVEL.Regler
                 {
                     episode.Resultat.DRGGrupperingAvslutningsmåte = null;
                 }
-                else if (episode.TilSted == 3 || episode.TilSted == 5 || episode.TilSted == 99)
+                else if (episode.TilSted == Konstanter.TilStedAnnenHelseinstitusjonInnenSpesialisthelsetjenestenUnntattDPS || episode.TilSted == Konstanter.TilStedUtlandet || episode.TilSted == Konstanter.TilStedAngittGjennomRapportertOrganisasjonsnummer)
                 {
                     episode.Resultat.DRGGrupperingAvslutningsmåte = SYLAVEL.Model.Konstanter.DRGAvslutningsmåteVideresent;
                 }

@@ -73,7 +73,7 @@ namespace SYLAVEL.Regler
                         // Personnel count only when marked as performing (1) and their role is
                         // either unset or 1. A missing role is treated as matching, not as
                         // failing.
-                        var erHelsepersonellTilstedeIAktiviteten = episode.Kontakt.Helsepersoner.Any(p => p.UtførendeHelsepersonell == 1 && (!p.Rolle.HasValue || p.Rolle.Value == 1));
+                        var erHelsepersonellTilstedeIAktiviteten = episode.Kontakt.Helsepersoner.Any(p => p.UtførendeHelsepersonell == Konstanter.UtførendeHelsePersonLege && (!p.Rolle.HasValue || p.Rolle.Value == 1));
 
                         // Three conditions must all hold: activity place 3, indirect activity 8,
                         // and performing personnel present. If the indirect activity is absent,

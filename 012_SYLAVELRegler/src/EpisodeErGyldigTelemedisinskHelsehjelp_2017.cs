@@ -73,7 +73,7 @@ namespace SYLAVEL.Regler
                     {
                         // A person with no role counts the same as role 1; the person must also be
                         // marked as performing.
-                        harPlikthavende = episode.Kontakt.Helsepersoner.Any(p => p.UtførendeHelsepersonell == 1 && (!p.Rolle.HasValue || p.Rolle == 1));
+                        harPlikthavende = episode.Kontakt.Helsepersoner.Any(p => p.UtførendeHelsepersonell == Konstanter.UtførendeHelsePersonLege && (!p.Rolle.HasValue || p.Rolle == 1));
                     }
 
                     if (episode.Kontakt.Aktivitetssted == 3) // Avtalespesialist

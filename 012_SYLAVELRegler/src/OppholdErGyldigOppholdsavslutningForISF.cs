@@ -51,7 +51,7 @@ namespace SYLAVEL.Regler
 				{
 					opphold.Poeng.ErGyldigOppholdsavslutningForISF = false;
 				}
-                else if (opphold.Omsorgsnivå == 8)
+                else if (opphold.Omsorgsnivå == Konstanter.OmsorgsnivåStråleterapiForInnlagte)
                 {
                     opphold.Poeng.ErGyldigOppholdsavslutningForISF = false;
                 }

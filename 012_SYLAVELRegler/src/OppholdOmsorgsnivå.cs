@@ -34,11 +34,11 @@ namespace SYLAVEL.Regler
             {
                 // ToList avoids running the filter again for each of the three Any checks.
                 var gyldigEpisoder = opphold.Episoder.Where(p => p.Resultat.ErGyldigForOppholdsbeskrivelse).ToList();
-                if (gyldigEpisoder.Any(p => p.Omsorgsnivå == 1))
+                if (gyldigEpisoder.Any(p => p.Omsorgsnivå == Konstanter.OmsorgsnivåDøgnopphold))
                     opphold.Omsorgsnivå = 1;
-                else if (gyldigEpisoder.Any(p => p.Omsorgsnivå == 2))
+                else if (gyldigEpisoder.Any(p => p.Omsorgsnivå == Konstanter.OmsorgsnivåDagbehandling))
                     opphold.Omsorgsnivå = 2;
-                else if (gyldigEpisoder.Any(p => p.Omsorgsnivå == 3))
+                else if (gyldigEpisoder.Any(p => p.Omsorgsnivå == Konstanter.OmsorgsnivåPolikliniskKontakt))
                     opphold.Omsorgsnivå = 3;
                 else
                     opphold.Omsorgsnivå = opphold.Hovedepisode.Omsorgsnivå;

@@ -35,7 +35,7 @@ namespace SYLAVEL.Regler
                 // For destinations 7 and 10 the value comes from the episode with the latest
                 // discharge, with episode id breaking ties, rather than from the last counted
                 // episode.
-                if (siste.TilSted == 7 || siste.TilSted == 10)
+                if (siste.TilSted == Konstanter.TilStedAnnenSomatiskEnhetVedEgenHelseinstitusjon || siste.TilSted == Konstanter.TilStedPasienthotell)
                 {
                     var omplassering = opphold.Episoder.OrderBy(p => p.UtDatoTid).ThenBy(p => p.EpisodeId).Last();
                     opphold.TilSted = omplassering.TilSted;

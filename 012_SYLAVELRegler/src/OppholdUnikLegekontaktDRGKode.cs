@@ -35,7 +35,7 @@ namespace SYLAVEL.Regler
                         .ToList()
                         .SelectMany(episode => episode.Kontakt.Helsepersoner, (episode, helseperson) => new { episode, helseperson })
                         .Where(d => d.episode.Resultat.DRGBeregningResultat != null)
-                        .Where(d => d.helseperson.UtførendeHelsepersonell == 1 && opphold.UnikeLegekontaktDRGKoder.All(p => p.DRGKode != d.episode.Resultat.DRGBeregningResultat.DRG.DRGKode))
+                        .Where(d => d.helseperson.UtførendeHelsepersonell == Konstanter.UtførendeHelsePersonLege && opphold.UnikeLegekontaktDRGKoder.All(p => p.DRGKode != d.episode.Resultat.DRGBeregningResultat.DRG.DRGKode))
                         .Select(d => d.episode);
 
                     // Enumerating while adding is allowed because the query reads the code list

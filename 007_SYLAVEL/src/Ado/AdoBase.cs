@@ -1,6 +1,7 @@
 using System.Data;
 using System.Data.SqlClient;
 using System.Configuration;
+using SYLAVEL.Model;
 
 namespace SYLAVEL.Ado
 {
@@ -29,7 +30,7 @@ namespace SYLAVEL.Ado
                 using (SqlBulkCopy sqlBulkCopy = new SqlBulkCopy(conn, SqlBulkCopyOptions.KeepIdentity, null))
                 {
                     // Timeout in seconds: 600 gives ten minutes for one large load.
-                    sqlBulkCopy.BulkCopyTimeout = 600;
+                    sqlBulkCopy.BulkCopyTimeout = Konstanter.DatabaseWriteTimeoutISekunder;
                     sqlBulkCopy.DestinationTableName = tabell.TableName;
                     // Columns are mapped by name, not by position. Every DataTable column name
                     // must match a destination column exactly, or WriteToServer fails.
@@ -71,7 +72,7 @@ namespace SYLAVEL.Ado
                         command.ExecuteNonQuery();
                         using (SqlBulkCopy sqlBulkCopy = new SqlBulkCopy(conn))
                         {
-                            sqlBulkCopy.BulkCopyTimeout = 600;
+                            sqlBulkCopy.BulkCopyTimeout = Konstanter.DatabaseWriteTimeoutISekunder;
                             sqlBulkCopy.DestinationTableName = tabell.TableName;
                             foreach (var column in tabell.Columns)
                             {

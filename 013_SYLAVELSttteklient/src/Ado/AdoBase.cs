@@ -1,6 +1,7 @@
 using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
+using SYLAVEL.Model;
 
 namespace SYLAVEL.Støtteklient.Ado
 {
@@ -29,7 +30,7 @@ namespace SYLAVEL.Støtteklient.Ado
                     SqlBulkCopyOptions.KeepIdentity,
                     null))
                 {
-                    bulkCopy.BulkCopyTimeout = 600;
+                    bulkCopy.BulkCopyTimeout = Konstanter.DatabaseWriteTimeoutISekunder;
                     bulkCopy.DestinationTableName = tabell.TableName;
 
                     // Columns are mapped by name, so every DataTable column name must match a
@@ -72,7 +73,7 @@ namespace SYLAVEL.Støtteklient.Ado
 
                         using (var bulkCopy = new SqlBulkCopy(sqlDestinationConnection))
                         {
-                            bulkCopy.BulkCopyTimeout = 600;
+                            bulkCopy.BulkCopyTimeout = Konstanter.DatabaseWriteTimeoutISekunder;
                             bulkCopy.DestinationTableName = tabell.TableName;
 
                             foreach (var column in tabell.Columns)
