@@ -48,7 +48,7 @@ namespace SYLAVEL.Regler
                 {
                     // Only units of type 7 or 3 count, and only when their official department
                     // code starts with 6 or 7; a null code is ignored.
-                    if (episode.Enheter.Where(p => p.Type == 7 || p.Type == 3).Where(enhet => (enhet.OffisiellAvdelingskode != null)).Where(enhet => (enhet.OffisiellAvdelingskode.StartsWith("6") || enhet.OffisiellAvdelingskode.StartsWith("7"))).Count() > 0)
+                    if (episode.Enheter.Where(p => p.Type == Konstanter.EnhetAvdelingType || p.Type == Konstanter.EnhetTjenesteenhetType).Where(enhet => (enhet.OffisiellAvdelingskode != null)).Where(enhet => (enhet.OffisiellAvdelingskode.StartsWith("6") || enhet.OffisiellAvdelingskode.StartsWith("7"))).Count() > 0)
                     {
                         episode.Resultat.ErPHVEllerTSB = true;
                         continue;

@@ -58,7 +58,7 @@ namespace SYLAVEL.Regler
 
                     // Only units of type 7 or 3 are considered, and units without an official
                     // department code are skipped.
-                    var aktuelleEnheter = e.Enheter.Where(p => p.Type == 7 || p.Type == 3);
+                    var aktuelleEnheter = e.Enheter.Where(p => p.Type == Konstanter.EnhetAvdelingType || p.Type == Konstanter.EnhetTjenesteenhetType);
                     var eMedKode = aktuelleEnheter.Where(enhet => enhet.OffisiellAvdelingskode != null);
                     // Any such unit whose code starts with 6 or 7 marks the episode, regardless of
                     // diagnosis.

@@ -58,10 +58,10 @@ namespace SYLAVEL.Regler
                 if (e.Enheter != null)
                 {
                     // Only units of Type 7 are considered, in both checks below.
-                    IEnumerable<Enhet> alleEnheterMedType9 = e.Enheter.Where(p => p.Type == 7);
+                    IEnumerable<Enhet> alleAvdelinger = e.Enheter.Where(p => p.Type == Konstanter.EnhetAvdelingType);
                     // Any Type 7 unit whose official department code starts with "6" or "7" is
                     // enough to set the flag; units with no code are skipped.
-                    foreach (Enhet enhet in alleEnheterMedType9.Where(enhet => enhet.OffisiellAvdelingskode != null).Where(enhet => enhet.OffisiellAvdelingskode.StartsWith("6") || enhet.OffisiellAvdelingskode.StartsWith("7")))
+                    foreach (Enhet enhet in alleAvdelinger.Where(enhet => enhet.OffisiellAvdelingskode != null).Where(enhet => enhet.OffisiellAvdelingskode.StartsWith("6") || enhet.OffisiellAvdelingskode.StartsWith("7")))
                     {
                         e.Resultat.ErPHVEllerTSB = true;
                         break;
@@ -69,7 +69,7 @@ namespace SYLAVEL.Regler
 
                     // Units coded B99981, B99982 or B99983 set the flag only when the principal
                     // diagnosis is in the "19X99" list.
-                    foreach (Enhet enhet in alleEnheterMedType9.Where(enhet => enhet.OffisiellAvdelingskode != null).Where(enhet =>
+                    foreach (Enhet enhet in alleAvdelinger.Where(enhet => enhet.OffisiellAvdelingskode != null).Where(enhet =>
                                  enhet.OffisiellAvdelingskode.StartsWith("B99981") || enhet.OffisiellAvdelingskode.StartsWith("B99982") ||
                                  enhet.OffisiellAvdelingskode.StartsWith("B99983")))
                     {

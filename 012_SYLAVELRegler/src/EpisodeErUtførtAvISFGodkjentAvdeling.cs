@@ -63,7 +63,7 @@ namespace SYLAVEL.Regler
                 {
                     // Only Avdeling and Kompetanseinstitusjon unit types count. Other types are
                     // ignored even if they have an ISF refund.
-                    foreach (var enhet in episode.Enheter.Where(enhet => enhet.Type == 3 || enhet.Type == 7)
+                    foreach (var enhet in episode.Enheter.Where(enhet => enhet.Type == Konstanter.EnhetTjenesteenhetType || enhet.Type == Konstanter.EnhetAvdelingType)
                                                          .Where(enhet => enhet.ISFRefusjon.HasValue && enhet.ISFRefusjon.Value == ISFGodkjentEnhetJa))
                     {
                         episode.Resultat.ErUtførtAvISFGodkjentAvdeling = true;

@@ -38,12 +38,12 @@ namespace SYLAVEL.Regler
                 if (e.Enheter != null)
                 {
                     // Only Type 7 units can mark the episode as handled by an approved department.
-                    IEnumerable<Enhet> alleEnheterMedType9 = e.Enheter.Where(enhet => enhet.Type == 7);
+                    IEnumerable<Enhet> alleAvdelinger = e.Enheter.Where(enhet => enhet.Type == Konstanter.EnhetAvdelingType);
 
                     // A unit counts only when ISFRefusjon is set and equals 1; null or any other
                     // value leaves the flag unchanged. The result does not depend on how many
                     // units match.
-                    foreach (Enhet enhet in alleEnheterMedType9.Where(enhet => enhet.ISFRefusjon.HasValue && enhet.ISFRefusjon.GetValueOrDefault() == ISFGodkjentEnhetJa))
+                    foreach (Enhet enhet in alleAvdelinger.Where(enhet => enhet.ISFRefusjon.HasValue && enhet.ISFRefusjon.GetValueOrDefault() == ISFGodkjentEnhetJa))
                     {
                         e.Resultat.ErUtførtAvISFGodkjentAvdeling = true;
                     }

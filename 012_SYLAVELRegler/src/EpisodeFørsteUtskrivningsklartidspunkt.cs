@@ -79,13 +79,13 @@ namespace SYLAVEL.Regler
                     // The list is sorted ascending before filtering, so the earliest time of the
                     // type is picked. Ties keep input order, because OrderBy is stable.
                     episode.Resultat.FørsteUtskrivningsklartidspunkt =
-                        episode.Tidspunkter.OrderBy(t => t.Verdi).First(p => p.Type == 3).Verdi;
+                        episode.Tidspunkter.OrderBy(t => t.Verdi).First(p => p.Type == Konstanter.TidspunktVarselTilKommunenOmUtskrivningsklarPasient).Verdi;
                     continue;
                 }
-                if (episode.Tidspunkter.Any(p => p.Type == 2))
+                if (episode.Tidspunkter.Any(p => p.Type == Konstanter.TidspunktForUtskrivningsklarPasient))
                 {
                     episode.Resultat.FørsteUtskrivningsklartidspunkt =
-                        episode.Tidspunkter.OrderBy(t => t.Verdi).First(p => p.Type == 2).Verdi;
+                        episode.Tidspunkter.OrderBy(t => t.Verdi).First(p => p.Type == Konstanter.TidspunktForUtskrivningsklarPasient).Verdi;
                 }
             }
         }
