@@ -207,11 +207,11 @@ namespace SYLAVEL.Regler
             }
             var diagnosestreng = LagKommaseparertStreng(drgBeregningInputstreng, 60);
 
-            var proseduretreng = LagKommaseparertStreng(prosedyrekoder, 100);
+            var prosedyrestreng = LagKommaseparertStreng(prosedyrekoder, 100);
 
             // A null age or length of stay gives an empty field here.
             var drgBeregningsstreng = string.Join(",", kjønnKode, drgGrupperingsAlder, drgGrupperingsAvslutningsmåte,
-                                                  drgGrupperingsVarighet, string.Empty, diagnosestreng, proseduretreng);
+                                                  drgGrupperingsVarighet, string.Empty, diagnosestreng, prosedyrestreng);
 
             return drgBeregningsstreng;
         }

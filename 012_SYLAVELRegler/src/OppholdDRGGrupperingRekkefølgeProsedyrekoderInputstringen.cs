@@ -96,9 +96,9 @@ namespace SYLAVEL.Regler
                                 var prosedyrekoder = konfigurasjon.Brukerkonfigurasjon.KodeUnntaksListe.Where(
                                     k => k.Unntakstype == "Prosedyrekoder som alltid inkluderes ved DRG-gruppering").ToList();
 
-                                var andreProsedyrerSomSkalInkludereres = opphold.Prosedyrer.Where(x => opphold.Hovedepisode != null && x.OpphavEpisode.Id != opphold.Hovedepisode.Id);
+                                var andreProsedyrerSomSkalInkluderes = opphold.Prosedyrer.Where(x => opphold.Hovedepisode != null && x.OpphavEpisode.Id != opphold.Hovedepisode.Id);
 
-                                foreach (var prosedyre in andreProsedyrerSomSkalInkludereres)
+                                foreach (var prosedyre in andreProsedyrerSomSkalInkluderes)
                                 {
                                     var forProsedyre = prosedyrekoder
                                         .SelectMany(u => prosedyre.Koder.Where(x => x.Verdi == u.Kode)).ToList();

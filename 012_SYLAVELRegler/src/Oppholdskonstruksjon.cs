@@ -72,19 +72,19 @@ namespace SYLAVEL.Regler
 
                         foreach (var episodelisteGruppertPHVogTSB in grupperPHVogTSBVsAnnet)
                         {
-                            var episodeerForSamleopphold = episodelisteGruppertPHVogTSB.OrderBy(e => e.InnDatoTid); //alle nye episoder som skal brukes til opphold
+                            var episoderForSamleopphold = episodelisteGruppertPHVogTSB.OrderBy(e => e.InnDatoTid); //alle nye episoder som skal brukes til opphold
 
                             //lag opphold 
-                            LagOpphold(oppholdsListe, episodeerForSamleopphold);
+                            LagOpphold(oppholdsListe, episoderForSamleopphold);
                         }
                     }
                     else
                     {
                         //alle episoder som skal brukes til opphold
-                        var episodeerForSamleopphold = episodelisteGruppert.OrderBy(e => e.InnDatoTid);
+                        var episoderForSamleopphold = episodelisteGruppert.OrderBy(e => e.InnDatoTid);
 
                         //lag opphold 
-                        LagOpphold(oppholdsListe, episodeerForSamleopphold);
+                        LagOpphold(oppholdsListe, episoderForSamleopphold);
                     }
                 }
             }

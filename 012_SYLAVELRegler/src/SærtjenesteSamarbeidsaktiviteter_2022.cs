@@ -36,18 +36,18 @@ namespace SYLAVEL.Regler
 
             // Stays are grouped by patient number, and only stays with at least one department
             // stay are kept. This lets the overlap check below look up a patient's stays directly.
-            var oppholdMedAvdelingsoppotld = new Dictionary<string, List<Opphold>>();
+            var oppholdMedAvdelingsopphold = new Dictionary<string, List<Opphold>>();
             foreach (var opp in opphold)
             {
                 // A count of zero or below means the stay cannot cover an episode here.
                 if (opp.AntallAvdelingsopphold <= 0) { continue; }
-                if (!oppholdMedAvdelingsoppotld.ContainsKey(opp.Pasient.Nr))
+                if (!oppholdMedAvdelingsopphold.ContainsKey(opp.Pasient.Nr))
                 {
-                    oppholdMedAvdelingsoppotld.Add(opp.Pasient.Nr, new List<Opphold>() { opp });
+                    oppholdMedAvdelingsopphold.Add(opp.Pasient.Nr, new List<Opphold>() { opp });
                 }
                 else
                 {
-                    oppholdMedAvdelingsoppotld[opp.Pasient.Nr].Add(opp);
+                    oppholdMedAvdelingsopphold[opp.Pasient.Nr].Add(opp);
                 }
             }
 
@@ -79,9 +79,9 @@ namespace SYLAVEL.Regler
                 // episode discharged on 7 March. Only dates are compared, so the time of day is
                 // ignored. A stay without a discharge time never covers an episode.
                 var tilhørendeAvdelingsopphold = false;
-                if (oppholdMedAvdelingsoppotld.ContainsKey(episode.Pasient.Nr))
+                if (oppholdMedAvdelingsopphold.ContainsKey(episode.Pasient.Nr))
                 {
-                    tilhørendeAvdelingsopphold = oppholdMedAvdelingsoppotld[episode.Pasient.Nr].Any(o =>
+                    tilhørendeAvdelingsopphold = oppholdMedAvdelingsopphold[episode.Pasient.Nr].Any(o =>
                         o.UtDatoTid.HasValue
                         && episode.UtDatoTid.Value.Date >= o.InnDatoTid.Date && episode.UtDatoTid.Value.Date <= o.UtDatoTid.Value.Date && !o.FørsteUtskrivningsklartidspunkt.HasValue);
                 }

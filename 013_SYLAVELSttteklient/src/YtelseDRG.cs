@@ -79,11 +79,11 @@ namespace SYLAVEL.Støtteklient
         }
         private void BeregnDRG(string inputString)
         {
-            var outputStingBuilder = new StringBuilder(string.Empty, 100);
+            var outputStringBuilder = new StringBuilder(string.Empty, 100);
             // The output buffer starts with a capacity of maxo. 60 and 100 are passed as maxd and
             // maxo to the grouper.
-            _nordDRG(inputString, outputStingBuilder, 60, 100);
-            var grp = outputStingBuilder.ToString().Split(',');
+            _nordDRG(inputString, outputStringBuilder, 60, 100);
+            var grp = outputStringBuilder.ToString().Split(',');
         }
 
 

@@ -25,16 +25,16 @@ namespace SYLAVEL.Ado
             var stopWatch = Stopwatch.StartNew();
             _logger.Info("Oppdaterer tabell Opphold.Tilstand med ErHovedtilstand fra Episode");
 
-            using (var autputTabell = LagTilstandTabell())
+            using (var outputTabell = LagTilstandTabell())
             {
                 foreach (Episode episode in episodeListe)
                 {
-                    LeggTilTilstander(autputTabell, episode.Tilstander);
+                    LeggTilTilstander(outputTabell, episode.Tilstander);
                 }
 
                 // The rows are passed to OppdaterData rather than LagreTabell, so existing rows
                 // are changed and no new ones are inserted.
-                OppdaterData(autputTabell);
+                OppdaterData(outputTabell);
             }
             stopWatch.Stop();
             _logger.Info("Lagringstid for oppdatering av Opphold.Tilstand: " + stopWatch.Elapsed);

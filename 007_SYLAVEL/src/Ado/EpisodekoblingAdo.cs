@@ -25,7 +25,7 @@ namespace SYLAVEL.Ado
             var stopWatch = Stopwatch.StartNew();
             _logger.Info("Lagrer tabell Episodekoblinger");
 
-            using (var autputTabell = LagEpisodeKoblingTabell())
+            using (var outputTabell = LagEpisodeKoblingTabell())
             {
                 // Stay keys are handed out in list order from the first free key, so this list
                 // must be in the same order as when the stays themselves were saved.
@@ -41,14 +41,14 @@ namespace SYLAVEL.Ado
                         oppholdId = opphold.Id;
                     }
 
-                    LeggTilEpisodekoblinger(autputTabell, oppholdId, opphold.EpisodeKoblinger);
+                    LeggTilEpisodekoblinger(outputTabell, oppholdId, opphold.EpisodeKoblinger);
 
                     // Advances even when a stay has no links, so keys stay in step with the stays.
                     // Example: first free key 100 and three stays give 100, 101 and 102.
                     oppholdId++;
                 }
 
-                LagreTabell(autputTabell);
+                LagreTabell(outputTabell);
             }
             stopWatch.Stop();
             _logger.Info("Lagringstid for Episodekoblinger: " + stopWatch.Elapsed);

@@ -25,7 +25,7 @@ namespace SYLAVEL.Ado
         {
             var stopWatch = Stopwatch.StartNew();
             _logger.Info("Lagrer tabell Opphold.Kode");
-            using (var autputTabell = LagKodeTabell())
+            using (var outputTabell = LagKodeTabell())
             {
                 // Diagnosis and procedure keys must follow the order in which those rows were
                 // saved, since they are counted here and not read from the objects.
@@ -39,7 +39,7 @@ namespace SYLAVEL.Ado
                     // keys.
                     foreach (Tilstand tilstand in opphold.Tilstander)
                     {
-                        kodeId = LeggTilKoder(autputTabell, kodeId, tilstand.Koder, null, tilstandId);
+                        kodeId = LeggTilKoder(outputTabell, kodeId, tilstand.Koder, null, tilstandId);
                         // Advances even for a diagnosis without codes, so the keys stay aligned
                         // with the saved diagnoses.
                         tilstandId++;
@@ -47,12 +47,12 @@ namespace SYLAVEL.Ado
 
                     foreach (Prosedyre prosedyre in opphold.Prosedyrer)
                     {
-                        kodeId = LeggTilKoder(autputTabell, kodeId, prosedyre.Koder, prosedyreId, null);
+                        kodeId = LeggTilKoder(outputTabell, kodeId, prosedyre.Koder, prosedyreId, null);
                         prosedyreId++;
                     }
                 }
 
-                LagreTabell(autputTabell);
+                LagreTabell(outputTabell);
             }
             stopWatch.Stop();
             _logger.Info("Lagringstid for Opphold.Kode: " + stopWatch.Elapsed);
@@ -62,7 +62,7 @@ namespace SYLAVEL.Ado
         {
             var stopWatch = Stopwatch.StartNew();
             _logger.Info("Lagrer tabell Særtjeneste.Kode");
-            using (var autputTabell = LagKodeTabell())
+            using (var outputTabell = LagKodeTabell())
             {
                 var kodeId = førsteLedigePrimærnøkkelKode;
                 var tilstandId = førsteLedigePrimærnøkkelTilstand;
@@ -71,11 +71,11 @@ namespace SYLAVEL.Ado
                 // the first free diagnosis key.
                 foreach (Tilstand tilstand in særtjenester.SelectMany(særtjeneste => særtjeneste.Tilstander))
                 {
-                    kodeId = LeggTilKoder(autputTabell, kodeId, tilstand.Koder, null, tilstandId);
+                    kodeId = LeggTilKoder(outputTabell, kodeId, tilstand.Koder, null, tilstandId);
                     tilstandId++;
                 }
 
-                LagreTabell(autputTabell);
+                LagreTabell(outputTabell);
             }
             stopWatch.Stop();
             _logger.Info("Lagringstid for Særtjeneste.Kode: " + stopWatch.Elapsed);

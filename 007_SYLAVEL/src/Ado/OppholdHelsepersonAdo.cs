@@ -24,7 +24,7 @@ namespace SYLAVEL.Ado
         {
             var stopWatch = Stopwatch.StartNew();
             _logger.Info("Lagrer tabell Opphold.Helseperson");
-            using (var autputTabell = LagOppholdHelsepersonTabell())
+            using (var outputTabell = LagOppholdHelsepersonTabell())
             {
                 var helsepersonId = førsteLedigePrimærnøkkelHelseperson;
                 var oppholdId = førsteLedigePrimærnøkkelOpphold;
@@ -40,13 +40,13 @@ namespace SYLAVEL.Ado
 
                     // Returns the next free personnel key, so numbering continues across stays
                     // without gaps.
-                    helsepersonId = LeggTilOppholdHelsepersoner(autputTabell, helsepersonId, oppholdId, opphold.Helsepersoner);
+                    helsepersonId = LeggTilOppholdHelsepersoner(outputTabell, helsepersonId, oppholdId, opphold.Helsepersoner);
 
                     // Advances once per stay, also when the stay has no personnel.
                     oppholdId++;
                 }
 
-                LagreTabell(autputTabell);
+                LagreTabell(outputTabell);
             }
             stopWatch.Stop();
             _logger.Info("Lagringstid for Opphold.Helseperson: " + stopWatch.Elapsed);

@@ -17,9 +17,9 @@ namespace SYLAVEL.Model.Konfigurasjon
         /// </summary>
         public HelsepersonellOgDRGKombinasjoner(string rad)
         {
-            var persoellKategoriDrgListe = rad.Split(';');
-            DRGKode = persoellKategoriDrgListe[0];
-            Helsepersonellkategori = Convert.ToInt32(persoellKategoriDrgListe[1]);
+            var personellKategoriDrgListe = rad.Split(';');
+            DRGKode = personellKategoriDrgListe[0];
+            Helsepersonellkategori = Convert.ToInt32(personellKategoriDrgListe[1]);
         }
 
     }

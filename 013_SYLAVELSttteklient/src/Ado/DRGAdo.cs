@@ -52,8 +52,8 @@ namespace SYLAVEL.Støtteklient.Ado
             var drgNavn = new DataColumn("DRGNavn") { DataType = System.Type.GetType("System.String"), AllowDBNull = true };
             drgTabell.Columns.Add(drgNavn);
 
-            var kostandvekt = new DataColumn("Kostnadsvekt") { DataType = System.Type.GetType("System.Decimal") };
-            drgTabell.Columns.Add(kostandvekt);
+            var kostnadsvekt = new DataColumn("Kostnadsvekt") { DataType = System.Type.GetType("System.Decimal") };
+            drgTabell.Columns.Add(kostnadsvekt);
 
             var trimPunktØvre = new DataColumn("TrimpunktØvre") { DataType = System.Type.GetType("System.Int32") };
             drgTabell.Columns.Add(trimPunktØvre);

@@ -61,11 +61,11 @@ namespace SYLAVEL.Støtteklient.Ado
         {
             if (episodeOppholdKoblinger == null) return;
 
-            foreach (EpisodeOppholdKobling episodeOpplholdKobling in episodeOppholdKoblinger)
+            foreach (EpisodeOppholdKobling episodeOppholdKobling in episodeOppholdKoblinger)
             {
                 DataRow tabellRad = tabell.NewRow();
 
-                tabellRad["Episode_Id"] = episodeOpplholdKobling.Episode_Id;
+                tabellRad["Episode_Id"] = episodeOppholdKobling.Episode_Id;
                 // The stay id comes from the owning stay passed in, not from the link object.
                 // Every link under one stay gets the same Opphold_Id.
                 tabellRad["Opphold_Id"] = oppholdId;

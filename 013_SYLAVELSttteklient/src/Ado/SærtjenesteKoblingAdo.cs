@@ -75,15 +75,15 @@ namespace SYLAVEL.Støtteklient.Ado
         private static void LeggTilEpisodeSærtjenesteKobling(DataTable episodeSærtjenesteKoblingTabell,
             long særtjenesteId, IEnumerable<EpisodeSærtjenesteKobling> episodeSærtjenesteKoblinger)
         {
-            foreach (var episodeSærtjenesteKoblig in episodeSærtjenesteKoblinger)
+            foreach (var episodeSærtjenesteKobling in episodeSærtjenesteKoblinger)
             {
                 var row = episodeSærtjenesteKoblingTabell.NewRow();
                 // A link points at either an episode or a prescription settlement; whichever is
                 // absent is written as DBNull.
-                row["Episode_Id"] = episodeSærtjenesteKoblig.Episode != null ? (object)episodeSærtjenesteKoblig.Episode.Id: DBNull.Value;
-                row["HReseptOppgjørsdata_Id"] = episodeSærtjenesteKoblig.HReseptOppgjørsdata != null ? (object)episodeSærtjenesteKoblig.HReseptOppgjørsdata?.Id: DBNull.Value;
+                row["Episode_Id"] = episodeSærtjenesteKobling.Episode != null ? (object)episodeSærtjenesteKobling.Episode.Id: DBNull.Value;
+                row["HReseptOppgjørsdata_Id"] = episodeSærtjenesteKobling.HReseptOppgjørsdata != null ? (object)episodeSærtjenesteKobling.HReseptOppgjørsdata?.Id: DBNull.Value;
                 row["Særtjeneste_Id"] = særtjenesteId;
-                row["Særtjenestetype"] = episodeSærtjenesteKoblig.Særtjenestetype;
+                row["Særtjenestetype"] = episodeSærtjenesteKobling.Særtjenestetype;
 
                 episodeSærtjenesteKoblingTabell.Rows.Add(row);
             }

@@ -104,28 +104,28 @@ internal class HReseptOppgjørsdataAdo : AdoBase
         return tabell;
     }
 
-    private void LeggTilHReseptOppgjørsdata(DataTable tabell, HReseptOppgjørsdata hresepoppgjørsdata, long id)
+    private void LeggTilHReseptOppgjørsdata(DataTable tabell, HReseptOppgjørsdata hreseptOppgjørsdata, long id)
     {
-        if (hresepoppgjørsdata == null)
+        if (hreseptOppgjørsdata == null)
             return;
 
         DataRow or = tabell.NewRow();
         or["Id"] = id;
-        or["EnkeltregningId"] = hresepoppgjørsdata.EnkeltregningId;
-        or["Pasientløpenummer"] = hresepoppgjørsdata.Pasientløpenummer;
-        or["Fødselsår"] = hresepoppgjørsdata.Fødselsår;
-        or["Kjønn"] = hresepoppgjørsdata.Kjønn;
-        or["Kommunenr"] = hresepoppgjørsdata.Kommunenr;
-        or["Utleveringsdato"] = hresepoppgjørsdata.Utleveringsdato;
+        or["EnkeltregningId"] = hreseptOppgjørsdata.EnkeltregningId;
+        or["Pasientløpenummer"] = hreseptOppgjørsdata.Pasientløpenummer;
+        or["Fødselsår"] = hreseptOppgjørsdata.Fødselsår;
+        or["Kjønn"] = hreseptOppgjørsdata.Kjønn;
+        or["Kommunenr"] = hreseptOppgjørsdata.Kommunenr;
+        or["Utleveringsdato"] = hreseptOppgjørsdata.Utleveringsdato;
         // These nullable columns are assigned directly; a null property sets the column to null
         // only where the DataRow accepts it.
-        or["ATCKode"] = hresepoppgjørsdata.ATCKode;
-        or["Refusjonskode"] = hresepoppgjørsdata.Refusjonskode;
-        or["Rekvirentvirksomhet"] = hresepoppgjørsdata.Rekvirentvirksomhet;
+        or["ATCKode"] = hreseptOppgjørsdata.ATCKode;
+        or["Refusjonskode"] = hreseptOppgjørsdata.Refusjonskode;
+        or["Rekvirentvirksomhet"] = hreseptOppgjørsdata.Rekvirentvirksomhet;
         // Pasient and Rapporteringsenhet are dereferenced without a check, so both must be set;
         // the caller must have assigned their ids before this batch is saved.
-        or["Pasient_Id"] = hresepoppgjørsdata.Pasient.Id;
-        or["Rapporteringsenhet_Id"] = hresepoppgjørsdata.Rapporteringsenhet.Id;
+        or["Pasient_Id"] = hreseptOppgjørsdata.Pasient.Id;
+        or["Rapporteringsenhet_Id"] = hreseptOppgjørsdata.Rapporteringsenhet.Id;
         tabell.Rows.Add(or);
     }
 }
