@@ -92,12 +92,26 @@ namespace SYLAVEL.Tests
         [Fact]
         public void Grupperingsstrengene_lagres_til_fil_og_leses_tilbake()
         {
-            var resultat = Kjør(KopierKonfigurasjon(), b => b.Parametere.LagreDRGGrupperingStreng = true);
+            var resultat = Kjør(KopierKonfigurasjon(), b => { b.Parametere.LagreDRGGrupperingStreng = true; b.KjørejobbsekvensListe = Moduler(11, 12, 13, 31, 32, 33, 34); });
 
             Assert.All(resultat.EpisodeResultater, e => Assert.Equal(string.Empty, e.DRGBeregningResultat.Grupperingsstreng));
             new Regler.DRGBeregningFilaksess().HentGrupperingsstrengFraEpisodeFil(resultat);
             Assert.StartsWith("2,21960,H,4,,E66,,", resultat.EpisodeResultater[0].DRGBeregningResultat.Grupperingsstreng);
             Assert.Contains(",JDF10,", resultat.EpisodeResultater[0].DRGBeregningResultat.Grupperingsstreng);
+            Assert.All(resultat.OppholdListe.SelectMany(o => o.Episoder), e => Assert.DoesNotContain(string.Empty, e.DRGGrupperingProsedyrekodeListe));
+            Assert.All(resultat.TjenesteforløpListe, t => Assert.DoesNotContain(string.Empty, t.TFGGrupperingProsedyrekodeListe));
+
+            var brukerkonfigurasjon = MotorTests.LagKonfigurasjon("1,2,3,4,5,6");
+            brukerkonfigurasjon.Parametere.LagreDRGGrupperingStreng = true;
+            var sylavel = new global::SYLAVEL.SYLAVEL();
+            sylavel.Initialiser(brukerkonfigurasjon);
+            var episoder = new List<Episode>
+            {
+                MotorTests.LagEpisode(1, new DateTime(2019, 3, 4, 8, 0, 0), new DateTime(2019, 3, 6, 12, 0, 0), "JDF10", true),
+                MotorTests.LagEpisode(2, new DateTime(2019, 3, 6, 14, 0, 0), new DateTime(2019, 3, 6, 15, 0, 0), "ZXX00", false)
+            };
+            var opphold = Assert.Single(sylavel.Start(episoder, brukerkonfigurasjon).OppholdListe);
+            Assert.DoesNotContain(string.Empty, opphold.DRGGrupperingProsedyrekodeListe);
         }
 
         [Fact]

@@ -256,8 +256,8 @@ namespace SYLAVEL.Regler
             {
                 blankeVerdier.Add("");
             }
-            // This mutates the caller's list, which then carries the blank padding afterwards.
-            kodeverdier.AddRange(blankeVerdier);
+            // The padding goes into a copy, so the caller's list keeps only its own codes.
+            kodeverdier = kodeverdier.Concat(blankeVerdier).ToList();
             string retur =  string.Join(",", kodeverdier.Take(lengde));
             return retur;
         }

@@ -218,13 +218,13 @@ namespace SYLAVEL.Regler
         {
             // Fyll med empty-strings opp til fast lengde
             var emptyListe = new List<string>();
-            // Pads the list passed in, so the caller's list is changed; this includes the stay's
-            // procedure list.
+            // Pads a copy, so the caller's list, such as the stay's procedure list, is left as it
+            // was.
             for (int i = kodeverdier.Count; i < lengde; i++)
             {
                 emptyListe.Add(string.Empty);
             }
-            kodeverdier.AddRange(emptyListe);
+            kodeverdier = kodeverdier.Concat(emptyListe).ToList();
 
             // Longer lists are cut at lengde. Example: 3 codes with lengde 5 gives "a,b,c,,".
             return string.Join(",", kodeverdier.Take(lengde));

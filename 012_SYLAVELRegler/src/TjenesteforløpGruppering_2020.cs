@@ -185,7 +185,7 @@ namespace SYLAVEL.Regler
 
         /// <summary>
         /// Pads or truncates to exactly lengde fields; e.g. 2 codes with lengde 3 give "A,B,". Pads
-        /// the caller's list in place, and a null list throws.
+        /// a copy, leaving the caller's list as it was, and a null list throws.
         /// </summary>
         private static string LagKommaseparertStreng(List<string> kodeverdier, int lengde)
         {
@@ -196,7 +196,7 @@ namespace SYLAVEL.Regler
                 tomeStrenger.Add("");
             }
 
-            kodeverdier.AddRange(tomeStrenger);
+            kodeverdier = kodeverdier.Concat(tomeStrenger).ToList();
             var streng = string.Join(",", kodeverdier.Take(lengde));
             return streng;
         }
