@@ -96,6 +96,16 @@ namespace SYLAVEL.Tests
         }
 
         [Fact]
+        public void Laboratorietjeneste_fra_takst_på_kontakten_også_uten_tilstander()
+        {
+            var episode = Episode(false);
+            episode.Tilstander = null;
+            episode.Kontakt.Takster.Add(new Takst { Takstnummer = "702a" });
+            Utfør(new EpisodeErLaboratorietjeneste(), episode);
+            Assert.True(episode.Resultat.ErLaboratorietjeneste);
+        }
+
+        [Fact]
         public void Diagnosekodelisten_setter_hovedtilstanden_først_og_tomt_par_uten_hovedtilstand()
         {
             var episode = Episode();

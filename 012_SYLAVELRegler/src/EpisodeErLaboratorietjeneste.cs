@@ -35,8 +35,7 @@ namespace SYLAVEL.Regler
         {
             foreach (var episode in episoder)
             {
-                // The flag is reset first, so an episode without conditions always ends up false,
-                // even if it has lab fee codes.
+                // The flag is reset first, so a rerun starts from false.
                 episode.Resultat.ErLaboratorietjeneste = false;
 
                 if (episode.Tilstander != null)
@@ -55,21 +54,19 @@ namespace SYLAVEL.Regler
                             continue;
                         }
                     }
-                    
-                    
+                }
 
-                    //Kontakt med takstene som spesifiserer at en episode er en laboratorietjeneste
-                    if (episode.Kontakt != null && episode.Kontakt.Takster != null)
+                //Kontakt med takstene som spesifiserer at en episode er en laboratorietjeneste
+                if (episode.Kontakt != null && episode.Kontakt.Takster != null)
+                {
+                    // Fee numbers are upper-cased before matching, so lower-case entries also
+                    // count. A null fee number is skipped.
+                    var takster = episode.Kontakt.Takster.Where(takst => takst.Takstnummer != null && _takstKoder.Contains(takst.Takstnummer.ToUpperInvariant()));
+
+                    foreach (var takst in takster)
                     {
-                        // Fee numbers are upper-cased before matching, so lower-case entries also
-                        // count. A null fee number is skipped.
-                        var takster = episode.Kontakt.Takster.Where(takst => takst.Takstnummer != null && _takstKoder.Contains(takst.Takstnummer.ToUpperInvariant()));
-
-                        foreach (var takst in takster)
-                        {
-                            episode.Resultat.ErLaboratorietjeneste = true;
-                            break;
-                        }
+                        episode.Resultat.ErLaboratorietjeneste = true;
+                        break;
                     }
                 }
             }
