@@ -106,6 +106,23 @@ namespace SYLAVEL.Tests
         }
 
         [Fact]
+        public void Samarbeidsaktivitet_2022_gir_ingen_særtjeneste_for_PHV_eller_TSB_kontakt()
+        {
+            var brukerkonfigurasjon = MotorTests.LagKonfigurasjon("11");
+            brukerkonfigurasjon.KodeUnntaksListe.Add(new KodeUnntak("JDF10", "Samarbeidsaktiviteter"));
+            var episode = Episode(false);
+            var særtjenester = new List<Særtjeneste>();
+            foreach (var phvEllerTsb in new[] { false, true })
+            {
+                Utfør(new Episodespesialisering(), episode);
+                episode.Resultat.ErGyldigForOpprettelseAvSærtjeneste = true;
+                episode.Resultat.ErPHVEllerTSB = phvEllerTsb;
+                new SærtjenesteSamarbeidsaktiviteter_2022().Utfør(new List<Episode> { episode }, særtjenester, new List<Opphold>(), new Konfigurasjon(brukerkonfigurasjon), new Logger());
+            }
+            Assert.Single(særtjenester);
+        }
+
+        [Fact]
         public void Diagnosekodelisten_setter_hovedtilstanden_først_og_tomt_par_uten_hovedtilstand()
         {
             var episode = Episode();

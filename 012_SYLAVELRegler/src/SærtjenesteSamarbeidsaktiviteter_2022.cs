@@ -64,9 +64,7 @@ namespace SYLAVEL.Regler
                 if (!(harProsedyreMedNettbasertTjenestetilbud || harTaksterKnyttetTilNettbasertTjenestetilbud)) { continue; }
 
                 //hvis episoden er registrert med spesialisering PHV eller TSB skal det ikke opprettes særtjenester om samarbeidsaktiviteter
-                var erPHVellerTBSEpisode = episode.Resultat.Spesialisering == EpisodeSpesialisering.Avdelingsopphold && episode.Resultat.ErPHVEllerTSB;
-                // This requires both the adult mental health specialisation and the PHV/TSB flag.
-                // An episode with only one of the two is not excluded.
+                var erPHVellerTBSEpisode = episode.Resultat.ErPHVEllerTSB;
                 if (erPHVellerTBSEpisode) { continue; }
 
                 // Without a discharge time the episode cannot be placed inside a stay, so it is
