@@ -53,8 +53,8 @@ namespace SYLAVEL.Regler
                 }
                 else if (orgNiva == OrganisatoriskNivå.Uavhengig.ToString().ToLowerInvariant())
                 {
-                    // At health-trust level the whole patient group is one candidate group, with
-                    // no split by unit.
+                    // When the level is independent of who reported, the whole patient group is
+                    // one candidate group, with no split by unit.
                     episodelisteForSamleopphold = new List<IGrouping<string, Episode>>() { episodeGruppeIEresultat }.ToList();
                 }
                 else if (orgNiva == OrganisatoriskNivå.SammeForetak.ToString().ToLowerInvariant())
