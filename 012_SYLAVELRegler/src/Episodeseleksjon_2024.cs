@@ -129,8 +129,8 @@ namespace SYLAVEL.Regler
                             episode.Resultat.ErDominantForOppholdsbeskrivelse &= erIkkePHVEllerTSB.ErDominantForOppholdsbeskrivelse;
                         }
                     }
-                    // Condition 7 applies only to psychiatric PHV or TSB episodes, which also meet
-                    // condition 2, so both rows are applied to them.
+                    // Condition 7 applies only to PHV or TSB episodes with a department stay, which
+                    // also meet condition 2, so both rows are applied to them.
                     if (episode.Resultat.ErPHVEllerTSB && episode.Resultat.Spesialisering == SYLAVEL.Model.Enums.EpisodeSpesialisering.Avdelingsopphold)
                     {
                         EpisodeseleksjonVilkår avdelingsOppholdErPHVEllerTSB = episodeseleksjonVilkårList.FirstOrDefault(p => p.VilkårNr == VilkårNrAvdelingsOppholdErPHVEllerTSB);
