@@ -402,6 +402,21 @@ namespace SYLAVEL.DataAksess.Migrations
                     b.ToTable("Tråd");
                 });
 
+            // The customer end of Tråd.KundeId. Only its int key is known here, from that
+            // foreign key.
+            modelBuilder.Entity("SYLAVEL.DataAksess.SylavelKunde", b =>
+                {
+                    b.Property<int>("KundeId")
+                        .ValueGeneratedOnAdd()
+                        .HasColumnType("int");
+
+                    SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("KundeId"), 1L, 1);
+
+                    b.HasKey("KundeId");
+
+                    b.ToTable("SylavelKunde");
+                });
+
             // Foreign keys follow once all entities are declared, since each relation refers to
             // both ends.
             modelBuilder.Entity("SYLAVEL.Logg.Logg.Modell.LogKategori", b =>
@@ -491,7 +506,7 @@ namespace SYLAVEL.DataAksess.Migrations
                         .IsRequired();
 
                     // The customer end lives in the DataAksess namespace, unlike the other
-                    // entities under Modell; its own columns are declared elsewhere in the model.
+                    // entities under Modell; it is declared above with its key.
                     b.HasOne("SYLAVEL.DataAksess.SylavelKunde", "Kunder")
                         .WithMany("Tråds")
                         .HasForeignKey("KundeId");
